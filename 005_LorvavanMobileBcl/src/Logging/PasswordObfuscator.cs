@@ -1,0 +1,18 @@
+using System.Text.RegularExpressions;
+
+namespace Lorvavan.Mobile.Bcl.Logging
+{
+    public class PasswordObfuscator : IPasswordObfuscator
+    {
+        /// <summary>
+        /// Masks whatever follows "password=" or "password":" up to a closing quote, a pipe or the
+        /// end of the text. A null input makes Regex.Replace throw.
+        /// </summary>
+        public string ObfuscatePassword(string @string)
+        {
+            string result = Regex.Replace(@string, "([P|p]assword)(\":\"|=)(\\S*)(\",\"|\"\\||$)",
+                "$1$2****$4", RegexOptions.RightToLeft);
+            return result;
+        }
+    }
+}

@@ -1,0 +1,96 @@
+using System.IO;
+using Lorvavan.Mobile.Bcl.IO;
+
+namespace Lorvavan.Mobile.Bcl.Xamarin.FileSystem
+{
+    /// <summary>
+    /// Builds absolute paths under the internal and external roots given by the folder retriever.
+    /// Nothing here touches the disk or checks that a path exists.
+    /// </summary>
+    public class FileSystemPathBuilder : IFileSystemPathBuilder
+    {
+        private readonly IFolderRetriever _folderRetriever;
+
+        public FileSystemPathBuilder(IFolderRetriever folderRetriever)
+        {
+            _folderRetriever = folderRetriever;
+        }
+
+        public string GetPathToInternalFolder(string folderName)
+        {
+            var internalRoot = _folderRetriever.GetPathToInternalFolder();
+            // If folderName is rooted, Path.Combine returns it unchanged and the internal root is
+            // dropped.
+            var fullPath = Path.Combine(internalRoot, folderName);
+
+            return fullPath;
+        }
+
+        public string GetPathToInternalFolder(params string[] folderNames)
+        {
+            // Joins the parts in order, e.g. ("logs", "2") gives "logs/2" on Unix-style platforms,
+            // then treats the result as a single folder name.
+            var folderName = Path.Combine(folderNames);
+            return GetPathToInternalFolder(folderName);
+        }
+
+        public string GetPathToInternalFile(string filename)
+        {
+            // An empty folder name leaves the root unchanged, so the file sits directly under it.
+            return GetPathToInternalFile(filename, string.Empty);
+        }
+
+        public string GetPathToInternalFile(string filename, string folderName)
+        {
+            var internalRoot = GetPathToInternalFolder(folderName);
+            var fullPath = Path.Combine(internalRoot, filename);
+
+            return fullPath;
+        }
+
+        public string GetPathToInternalFile(string filename, params string[] folderNames)
+        {
+            var folderName = Path.Combine(folderNames);
+            return GetPathToInternalFile(filename, folderName);
+        }
+
+        public string GetPathToExternalFolder()
+        {
+            var externalRoot = _folderRetriever.GetPathToExternalFolder();
+            return externalRoot;
+        }
+
+        public string GetPathToExternalFolder(string folderName)
+        {
+            var externalRoot = GetPathToExternalFolder();
+            var fullPath = Path.Combine(externalRoot, folderName);
+
+            return fullPath;
+        }
+
+        public string GetPathToExternalFolder(params string[] folderNames)
+        {
+            var folderName = Path.Combine(folderNames);
+            return GetPathToExternalFolder(folderName);
+        }
+
+        public string GetPathToExternalFile(string filename)
+        {
+            return GetPathToExternalFile(filename, string.Empty);
+        }
+
+        public string GetPathToExternalFile(string filename, string folderName)
+        {
+            var externalRoot = GetPathToExternalFolder(folderName);
+            var fullPath = Path.Combine(externalRoot, filename);
+
+            return fullPath;
+        }
+
+        public string GetPathToExternalFile(string filename, params string[] folderNames)
+        {
+            var folderName = Path.Combine(folderNames);
+            return GetPathToExternalFile(filename, folderName);
+        }
+    }
+}

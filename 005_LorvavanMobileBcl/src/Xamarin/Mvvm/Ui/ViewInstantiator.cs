@@ -1,0 +1,36 @@
+using System;
+using Unity;
+using Xamarin.Forms;
+
+namespace Lorvavan.Mobile.Bcl.Xamarin.Mvvm.Ui
+{
+	public partial class ViewInstantiator : IViewInstantiator
+	{
+		#region private methods
+
+		/// <summary>
+		/// A null parameter yields a null argument array rather than an array holding one null, so
+		/// the view is built without a parameter.
+		/// </summary>
+		private object[] BuildParameters(object parameter)
+		{
+			if (parameter == null) return null;
+
+			return new[] { parameter };
+		}
+
+		#endregion
+
+		/// <summary>
+		/// Only pages and popups are listed as visual element types the instantiator is meant to
+		/// create.
+		/// </summary>
+		private readonly Type[] ALLOWED_VISUAL_ELEMENT_TYPES = { typeof(Page), typeof(global::Xamarin.CommunityToolkit.UI.Views.Popup) };
+
+		public T InitializeView<T>(Type pageType)
+			where T : VisualElement
+		{
+			return this.InitializeView<T>(pageType, null);
+		}
+	}
+}

@@ -1,0 +1,32 @@
+using System;
+using System.Globalization;
+using Lorvavan.Mobile.Models.Ui;
+
+namespace Lorvavan.Mobile.Ess.Converters
+{
+	using XamarinConvert = Xamarin.Forms.IValueConverter;
+
+	/// <summary>
+	/// Shows the punch frame when at least one punch time exists.
+	/// </summary>
+	public class SchedulePunchesToFrameVisibilityConverter : XamarinConvert
+	{
+		public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+		{
+			var oms = value as ObservableMySchedule;
+
+			// Null or a non-schedule value leaves the frame visible, unlike the other converters,
+			// which default to false.
+			if (oms == null)
+				return true;
+
+			var isVisible = oms.PunchInTime != null || oms.PunchOutTime != null;
+			return isVisible;
+		}
+
+		public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+		{
+			throw new NotSupportedException("You can't go from a boolean to a schedule");
+		}
+	}
+}

@@ -1,0 +1,13 @@
+namespace Lorvavan.Mobile.Models.Ui
+{
+    /// <summary>
+    /// Result of checking connectivity: no network at all, a network but no API answer, or
+    /// connected.
+    /// </summary>
+    public enum ApiConnectionState
+    {
+        NoInternetConnection,
+        ApiDown,
+        Connected
+    }
+}
