@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using Lorvavan.Mobile.Bcl.Ioc;
 using Lorvavan.Mobile.Bcl.Logging;
 using Lorvavan.Mobile.Ess.Initialization;
-using Lorvavan.Mobile.Ess.Interfaces;
 using Lorvavan.Mobile.Ess.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -9,6 +9,14 @@ namespace Lorvavan.Common.Mobile.Models.Api
         SignedIn,
         SignedOut,
         MealStarted,
-        BreakStarted
+        BreakStarted,
+        /// <summary>
+        /// The shift is finished and its times are confirmed; no meal may start.
+        /// </summary>
+        Confirmed = 5,
+        /// <summary>
+        /// The schedule was rejected; it is not actionable.
+        /// </summary>
+        Rejected = 6
     }
 }

@@ -36,8 +36,8 @@ namespace Lorvavan.Mobile.Backend.BusinessLogic
             // a link they can't open.
             switch (platform)
             {
-                case Platform.ANDROID: return ANDROID_LINK;
-                case Platform.IOS:     return IOS_LINK;
+                case Platform.Android: return ANDROID_LINK;
+                case Platform.iOS:     return IOS_LINK;
                 default:               throw new NotSupportedException($"Unhandled platform {platform}");
             }
         }

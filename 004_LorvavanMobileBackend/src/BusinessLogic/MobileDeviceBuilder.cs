@@ -25,31 +25,30 @@ namespace Lorvavan.Mobile.Backend.BusinessLogic
 
 
         /// <summary>
-        /// Desktop and any unknown form factor both become WEBKIOSK, so no form factor is left
+        /// Any form factor other than phone or tablet becomes Other, so no form factor is left
         /// without a device type.
         /// </summary>
         private DeviceType ConvertFormFactorToDeviceType(FormFactor formFactor)
         {
             switch (formFactor)
             {
-                case FormFactor.PHONE:  return DeviceType.PHONE;
-                case FormFactor.TABLET: return DeviceType.TABLET;
-                case FormFactor.DESKTOP:return DeviceType.WEBKIOSK;
-                default:                return DeviceType.WEBKIOSK;
+                case FormFactor.Phone:  return DeviceType.Phone;
+                case FormFactor.Tablet: return DeviceType.Tablet;
+                default:                return DeviceType.Other;
             }
         }
 
 
         /// <summary>
-        /// Any platform other than Android or iOS is reported as ELSE and never throws.
+        /// Any platform other than Android or iOS is reported as Other and never throws.
         /// </summary>
         private OsType ConvertPlatformToOsType(Platform platform)
         {
             switch (platform)
             {
-                case Platform.ANDROID: return OsType.ANDROID;
-                case Platform.IOS:     return OsType.IOS;
-                default:               return OsType.ELSE;
+                case Platform.Android: return OsType.Android;
+                case Platform.iOS:     return OsType.iOS;
+                default:               return OsType.Other;
             }
         }
 
@@ -71,7 +70,7 @@ namespace Lorvavan.Mobile.Backend.BusinessLogic
                 ClientsGlobalId = clientGuid,
                 DeviceType      = deviceType,
                 IsActive        = true,
-                IsKiosk         = deviceType == DeviceType.TABLET,
+                IsKiosk         = deviceType == DeviceType.Tablet,
                 OsType          = osType,
                 OsVersion       = osVersion,
                 UserGlobalId    = userGuid

@@ -91,7 +91,7 @@ namespace Lorvavan.Mobile.Backend.BusinessLogic
             Platform platform = this.platformRetriever.GetPlatform();
             // Only Android gets the emulator check, so an iOS simulator falls back to the normal
             // debug or UI test URL.
-            if (platform != Platform.ANDROID) { return false; }
+            if (platform != Platform.Android) { return false; }
 
             Boolean isEmulator = this.simulatorDetector.IsRunningOnSimulator();
             return isEmulator;
@@ -107,18 +107,18 @@ namespace Lorvavan.Mobile.Backend.BusinessLogic
 
             String serverUrl;
 
-            // The emulator check runs on every call, but only the DEBUG and UI_TEST cases use its
+            // The emulator check runs on every call, but only the Debug and UiTest cases use its
             // result.
             Boolean isAndroidEmulator = this.CheckIsAndroidEmulator();
             BuildConfiguration buildConfiguration = this.buildConfigurationDetector.GetBuildConfiguration();
             switch (buildConfiguration)
             {
-                case BuildConfiguration.PRODUCTION: serverUrl = this.ProductionServerUrl; break;
-                case BuildConfiguration.HOTFIX:     serverUrl = this.HotfixServerUrl;     break;
-                case BuildConfiguration.BETA:       serverUrl = this.BetaServerUrl;       break;
-                case BuildConfiguration.ALPHA:      serverUrl = this.AlphaServerUrl;      break;
-                case BuildConfiguration.DEBUG:      serverUrl = isAndroidEmulator ? this.AndroidEmulatorServerUrl : this.DebugServerUrl;      break;
-                case BuildConfiguration.UI_TEST:    serverUrl = isAndroidEmulator ? this.AndroidEmulatorServerUrl : this.UiTestServerUrl;      break;
+                case BuildConfiguration.Production: serverUrl = this.ProductionServerUrl; break;
+                case BuildConfiguration.Hotfix:     serverUrl = this.HotfixServerUrl;     break;
+                case BuildConfiguration.Beta:       serverUrl = this.BetaServerUrl;       break;
+                case BuildConfiguration.Alpha:      serverUrl = this.AlphaServerUrl;      break;
+                case BuildConfiguration.Debug:      serverUrl = isAndroidEmulator ? this.AndroidEmulatorServerUrl : this.DebugServerUrl;      break;
+                case BuildConfiguration.UiTest:     serverUrl = isAndroidEmulator ? this.AndroidEmulatorServerUrl : this.UiTestServerUrl;      break;
                 default: throw new NotSupportedException($"Unhandled build configuration: {buildConfiguration}");
             }
 
@@ -142,12 +142,12 @@ namespace Lorvavan.Mobile.Backend.BusinessLogic
             BuildConfiguration buildConfiguration = this.buildConfigurationDetector.GetBuildConfiguration();
             switch (buildConfiguration)
             {
-                case BuildConfiguration.PRODUCTION: domainName = this.ProductionDefaultPortalHost; break;
-                case BuildConfiguration.HOTFIX:     domainName = this.HotfixDefaultPortalHost;     break;
-                case BuildConfiguration.BETA:       domainName = this.BetaDefaultPortalHost;       break;
-                case BuildConfiguration.ALPHA:      domainName = this.AlphaDefaultPortalHost;      break;
-                case BuildConfiguration.DEBUG:      domainName = this.DebugDefaultPortalHost;      break;
-                case BuildConfiguration.UI_TEST:    domainName = this.UiTestDefaultPortalHost;     break;
+                case BuildConfiguration.Production: domainName = this.ProductionDefaultPortalHost; break;
+                case BuildConfiguration.Hotfix:     domainName = this.HotfixDefaultPortalHost;     break;
+                case BuildConfiguration.Beta:       domainName = this.BetaDefaultPortalHost;       break;
+                case BuildConfiguration.Alpha:      domainName = this.AlphaDefaultPortalHost;      break;
+                case BuildConfiguration.Debug:      domainName = this.DebugDefaultPortalHost;      break;
+                case BuildConfiguration.UiTest:     domainName = this.UiTestDefaultPortalHost;     break;
                 default: throw new NotSupportedException($"Unhandled build configuration: {buildConfiguration}");
             }
 

@@ -48,7 +48,7 @@ namespace Lorvavan.Mobile.Backend.PunchActionLogic
             if (schedule.StartTime.Date < pendingTime)
             {
                 var promptedDateResult = await _dialogService.ShowDatePrompt(datePromptTitle, StringResources.Generic_Ok, StringResources.Generic_Cancel, 
-                    minDate: schedule.StartTime.Date, maxDate: DateTime.Now.Date, defaultDate: null);
+                    minimumDate: schedule.StartTime.Date, maximumDate: DateTime.Now.Date, preselectedDate: null);
                 // Cancelling the date prompt ends the whole flow with null, so no time prompt is
                 // shown.
                 if (promptedDateResult == null)
@@ -57,7 +57,7 @@ namespace Lorvavan.Mobile.Backend.PunchActionLogic
                 pendingTime = promptedDateResult.Value;
             }
 
-            var promptedTimeResult = await _dialogService.ShowTimePrompt(timePromptTitle, StringResources.Generic_Ok, StringResources.Generic_Cancel, is24hFormat: false, defaultTime: null);
+            var promptedTimeResult = await _dialogService.ShowTimePrompt(timePromptTitle, StringResources.Generic_Ok, StringResources.Generic_Cancel, useMilitaryTime: false, preselectedTime: null);
             if (promptedTimeResult == null)
                 return null;
 

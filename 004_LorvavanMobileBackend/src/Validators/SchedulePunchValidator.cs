@@ -43,7 +43,7 @@ namespace Lorvavan.Mobile.Backend.Validators
             if (schedule == null)
                 return false;
 
-            Boolean isConfirmed = schedule.ConfirmationState == ScheduleConfirmationState.Pending;
+            Boolean isConfirmed = schedule.ConfirmationState == ScheduleConfirmationState.NotSignedIn;
             // Punch-in uses its own allowed window, separate from the shift's start and end.
             Boolean isWithinPunchInTimeframe = IsWithinTimeframe(schedule.PunchInAllowTimeFront, schedule.PunchInAllowTimeEnd);
 
@@ -55,7 +55,7 @@ namespace Lorvavan.Mobile.Backend.Validators
             if (schedule == null)
                 return false;
 
-            Boolean isConfirmedOut = schedule.ConfirmationState != ScheduleConfirmationState.ConfirmOut;
+            Boolean isConfirmedOut = schedule.ConfirmationState != ScheduleConfirmationState.SignedOut;
             // Punch-out uses its own allowed window, separate from the shift's start and end.
             Boolean isWithinPunchOutTimeframe = IsWithinTimeframe(schedule.PunchOutAllowTimeFront, schedule.PunchOutAllowTimeEnd);
 
@@ -67,7 +67,7 @@ namespace Lorvavan.Mobile.Backend.Validators
             if (schedule == null)
                 return false;
 
-            Boolean isConfirmedOut = schedule.ConfirmationState == ScheduleConfirmationState.ConfirmOut;
+            Boolean isConfirmedOut = schedule.ConfirmationState == ScheduleConfirmationState.SignedOut;
             Boolean isFinished = schedule.ConfirmationState == ScheduleConfirmationState.Confirmed;
             Boolean isMealInProgress = schedule.MealEndTime.HasValue;
             Boolean isMealEnabled = schedule.IsMealEnabled;
@@ -83,7 +83,7 @@ namespace Lorvavan.Mobile.Backend.Validators
             if (schedule == null)
                 return false;
 
-            Boolean isConfirmedOut = schedule.ConfirmationState == ScheduleConfirmationState.ConfirmOut;
+            Boolean isConfirmedOut = schedule.ConfirmationState == ScheduleConfirmationState.SignedOut;
             Boolean isMealInProgress = schedule.MealEndTime.HasValue;
             Boolean isMealEnabled = schedule.IsMealEnabled;
 
@@ -101,7 +101,7 @@ namespace Lorvavan.Mobile.Backend.Validators
             if (schedule.Breaks == null)
                 return false;
 
-            Boolean isConfirmedOut = schedule.ConfirmationState == ScheduleConfirmationState.ConfirmOut;
+            Boolean isConfirmedOut = schedule.ConfirmationState == ScheduleConfirmationState.SignedOut;
             Boolean isBreakEnabled = schedule.IsBreakEnabled;
             Boolean hasUnderMaxBreaks = schedule.Breaks.Count < MAX_BREAK_COUNT;
             // Throws NullReferenceException if the list holds a null break. All() is true for an
@@ -123,7 +123,7 @@ namespace Lorvavan.Mobile.Backend.Validators
             if (@break == null)
                 return false;
 
-            Boolean isConfirmedOut = schedule.ConfirmationState == ScheduleConfirmationState.ConfirmOut;
+            Boolean isConfirmedOut = schedule.ConfirmationState == ScheduleConfirmationState.SignedOut;
             Boolean isBreakInProgress = @break.StartTime.HasValue;
             Boolean isBreakEnded = @break.EndTime.HasValue;
             Boolean isBreakEnabled = schedule.IsBreakEnabled;
@@ -144,7 +144,7 @@ namespace Lorvavan.Mobile.Backend.Validators
             if (@break == null)
                 return false;
 
-            Boolean isConfirmedOut = schedule.ConfirmationState == ScheduleConfirmationState.ConfirmOut;
+            Boolean isConfirmedOut = schedule.ConfirmationState == ScheduleConfirmationState.SignedOut;
             Boolean isBreakEnabled = schedule.IsBreakEnabled;
             Boolean isBreakEnded = @break.EndTime.HasValue;
 

@@ -6,7 +6,7 @@ namespace Lorvavan.Mobile.Backend.Validators
     public class ShiftOfferActionableValidator : IShiftOfferActionableValidator
     {
         /// <summary>
-        /// An admin may respond only after the employee has responded and while the offer is Open.
+        /// An admin may respond only after the employee has responded and while the offer is Pending.
         /// </summary>
         public Boolean CanAdminRespond(ShiftOffer shiftOffer)
         {
@@ -14,7 +14,7 @@ namespace Lorvavan.Mobile.Backend.Validators
                 return false;
 
             Boolean hasUserResponded = shiftOffer.EmployeeResponseDate.HasValue;
-            Boolean isOpen = shiftOffer.Status == ShiftOfferStatus.Open;
+            Boolean isOpen = shiftOffer.Status == ShiftOfferStatus.Pending;
 
             return hasUserResponded && isOpen;
         }

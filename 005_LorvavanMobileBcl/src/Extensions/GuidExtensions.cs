@@ -14,7 +14,7 @@ namespace Lorvavan.Mobile.Bcl.Extensions
             return successful ? guid : Guid.Empty;
         }
 
-        public static Guid? SafeParseNullable(string guidString)
+        public static Guid? SafeParseNullable(this string guidString)
         {
             var successful = Guid.TryParse(guidString, out var guid);
             return successful ? guid : (Guid?) null;

@@ -95,7 +95,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
 				Exception = ex,
 				Messages = new List<string> { "Unexpected response from server" },
 				Payload = null,
-				Status = ResponseStatus.Error
+				Status = ResponseStatus.Failed
 			};
 
 			return response;

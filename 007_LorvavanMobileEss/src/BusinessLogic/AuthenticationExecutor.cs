@@ -19,7 +19,7 @@ namespace Lorvavan.Mobile.Ess.BusinessLogic
 {
     /// <summary>
     /// Runs the three sign-in paths: activation, credentials and token. Each one shows a loading
-    /// dialog around the API call and treats a missing response or payload as Error. On success it
+    /// dialog around the API call and treats a missing response or payload as UnknownError. On success it
     /// stores the user in preferences; on failure it shows a localized message. Either way it logs
     /// the outcome to App Center.
     /// </summary>
@@ -121,7 +121,7 @@ namespace Lorvavan.Mobile.Ess.BusinessLogic
         }
 
         /// <summary>
-        /// Maps a status to localized error text. LoggedIn gives null because no message is shown
+        /// Maps a status to localized error text. Success gives null because no message is shown
         /// on success. Any unlisted value throws NotSupportedException, so each new status needs a
         /// case here.
         /// </summary>
@@ -129,27 +129,27 @@ namespace Lorvavan.Mobile.Ess.BusinessLogic
         {
             switch (authenticationStatus)
             {
-                case AuthenticationStatus.LoggedIn:
+                case AuthenticationStatus.Success:
                     return null;
-                case AuthenticationStatus.LoginInvalidUserName:
+                case AuthenticationStatus.InvalidUserName:
                     return StringResources.AuthenticationStatus_InvalidUserName;
-                case AuthenticationStatus.LoginInvalidPassword:
+                case AuthenticationStatus.InvalidPassword:
                     return StringResources.AuthenticationStatus_InvalidPassword;
-                case AuthenticationStatus.LoginAccountLockedOut:
+                case AuthenticationStatus.AccountLockedOut:
                     return StringResources.AuthenticationStatus_AccountLockedOut;
-                case AuthenticationStatus.LoginAccountTimedOut:
+                case AuthenticationStatus.AccountTimedOut:
                     return StringResources.AuthenticationStatus_AccountTimedOut;
-                case AuthenticationStatus.LoginNotEnabled:
+                case AuthenticationStatus.UserLoginDisabled:
                     return StringResources.AuthenticationStatus_UserLoginDisabled;
-                case AuthenticationStatus.LoginMustChangePassword:
+                case AuthenticationStatus.RequireResetPwd:
                     return StringResources.AuthenticationStatus_RequireResetPwd;
-                case AuthenticationStatus.LoginExpiredPassword:
+                case AuthenticationStatus.ExpiredPwd:
                     return StringResources.AuthenticationStatus_ExpiredPwd;
-                case AuthenticationStatus.LoginPasswordExpiring:
+                case AuthenticationStatus.ExpiredPwdWarning:
                     return StringResources.AuthenticationStatus_ExpiredPwdWarning;
-                case AuthenticationStatus.Error:
+                case AuthenticationStatus.UnknownError:
                     return StringResources.AuthenticationStatus_UnknownError;
-                case AuthenticationStatus.OpenIdIDPError:
+                case AuthenticationStatus.SsoIdpFailure:
                     return StringResources.AuthenticationStatus_SsoIdpFailure;
                 default:
                     throw new NotSupportedException($"Unhandled case: {authenticationStatus}");
@@ -168,10 +168,10 @@ namespace Lorvavan.Mobile.Ess.BusinessLogic
                 authenticationResponse = await activationApiService.ActivateUserAsync(username, password);
             }));
 
-            // A null response or payload counts as Error, so that case takes the failure path and
+            // A null response or payload counts as UnknownError, so that case takes the failure path and
             // shows the unknown-error message.
             var authenticationStatus = authenticationResponse?.Payload?.AuthenticationStatus
-                ?? AuthenticationStatus.Error;
+                ?? AuthenticationStatus.UnknownError;
 
             var analyticsDictionary = new Dictionary<string, string>()
             {
@@ -238,9 +238,9 @@ namespace Lorvavan.Mobile.Ess.BusinessLogic
                     .AuthenticateCredentialsAsync(username, password, clientGuid, divisionGuid);
             }));
 
-            // As with activation, a missing response or payload is treated as Error.
+            // As with activation, a missing response or payload is treated as UnknownError.
             var authenticationStatus = authenticationResponse?.Payload?.AuthenticationStatus
-                ?? AuthenticationStatus.Error;
+                ?? AuthenticationStatus.UnknownError;
 
             var analyticsDictionary = new Dictionary<string, string>()
             {
@@ -302,7 +302,7 @@ namespace Lorvavan.Mobile.Ess.BusinessLogic
             }));
 
             var authenticationStatus = authenticationResponse?.Payload?.AuthenticationStatus
-                ?? AuthenticationStatus.Error;
+                ?? AuthenticationStatus.UnknownError;
 
             var analyticsDictionary = new Dictionary<string, string>()
             {

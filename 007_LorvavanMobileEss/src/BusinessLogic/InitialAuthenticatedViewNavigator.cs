@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Lorvavan.Mobile.Bcl.Logging;
 using Lorvavan.Mobile.Bcl.Reporting;
-using Lorvavan.Mobile.Bcl.Xamarin.Logging;
 using Lorvavan.Mobile.Bcl.Xamarin.Mvvm.Navigation;
 using Lorvavan.Mobile.Ess.ViewModels;
 

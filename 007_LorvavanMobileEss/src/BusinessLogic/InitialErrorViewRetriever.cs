@@ -1,4 +1,5 @@
 using System.Threading.Tasks;
+using Lorvavan.Common.Api.Transport.Responses;
 using Lorvavan.Mobile.Bcl.Logging;
 using Lorvavan.Mobile.Bcl.Xamarin.App;
 using Lorvavan.Mobile.Bcl.Xamarin.Mvvm.Navigation;
@@ -39,7 +40,7 @@ namespace Lorvavan.Mobile.Ess.BusinessLogic
             // reported as NoInternet, not NoApi.
             if (!hasInternetAccess)
                 return new NavigationRequest
-                    ("ErrorViewModel", ApiConnectionState.NoInternet);
+                    ("ErrorViewModel", ApiConnectionState.NoInternetConnection);
 
             var appVersion = _appInformationRetriever.GetVersion();
             Lorvavan.Common.Api.Transport.Responses.CommonResponse<bool> mobileVersionResponse
@@ -48,7 +49,7 @@ namespace Lorvavan.Mobile.Ess.BusinessLogic
             // Any failed version call, whatever its cause, is reported as an unreachable API.
             if (!mobileVersionResponse.IsSuccess())
                 return new NavigationRequest
-                    ("ErrorViewModel", ApiConnectionState.NoApi);
+                    ("ErrorViewModel", ApiConnectionState.ApiDown);
 
             // Payload true means the installed version meets the minimum, so false sends the user
             // to the upgrade screen.

@@ -1,6 +1,5 @@
 using System.Threading.Tasks;
 using Lorvavan.Mobile.Bcl.Logging;
-using Lorvavan.Mobile.Bcl.Xamarin.Logging;
 using Lorvavan.Mobile.Bcl.Xamarin.Mvvm.Navigation;
 using Lorvavan.Mobile.DataAccessLayer.Preferences;
 

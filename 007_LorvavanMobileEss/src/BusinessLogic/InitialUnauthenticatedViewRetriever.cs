@@ -1,4 +1,5 @@
 using System.Threading.Tasks;
+using Lorvavan.Common.Api.Transport.Responses;
 using Lorvavan.Mobile.Backend.BusinessLogic;
 using Lorvavan.Mobile.Bcl.Logging;
 using Lorvavan.Mobile.Bcl.Xamarin.Mvvm.Navigation;

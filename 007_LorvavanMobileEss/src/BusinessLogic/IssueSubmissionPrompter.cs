@@ -1,7 +1,6 @@
 using System.Threading.Tasks;
 using Lorvavan.Mobile.Bcl.Logging;
 using Lorvavan.Mobile.Bcl.Reporting;
-using Lorvavan.Mobile.Bcl.Xamarin.Logging;
 using Lorvavan.Mobile.Bcl.Xamarin.Mvvm.Dialog;
 using Lorvavan.Mobile.Ess.Constants;
 using Lorvavan.Mobile.Localization;

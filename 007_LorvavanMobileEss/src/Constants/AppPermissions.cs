@@ -9,7 +9,7 @@ namespace Lorvavan.Mobile.Ess.Constants
         /// </summary>
         public static readonly PermissionType[] REQUESTED_PERMISSIONS =
         {
-            PermissionType.Storage
+            PermissionType.StorageWrite
         };
     }
 }

@@ -61,7 +61,7 @@ namespace Lorvavan.Mobile.Ess.Initialization
         /// </summary>
         private static LorvavanLogLevel GetMinimumLogLevel()
         {
-            return LorvavanLogLevel.Information;
+            return LorvavanLogLevel.Info;
         }
 
         public static void RegisterAppInformationRetriever()
@@ -232,7 +232,7 @@ namespace Lorvavan.Mobile.Ess.Initialization
                     logger);
 
                 return svc;
-            }, RegistrationScope.Application);
+            }, RegistrationScope.Singleton);
         }
 
         private static IEnumerable<string> GetHiddenNavigationTypes()
@@ -419,7 +419,7 @@ namespace Lorvavan.Mobile.Ess.Initialization
             IocAdapter.Register<IAccelerometerService, AccelerometerService>();
             // Application scope keeps a single shake detector for the app, so everything resolving
             // it shares one instance and its state.
-            IocAdapter.Register<IShakeDetector, ShakeDetector>(RegistrationScope.Application);
+            IocAdapter.Register<IShakeDetector, ShakeDetector>(RegistrationScope.Singleton);
         }
 
         public static void RegisterStyling()

@@ -32,13 +32,13 @@ namespace Lorvavan.Mobile.Ess.Initialization
 		{
 			switch (buildConfiguration)
 			{
-				case BuildConfiguration.Release_Alpha:
+				case BuildConfiguration.Alpha:
 					return GetApiConnectionString(ANDROID_ALPHA_KEY, IOS_ALPHA_KEY);
-				case BuildConfiguration.Release_Beta:
+				case BuildConfiguration.Beta:
 					return GetApiConnectionString(ANDROID_BETA_KEY, IOS_BETA_KEY);
-				case BuildConfiguration.Release_Hotfix:
+				case BuildConfiguration.Hotfix:
 					return GetApiConnectionString(ANDROID_HOTFIX_KEY, IOS_HOTFIX_KEY);
-				case BuildConfiguration.Release_Production:
+				case BuildConfiguration.Production:
 					return GetApiConnectionString(ANDROID_PROD_KEY, IOS_PROD_KEY);
 				default:
 					throw new NotSupportedException($"Unhandled build configuration: {buildConfiguration}");
@@ -75,7 +75,7 @@ namespace Lorvavan.Mobile.Ess.Initialization
 
 			// Debug builds return here before the switch below, which would otherwise throw for
 			// them.
-			if (buildConfig == BuildConfiguration.Debug_Android || buildConfig == BuildConfiguration.Debug_iOS)
+			if (buildConfig == BuildConfiguration.Debug || buildConfig == BuildConfiguration.UiTest)
 				return;
 
 			// The handler has to be subscribed before App Center starts, so that attachments are

@@ -70,7 +70,7 @@ namespace Lorvavan.Mobile.Ess.Initialization
 
 		public static void ExecuteSuspendSteps()
 		{
-			var isBlocked = CheckIsLifecycleEventBlocked(AppLifecycleEvent.Suspend);
+			var isBlocked = CheckIsLifecycleEventBlocked(AppLifecycleEvent.Sleep);
 			if (isBlocked)
 				return;
 
@@ -132,7 +132,7 @@ namespace Lorvavan.Mobile.Ess.Initialization
 			{
 				case AppLifecycleEvent.Startup:
 					return lifecycleEventBlocker.IsStartupBlocked;
-				case AppLifecycleEvent.Suspend:
+				case AppLifecycleEvent.Sleep:
 					return lifecycleEventBlocker.IsSleepBlocked;
 				case AppLifecycleEvent.Resume:
 					return lifecycleEventBlocker.IsResumeBlocked;

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
-using Lorvavan.Common.Api.Transport.Requests.Authentication;
 using Lorvavan.Common.Api.Transport.Responses;
 using Lorvavan.Mobile.Bcl.Extensions;
 using Lorvavan.Mobile.Bcl.Logging;
-using Lorvavan.Mobile.Bcl.Xamarin.IoC.Attributes;
 using Lorvavan.Mobile.DataAccessLayer.Api;
 using Lorvavan.Mobile.DataAccessLayer.Preferences;
 using Lorvavan.Mobile.Ess.BusinessLogic;

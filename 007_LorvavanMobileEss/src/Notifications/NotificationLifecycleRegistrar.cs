@@ -1,6 +1,5 @@
 using Plugin.FirebasePushNotification;
 using Lorvavan.Mobile.Bcl.Logging;
-using Lorvavan.Mobile.Bcl.Xamarin.IoC.Attributes;
 
 namespace Lorvavan.Mobile.Ess.Notifications
 {

@@ -2,7 +2,6 @@ using System;
 using System.Threading.Tasks;
 using Lorvavan.Common.Api.Transport.Responses;
 using Lorvavan.Mobile.Bcl.Logging;
-using Lorvavan.Mobile.Bcl.Xamarin.IoC.Attributes;
 using Lorvavan.Mobile.DataAccessLayer.Api;
 using Lorvavan.Mobile.DataAccessLayer.Preferences;
 

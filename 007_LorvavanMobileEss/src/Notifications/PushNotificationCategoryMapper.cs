@@ -1,6 +1,5 @@
 using System;
 using Plugin.FirebasePushNotification;
-using Lorvavan.Mobile.Bcl.Xamarin.IoC.Attributes;
 
 namespace Lorvavan.Mobile.Ess.Notifications
 {

@@ -2,6 +2,7 @@ using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using System;
 using System.Threading.Tasks;
+using Lorvavan.Common.Mobile.Models.ApiResponses;
 using Lorvavan.Mobile.Backend.BusinessLogic;
 using Lorvavan.Mobile.Backend.Validators;
 using Lorvavan.Mobile.Bcl.Logging;

@@ -2,6 +2,7 @@ using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using System;
 using System.Threading.Tasks;
+using Lorvavan.Common.Api.Transport.Responses;
 using Lorvavan.Common.Mobile.Models.Api;
 using Lorvavan.Mobile.Bcl.Logging;
 using Lorvavan.Mobile.Bcl.Reporting;
@@ -15,6 +16,7 @@ using Lorvavan.Mobile.Backend.Validators;
 using Lorvavan.Mobile.DataAccessLayer.Api;
 using Lorvavan.Mobile.DataAccessLayer.Preferences;
 using Lorvavan.Mobile.Models.Preferences;
+using User = Lorvavan.Mobile.Models.Preferences.User;
 
 namespace Lorvavan.Mobile.Ess.ViewModels
 {

@@ -55,16 +55,15 @@ namespace Lorvavan.Mobile.Ess.ViewModels
 
         private string GetErrorMessage(ApiConnectionState connectionState)
         {
-            // Only NoConnection and ApiDown have a message; Unknown or any new enum value throws
+            // Only NoInternetConnection and ApiDown have a message; any other value throws
             // instead of showing an empty screen.
             switch (connectionState) {
-                case ApiConnectionState.NoConnection:
+                case ApiConnectionState.NoInternetConnection:
                     return StringResources.ErrorView_NoInternetConnectionErrorMessage;
 
                 case ApiConnectionState.ApiDown:
                     return StringResources.ErrorView_ApiDownErrorMessage;
 
-                case ApiConnectionState.Unknown:
                 default:
                     throw new NotSupportedException($"Unhandled case {connectionState}");
             }
@@ -85,7 +84,7 @@ namespace Lorvavan.Mobile.Ess.ViewModels
         {
             // Retry repeats the app start sequence instead of only this screen, so the root view
             // is chosen again from the current connection state.
-            rootViewInitializer.SetRootView(AppLifecycleEvent.OnStart);
+            rootViewInitializer.SetRootView(AppLifecycleEvent.Startup);
         }
 
         private void UnloadedExecuted()

@@ -107,7 +107,7 @@ namespace Lorvavan.Mobile.Ess.ViewModels
                 case UpdateForgottenPasswordResult.UserNotFound:
                     return StringResources.ForgotPasswordNewPasswordView_UpdatePasswordResultUserNotFound;
 
-                case UpdateForgottenPasswordResult.Updated:
+                case UpdateForgottenPasswordResult.Success:
                     return string.Empty;
 
                 default:

@@ -110,7 +110,7 @@ namespace Lorvavan.Mobile.Ess.ViewModels
                     return StringResources.ForgotPasswordSecurityQuestionView_RetrievalStatusLinkExpired;
                 case SecurityQuestionRetrievalStatus.UserDoesNotExist:
                     return StringResources.ForgotPasswordSecurityQuestionView_RetrievalStatusUserDoesNotExist;
-                case SecurityQuestionRetrievalStatus.Ok:
+                case SecurityQuestionRetrievalStatus.Success:
                     return string.Empty;
                 default:
                     return string.Format(StringResources.Generic_UnhandledCaseFormatText, retrievalStatus);
@@ -131,7 +131,7 @@ namespace Lorvavan.Mobile.Ess.ViewModels
                     return StringResources.ForgotPasswordSecurityQuestionView_QuestionValidationResultLinkExpired;
                 case SecurityQuestionValidationResult.LinkNoLongerExists:
                     return StringResources.ForgotPasswordSecurityQuestionView_QuestionValidationResultLinkNoLongerExists;
-                case SecurityQuestionValidationResult.Ok:
+                case SecurityQuestionValidationResult.Success:
                     return string.Empty;
                 case SecurityQuestionValidationResult.UserAccountDisabled:
                     return StringResources.ForgotPasswordSecurityQuestionView_QuestionValidationResultUserAccountDisabled;

@@ -25,7 +25,7 @@ namespace Lorvavan.Mobile.Ess.ViewModels
         private readonly ILogger logger;
         private readonly INavigationService navigationService;
         /// <summary>
-        /// Starts as OnStart and is overwritten by each Loaded call. Within this class it is only
+        /// Starts as Startup and is overwritten by each Loaded call. Within this class it is only
         /// ever written, never read.
         /// </summary>
         private AppLifecycleEvent appLifecycleEvent;
@@ -63,7 +63,7 @@ namespace Lorvavan.Mobile.Ess.ViewModels
         {
             logger.LogEmptyTrace();
 
-            appLifecycleEvent = AppLifecycleEvent.OnStart;
+            appLifecycleEvent = AppLifecycleEvent.Startup;
         }
 
         /// <summary>

@@ -12,6 +12,7 @@ using Lorvavan.Mobile.Localization;
 using Lorvavan.Mobile.DataAccessLayer.Preferences;
 using Lorvavan.Mobile.Models.Mappers;
 using Lorvavan.Mobile.Models.Preferences;
+using User = Lorvavan.Mobile.Models.Preferences.User;
 using Lorvavan.Mobile.Models.Ui;
 using System;
 using System.Collections.Generic;

@@ -14,6 +14,7 @@ using Lorvavan.Mobile.Ess.Constants;
 using Lorvavan.Mobile.Ess.BusinessLogic;
 using Lorvavan.Mobile.Localization;
 using Lorvavan.Mobile.Models.Preferences;
+using User = Lorvavan.Mobile.Models.Preferences.User;
 using Lorvavan.Mobile.DataAccessLayer.Preferences;
 
 namespace Lorvavan.Mobile.Ess.ViewModels

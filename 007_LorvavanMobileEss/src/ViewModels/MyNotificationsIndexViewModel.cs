@@ -2,7 +2,6 @@ using Lorvavan.Mobile.Bcl.Reporting;
 using Lorvavan.Mobile.Bcl.Xamarin.Mvvm.Dialog;
 using Lorvavan.Mobile.Bcl.Xamarin.Mvvm.Navigation;
 using Lorvavan.Mobile.Bcl.Logging;
-using Lorvavan.Mobile.Backend.Navigation.Pages.Ess;
 using Lorvavan.Mobile.DataAccessLayer.Api;
 using Lorvavan.Mobile.Localization;
 using GalaSoft.MvvmLight.Command;

@@ -380,7 +380,7 @@ namespace Lorvavan.Mobile.Ess.ViewModels
             var locationCapabilityStatus = await geoLocator.CheckLocationCapabilitiesAsync();
             appCenterAnalyticsLogger.LogEventAsync("Location capability status determined", "locationCapabilityStatus", locationCapabilityStatus.ToString());
 
-            if (locationCapabilityStatus == LocationCapabilityStatus.GpsNotEnabled)
+            if (locationCapabilityStatus == LocationCapabilityStatus.GpsDisabled)
             {
                 await dialogService.ShowMessage(StringResources.Tlm_GpsNotEnabledErrorMessage,
                 StringResources.Generic_PermissionError,
@@ -388,7 +388,7 @@ namespace Lorvavan.Mobile.Ess.ViewModels
                 () => navigationService.GoBack());
                 return;
             }
-            else if (locationCapabilityStatus == LocationCapabilityStatus.GpsNotSupported)
+            else if (locationCapabilityStatus == LocationCapabilityStatus.NoGpsAntenna)
             {
                 await dialogService.ShowMessage(StringResources.Tlm_GpsNotSupportedErrorMessage,
                 StringResources.Generic_PermissionError,
@@ -404,7 +404,7 @@ namespace Lorvavan.Mobile.Ess.ViewModels
                 () => navigationService.GoBack());
                 return;
             }
-            else if (locationCapabilityStatus == LocationCapabilityStatus.UnknownError)
+            else if (locationCapabilityStatus == LocationCapabilityStatus.Unknown)
             {
                 await dialogService.ShowMessage(StringResources.Tlm_GpsUnknownErrorMessage,
                 StringResources.Generic_PermissionError,

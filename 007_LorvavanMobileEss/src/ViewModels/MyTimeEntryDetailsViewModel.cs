@@ -267,7 +267,7 @@ namespace Lorvavan.Mobile.Ess.ViewModels
 
             // Punches need a location, so without permission the page shows an error and goes back
             // once it is dismissed.
-            var isLocationPermissionEnabled = await permissionsService.CheckIsPermissionGrantedAsync(PermissionType.Location);
+            var isLocationPermissionEnabled = await permissionsService.CheckIsPermissionGrantedAsync(PermissionType.LocationWhenInUse);
 
             if (!isLocationPermissionEnabled)
             {

@@ -122,7 +122,7 @@ namespace Lorvavan.Mobile.Ess.ViewModels
             _logger.LogEmptyTrace();
             _appCenterAnalyticsLogger.LogEmptyEventAsync();
 
-            var storagePermissionType = PermissionType.Storage;
+            var storagePermissionType = PermissionType.StorageWrite;
             var isStoragePermissionGranted = await _permissionsService.CheckIsPermissionGrantedAsync(storagePermissionType);
             // Explains the request in-app first, then asks the OS. The save still goes ahead
             // whatever the answer, and SavePayStub's result decides which dialog is shown.

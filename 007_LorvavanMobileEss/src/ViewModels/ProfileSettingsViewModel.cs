@@ -18,6 +18,7 @@ using Lorvavan.Mobile.Ess.BusinessLogic;
 using Lorvavan.Mobile.Ess.Notifications;
 using Lorvavan.Mobile.Localization;
 using Lorvavan.Mobile.Models.Preferences;
+using User = Lorvavan.Mobile.Models.Preferences.User;
 using Lorvavan.Mobile.Backend.BusinessLogic;
 using MobileDevice = Lorvavan.Mobile.Models.Api.MobileDevice;
 

@@ -126,7 +126,7 @@ namespace Lorvavan.Mobile.Ess.ViewModels
         {
             switch (status)
             {
-                case UserRegistrationCodeVerificationStatus.Error:
+                case UserRegistrationCodeVerificationStatus.ServerError:
                     return (StringResources.Generic_ServerError, StringResources.RegistrationCodeView_VerificationStatusDialogMessage_ServerError);
                 case UserRegistrationCodeVerificationStatus.Success:
                     return (StringResources.Generic_Success, StringResources.RegistrationCodeView_VerificationStatusDialogMessage_Success);

@@ -124,7 +124,7 @@ namespace Lorvavan.Mobile.Ess.ViewModels
 		{
 			// Uninitialized keeps Next disabled until a finalize call has produced a success or an
 			// error.
-			FinalizationState = UserRegistrationFinalizationState.Uninitialized;
+			FinalizationState = UserRegistrationFinalizationState.Finalizing;
 			ErrorMessage = string.Empty;
 			NextStepsText = string.Empty;
 		}
@@ -205,7 +205,7 @@ namespace Lorvavan.Mobile.Ess.ViewModels
 			_appCenterErrorLogger.LogError(ex, loggingProperties);
 			_appCenterAnalyticsLogger.LogEventAsync("Registration Failure", loggingProperties);
 
-			FinalizationState = UserRegistrationFinalizationState.HasError;
+			FinalizationState = UserRegistrationFinalizationState.Failed;
 			ErrorMessage = errorMessage;
 			NextStepsText = isExistingUser
 				? StringResources.RegistrationFinalizeView_ExistingUserFailedNextStepsText
@@ -222,7 +222,7 @@ namespace Lorvavan.Mobile.Ess.ViewModels
 		/// </summary>
 		private async Task OnRegistrationSuccessAsync(bool isExistingUser, RegistrationProgress registrationProgress)
 		{
-			FinalizationState = UserRegistrationFinalizationState.HasSucceeded;
+			FinalizationState = UserRegistrationFinalizationState.Success;
 
 			_userPreferencesWriterService.SetLoginName(registrationProgress.EmailAddress);
 			await _userPreferencesWriterService.SetPasswordAsync(registrationProgress.Password);
@@ -248,7 +248,7 @@ namespace Lorvavan.Mobile.Ess.ViewModels
 
 		private bool NextCanExecute()
 		{
-			return FinalizationState != UserRegistrationFinalizationState.Uninitialized;
+			return FinalizationState != UserRegistrationFinalizationState.Finalizing;
 		}
 
 		private async Task NextExecuted()
@@ -259,7 +259,7 @@ namespace Lorvavan.Mobile.Ess.ViewModels
 			// in UnloadedExecuted as the view leaves.
 			_lifecycleEventBlocker.UnblockUnloadingEvent(nameof(RegistrationFinalizeViewModel));
 
-			var isRegistrationSuccessful = FinalizationState == UserRegistrationFinalizationState.HasSucceeded;
+			var isRegistrationSuccessful = FinalizationState == UserRegistrationFinalizationState.Success;
 			// The start view depends on whether registration succeeded, so a success can lead
 			// straight to login with the stored credentials.
 			var initialNavigationRequest = await _initialUnauthenticatedViewRetriever.GetInitialViewAsync(isRegistrationSuccessful);

@@ -177,7 +177,7 @@ namespace Lorvavan.Mobile.Ess.ViewModels
 
             switch (userRegistrationVerificationResponse.UserRegistrationVerificationStatus)
             {
-                case UserRegistrationVerificationStatus.VerificationSuccessful:
+                case UserRegistrationVerificationStatus.Success:
 
                     // Exactly one client picks the single-client title; zero or several use the
                     // multiple-client title.
@@ -203,16 +203,15 @@ namespace Lorvavan.Mobile.Ess.ViewModels
 
                     break;
 
-                case UserRegistrationVerificationStatus.IllegalUsername:
+                case UserRegistrationVerificationStatus.UserNotFound:
 
-                    // An illegal username is shown inline through HasVerificationError instead of
+                    // An unknown username is shown inline through HasVerificationError instead of
                     // a dialog.
                     HasVerificationError = true;
 
                     break;
 
                 case UserRegistrationVerificationStatus.UnknownError:
-                case UserRegistrationVerificationStatus.ServerError:
 
                     // Unknown and server errors show the response's error messages in a formatted
                     // dialog and keep the user on this screen.

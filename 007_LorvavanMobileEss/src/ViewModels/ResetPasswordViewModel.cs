@@ -127,7 +127,7 @@ namespace Lorvavan.Mobile.Ess.ViewModels
         {
             switch (resetPasswordStatus)
             {
-                case ResetPasswordStatus.ResetPasswordSuccessful:
+                case ResetPasswordStatus.Success:
                     return null;
 
                 case ResetPasswordStatus.OldPasswordIncorrect:
@@ -193,7 +193,7 @@ namespace Lorvavan.Mobile.Ess.ViewModels
 
             switch (resetPasswordStatus)
             {
-                case ResetPasswordStatus.ResetPasswordSuccessful:
+                case ResetPasswordStatus.Success:
 
                     // The stored credentials are replaced only after the server confirms, so the
                     // automatic login uses the new password.

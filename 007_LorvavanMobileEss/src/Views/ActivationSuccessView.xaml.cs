@@ -1,6 +1,5 @@
 using Lorvavan.Mobile.Bcl.Xamarin.Behaviors;
 using Lorvavan.Mobile.Bcl.Xamarin.Extensions;
-using Lorvavan.Mobile.Bcl.Xamarin.Renderers;
 using Lorvavan.Mobile.Ess.PageTypes;
 using Lorvavan.Mobile.Ess.ViewModels;
 using Xamarin.Forms;

@@ -1,8 +1,60 @@
-using Xamarin.CommunityToolkit.Converters;
+using System;
+using System.Collections.Generic;
+using Lorvavan.Mobile.Bcl.Xamarin.Converters;
+using Lorvavan.Mobile.Ess.Controls;
+using Lorvavan.Mobile.Ess.ViewModels;
+using Lorvavan.Mobile.Localization;
 using Xamarin.Forms;
 
 namespace Lorvavan.Mobile.Ess.Views {
     public partial class AdminShiftOfferDetailsView : Lorvavan.Mobile.Ess.Controls.AuthenticatedContentPage, Lorvavan.Mobile.Ess.PageTypes.IEssAdminPage {
+
+        private AdminShiftOfferDetailsView AdminShiftOfferDetailsViewRoot;
+        private ColumnDefinition TitleColumn;
+        private ColumnDefinition ValueColumn;
+        private RowDefinition PrimaryTemporaryBadgeRow0;
+        private RowDefinition RecipientRow1;
+        private RowDefinition DateRow2;
+        private RowDefinition TimeRow3;
+        private RowDefinition WorksiteRow4;
+        private RowDefinition PositionRow5;
+        private RowDefinition AddressRow6;
+        private RowDefinition PublishedRow7;
+        private RowDefinition ShiftRespondedRow8;
+
+        private readonly Guid shiftOfferGuid;
+        private readonly AdminShiftOfferDetailsViewModel viewModel;
+
+        public AdminShiftOfferDetailsView() : this(Guid.Empty) {
+        }
+
+        public AdminShiftOfferDetailsView(Guid shiftOfferGuid) {
+            this.shiftOfferGuid = shiftOfferGuid;
+            Style = (Style)FindApplicationResource("BasePageStyle");
+            ControlTemplate = (ControlTemplate)FindApplicationResource("AuthenticatedPageControlTemplate");
+            Title = StringResources.ShiftOfferDetailsView_Title;
+            SetBinding(BindingContextProperty, new Binding("[AdminShiftOfferDetailsViewModel]", source: FindApplicationResource("Locator")));
+
+            var titleView = new CustomNavigationTitleView();
+            titleView.SetBinding(CustomNavigationTitleView.TitleProperty, new Binding(nameof(Title), source: this));
+            titleView.SetValue(CustomNavigationTitleView.ImageProperty, "admin_shift_offers_nav_bar.png");
+            NavigationPage.SetTitleView(this, titleView);
+
+            __InitComponentRuntime();
+            viewModel = BindingContext as AdminShiftOfferDetailsViewModel;
+        }
+
+        protected override void OnAppearing() {
+            viewModel.LoadedCommand.ExecuteAsync(shiftOfferGuid);
+        }
+
+        protected override void OnDisappearing() {
+            viewModel.UnloadedCommand.Execute(null);
+        }
+
+        private static object FindApplicationResource(string key) {
+            return Application.Current.Resources.TryGetValue(key, out var value) ? value : throw new KeyNotFoundException(key);
+        }
 
         /// <summary>
         /// Builds the page in code. Every binding path starts with ShiftOffer or names a page-level
@@ -74,11 +126,11 @@ namespace Lorvavan.Mobile.Ess.Views {
             // The title and value carry the same converter binding, so both hide together when the
             // address is null or empty. The auto-height row then collapses, leaving only row
             // spacing.
-            addressTitleLabel.SetBinding(IsVisibleProperty, "ShiftOffer.FullAddress", converter: new IsNotNullOrEmptyConverter());
+            addressTitleLabel.SetBinding(IsVisibleProperty, "ShiftOffer.FullAddress", converter: new StringLengthToVisibilityConverter());
             grid.Children.Add(addressTitleLabel, 0, 6);
             var addressLabel = new Label();
             addressLabel.SetBinding(Label.TextProperty, "ShiftOffer.FullAddress");
-            addressLabel.SetBinding(IsVisibleProperty, "ShiftOffer.FullAddress", converter: new IsNotNullOrEmptyConverter());
+            addressLabel.SetBinding(IsVisibleProperty, "ShiftOffer.FullAddress", converter: new StringLengthToVisibilityConverter());
             grid.Children.Add(addressLabel, 1, 6);
 
             AddValueRow(grid, 7, "Published", "ShiftOffer.PublishDate", "{0:g}");

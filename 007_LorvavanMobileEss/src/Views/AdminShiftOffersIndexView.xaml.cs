@@ -1,10 +1,12 @@
-using Lorvavan.Mobile.Ess.Pages;
+using System.Collections.Generic;
+using Lorvavan.Common.Mobile.Models.Api;
 using Lorvavan.Mobile.Ess.PageTypes;
-using Lorvavan.Mobile.Ess.Tools;
 using Lorvavan.Mobile.Ess.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Lorvavan.Mobile.Ess.Controls;
+using Lorvavan.Mobile.Ess.Converters;
+using Lorvavan.Mobile.Localization;
 
 namespace Lorvavan.Mobile.Ess.Views {
     [XamlCompilation(XamlCompilationOptions.Compile)]
@@ -20,7 +22,7 @@ namespace Lorvavan.Mobile.Ess.Views {
 
         public AdminShiftOffersIndexView(){
             InitializeComponent();
-            // The view model comes from the BindingContext declared in XAML, so it exists only
+            // The view model comes from the BindingContext bound in InitializeComponent, so it exists only
             // after InitializeComponent.
             viewModel = this.BindingContext as AdminShiftOffersIndexViewModel;
         }
@@ -44,5 +46,320 @@ namespace Lorvavan.Mobile.Ess.Views {
         }
 
         #endregion
+
+		/// <summary>
+		/// Throws if the key is missing from the application resources; the casts in
+		/// InitializeComponent also fail if a resource has a different type.
+		/// </summary>
+		private static object FindApplicationResource(string key)
+		{
+			return Application.Current.Resources.TryGetValue(key, out var value) ? value : throw new KeyNotFoundException(key);
+		}
+
+		/// <summary>
+		/// The activity indicator is added first, so it sits beneath the refresh view in the grid's
+		/// single cell.
+		/// </summary>
+		private void InitializeComponent()
+		{
+			Style = (Style)FindApplicationResource("BasePageStyle");
+			ControlTemplate = (ControlTemplate)FindApplicationResource("AuthenticatedPageControlTemplate");
+			Title = StringResources.AdminShiftOffersIndexView_Title;
+			SetBinding(BindingContextProperty, new Binding("[AdminShiftOffersIndexViewModel]", source: FindApplicationResource("Locator")));
+
+			Resources.Add(nameof(AdminShiftOfferActionableBooleanConverter), new AdminShiftOfferActionableBooleanConverter());
+
+			var titleView = new CustomNavigationTitleView();
+			titleView.SetBinding(CustomNavigationTitleView.TitleProperty, new Binding(nameof(Title), source: this));
+			titleView.SetValue(CustomNavigationTitleView.ImageProperty, "admin_shift_offers_nav_bar.png");
+			NavigationPage.SetTitleView(this, titleView);
+
+			var grid = new Grid();
+
+			var activityIndicator = new ActivityIndicator
+			{
+				Style = (Style)FindApplicationResource("CenteredActivityIndicatorStyle")
+			};
+			activityIndicator.SetBinding(ActivityIndicator.IsRunningProperty, new Binding("IsLoading", BindingMode.OneWay));
+			grid.Children.Add(activityIndicator);
+
+			var refreshView = new RefreshView
+			{
+				Style = (Style)FindApplicationResource("DefaultRefreshViewStyle")
+			};
+			refreshView.SetBinding(RefreshView.IsRefreshingProperty, new Binding("IsRefreshing", BindingMode.OneWay));
+			refreshView.SetBinding(RefreshView.CommandProperty, new Binding("RefreshCommand"));
+
+			var collectionView = new CollectionView();
+			collectionView.SetBinding(ItemsView.ItemsSourceProperty, new Binding("Collection"));
+			collectionView.Style = (Style)FindApplicationResource("DefaultCollectionViewStyle");
+			collectionView.SetBinding(ItemsView.RemainingItemsThresholdReachedCommandProperty, new Binding("LoadMoreCommand"));
+
+			var emptyView = new EmptyCollectionView();
+			emptyView.SetBinding(EmptyCollectionView.RefreshCommandProperty, new Binding("RefreshCommand"));
+			emptyView.SetBinding(EmptyCollectionView.IsCollectionLoadingProperty, new Binding("IsLoading"));
+			emptyView.SetBinding(EmptyCollectionView.IsCollectionRefreshingProperty, new Binding("IsRefreshing"));
+			emptyView.SetBinding(EmptyCollectionView.IsCollectionUnloadingProperty, new Binding("IsUnloading"));
+			collectionView.EmptyView = emptyView;
+
+			collectionView.ItemTemplate = new DataTemplate(LoadItemTemplate);
+
+			refreshView.Content = collectionView;
+			grid.Children.Add(refreshView);
+
+			Content = grid;
+		}
+
+		private object LoadItemTemplate() => CreateShiftOfferItemView();
+
+        /// <summary>
+        /// Builds one row of the list: a four-row, two-column grid followed by a separator. The tap
+        /// handler and all field bindings rely on the row's BindingContext being a single shift
+        /// offer.
+        /// </summary>
+        private View CreateShiftOfferItemView()
+        {
+            var root = new StackLayout
+            {
+                Orientation = StackOrientation.Vertical,
+                Spacing = 0d,
+                Margin = new Thickness(0d),
+                Padding = new Thickness(0d)
+            };
+
+            var grid = new Grid
+            {
+                RowSpacing = 0d,
+                ColumnSpacing = 0d,
+                Margin = new Thickness(12d, 15d)
+            };
+            grid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+            grid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+            grid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+            grid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+            // The star weights 0.6 and 0.4 split the width 60/40. The left column holds the date,
+            // position, recipient and address, and the right column holds the time and status.
+            grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(0.6, GridUnitType.Star) });
+            grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(0.4, GridUnitType.Star) });
+
+            var tapGesture = new TapGestureRecognizer();
+            // The binding source is the page, so the command resolves against the page's view
+            // model and not the row's item. The row's BindingContext is the shift offer, which has
+            // no ViewItemCommand.
+            tapGesture.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext.ViewItemCommand", source: this));
+            // No source is given, so this resolves against the row's BindingContext. The command
+            // therefore receives the tapped offer's GlobalIdentification.
+            tapGesture.SetBinding(TapGestureRecognizer.CommandParameterProperty, new Binding("GlobalIdentification"));
+            // The tap gesture is attached to the grid only, not to root. Taps on the separator
+            // below the grid therefore do not open the offer.
+            grid.GestureRecognizers.Add(tapGesture);
+
+            // Row 0, column 0: actionable badge and date
+            var dateLayout = new StackLayout { Orientation = StackOrientation.Horizontal };
+            Grid.SetRow(dateLayout, 0);
+            Grid.SetColumn(dateLayout, 0);
+            var actionBadge = new Controls.ActionViewBadge();
+            // Binding "." passes the whole offer to the converter, so the converter can judge
+            // actionability from any of its fields.
+            actionBadge.SetBinding(Controls.ActionViewBadge.IsActionableProperty,
+                new Binding(".", converter: (IValueConverter)FindStaticResource("AdminShiftOfferActionableBooleanConverter")));
+            dateLayout.Children.Add(actionBadge);
+            var dateLabel = new Label { Style = (Style)FindStaticResource("DateLabelOfferStyle") };
+            // The "d" format follows the device culture's short date pattern. ShiftStart.Date
+            // drops the time part, so only the date is shown.
+            dateLabel.SetBinding(Label.TextProperty, new Binding("ShiftStart.Date", stringFormat: "{0:d}"));
+            dateLayout.Children.Add(dateLabel);
+            grid.Children.Add(dateLayout);
+
+            // Row 0, column 1: timeframe
+            var timeframeLayout = new StackLayout
+            {
+                Orientation = StackOrientation.Horizontal,
+                HorizontalOptions = LayoutOptions.Center,
+                Spacing = 0d
+            };
+            Grid.SetRow(timeframeLayout, 0);
+            Grid.SetColumn(timeframeLayout, 1);
+            var startLabel = new Label { Style = (Style)FindStaticResource("TimeframeLabelOfferStyle") };
+            // "H:mm" is a 24-hour clock without a leading zero on the hour. For example, 7:05
+            // shows for 07:05 and 19:30 for 7:30 PM.
+            startLabel.SetBinding(Label.TextProperty, new Binding("ShiftStart", stringFormat: "{0:H:mm}"));
+            timeframeLayout.Children.Add(startLabel);
+            var dashLabel = new Label { Style = (Style)FindStaticResource("TimeframeLabelOfferStyle"), Text = " - " };
+            timeframeLayout.Children.Add(dashLabel);
+            var endLabel = new Label { Style = (Style)FindStaticResource("TimeframeLabelOfferStyle") };
+            endLabel.SetBinding(Label.TextProperty, new Binding("ShiftEnd", stringFormat: "{0:H:mm}"));
+            timeframeLayout.Children.Add(endLabel);
+            grid.Children.Add(timeframeLayout);
+
+            // Row 1, column 0: position and permanent/temporary badge
+            var positionLayout = new StackLayout
+            {
+                Orientation = StackOrientation.Horizontal,
+                Margin = new Thickness(0d, 3d, 0d, 0d)
+            };
+            Grid.SetRow(positionLayout, 1);
+            Grid.SetColumn(positionLayout, 0);
+            var positionLabel = new Label();
+            positionLabel.SetBinding(Label.TextProperty, new Binding("Position"));
+            positionLabel.Style = (Style)FindStaticResource("PositionLabelOfferStyle");
+            positionLayout.Children.Add(positionLabel);
+            // Abbreviated mode is set directly with SetValue and is not bound. Every row shows the
+            // short form of the badge.
+            var permanentBadge = new Controls.PermanentTemporaryBadge();
+            permanentBadge.SetBinding(Controls.PermanentTemporaryBadge.IsPermanentProperty, new Binding("IsPermanent"));
+            permanentBadge.SetValue(Controls.PermanentTemporaryBadge.IsAbbreviatedProperty, true);
+            positionLayout.Children.Add(permanentBadge);
+            grid.Children.Add(positionLayout);
+
+            // Row 2, column 0: recipient
+            var recipientLabel = new Label();
+            Grid.SetRow(recipientLabel, 2);
+            Grid.SetColumn(recipientLabel, 0);
+            recipientLabel.Style = (Style)FindStaticResource("PositionLabelOfferStyle");
+            recipientLabel.SetBinding(Label.TextProperty, new Binding("Recipient"));
+            grid.Children.Add(recipientLabel);
+
+            // Row 3, column 0: address
+            var addressLayout = new StackLayout
+            {
+                Orientation = StackOrientation.Horizontal,
+                Spacing = 0d
+            };
+            Grid.SetRow(addressLayout, 3);
+            Grid.SetColumn(addressLayout, 0);
+            var addressLineLabel = new Label { Style = (Style)FindStaticResource("AddressLabelOfferStyle") };
+            addressLineLabel.SetBinding(Label.TextProperty, new Binding("AddressLine1"));
+            addressLayout.Children.Add(addressLineLabel);
+            var commaLabel = new Label { Style = (Style)FindStaticResource("AddressLabelOfferStyle"), Text = ", " };
+            addressLayout.Children.Add(commaLabel);
+            var cityLabel = new Label { Style = (Style)FindStaticResource("AddressLabelOfferStyle") };
+            cityLabel.SetBinding(Label.TextProperty, new Binding("City"));
+            addressLayout.Children.Add(cityLabel);
+            grid.Children.Add(addressLayout);
+
+            // Rows 1-3, column 1: status
+            var statusLayout = new StackLayout
+            {
+                Orientation = StackOrientation.Horizontal,
+                HorizontalOptions = LayoutOptions.Center,
+                VerticalOptions = LayoutOptions.Start,
+                Spacing = 0d
+            };
+            // The status cell spans rows 1 to 3, beside the position, recipient and address. Its
+            // VerticalOptions of Start pins it to the top of that span.
+            Grid.SetColumn(statusLayout, 1);
+            Grid.SetRow(statusLayout, 1);
+            Grid.SetRowSpan(statusLayout, 3);
+            var statusLabel = new Label { Style = (Style)FindStaticResource("BaseStatusLabelOfferStyle") };
+            statusLabel.Triggers.Add(CreateStatusTrigger(ShiftOfferStatus.New, "NewStatusLabelOfferStyle"));
+            statusLabel.Triggers.Add(CreateStatusTrigger(ShiftOfferStatus.Pending, "PendingStatusLabelOfferStyle"));
+            statusLabel.Triggers.Add(CreateStatusTrigger(ShiftOfferStatus.Approved, "ApprovedStatusLabelOfferStyle"));
+            statusLabel.Triggers.Add(CreateStatusTrigger(ShiftOfferStatus.Declined, "DeclinedStatusLabelOfferStyle"));
+            statusLabel.Triggers.Add(CreateStatusTrigger(ShiftOfferStatus.Rejected, "RejectedStatusLabelOfferStyle"));
+            statusLabel.Triggers.Add(CreateStatusTrigger(ShiftOfferStatus.Closed, "ClosedStatusLabelOfferStyle"));
+            statusLayout.Children.Add(statusLabel);
+            grid.Children.Add(statusLayout);
+
+            root.Children.Add(grid);
+
+            var separator = new BoxView { Style = (Style)FindStaticResource("SeparatorBoxViewStyle") };
+            root.Children.Add(separator);
+
+            return root;
+        }
+
+        /// <summary>
+        /// Each trigger replaces the whole Style of the label while Status equals the given value.
+        /// The label falls back to BaseStatusLabelOfferStyle when the trigger no longer matches. A
+        /// status with no trigger keeps the base style.
+        /// </summary>
+        private DataTrigger CreateStatusTrigger(ShiftOfferStatus status, string styleKey)
+        {
+            return new DataTrigger(typeof(Label))
+            {
+                Binding = new Binding("Status"),
+                Value = status,
+                Setters =
+                {
+                    new Setter
+                    {
+                        Property = VisualElement.StyleProperty,
+                        Value = FindStaticResource(styleKey)
+                    }
+                }
+            };
+        }
+
+        /// <summary>
+        /// Looks a key up in the page's own Resources first, then falls back to
+        /// Application.Current.Resources. A key present in neither makes FindApplicationResource throw
+        /// KeyNotFoundException, so every style and converter key used in this file must be defined
+        /// in one of the two dictionaries.
+        /// </summary>
+        private object FindStaticResource(string key)
+        {
+            if (Resources != null && Resources.TryGetValue(key, out var value))
+                return value;
+            return FindApplicationResource(key);
+        }
+
+        /// <summary>
+        /// Builds the row template for the offers list; the factory runs once per realized cell, so
+        /// each row gets its own controls bound to its ShiftOffer context.
+        /// </summary>
+        private static DataTemplate CreateShiftOfferItemTemplate() =>
+            new DataTemplate(() =>
+            {
+                var dayLabel = new Label { FontAttributes = FontAttributes.Bold };
+                // Binds through the Date part of ShiftStart so the long date format shows the day
+                // only, with no time.
+                dayLabel.SetBinding(Label.TextProperty, "ShiftStart.Date", stringFormat: "{0:D}");
+
+                var startLabel = new Label();
+                startLabel.SetBinding(Label.TextProperty, nameof(ShiftOffer.ShiftStart), stringFormat: "{0:t}");
+
+                var endLabel = new Label();
+                endLabel.SetBinding(Label.TextProperty, nameof(ShiftOffer.ShiftEnd), stringFormat: "{0:t}");
+
+                var positionLabel = new Label();
+                positionLabel.SetBinding(Label.TextProperty, nameof(ShiftOffer.Position));
+
+                // Disabled so the box only displays IsPermanent and a tap cannot change it.
+                var permanentCheckBox = new CheckBox { IsEnabled = false };
+                permanentCheckBox.SetBinding(CheckBox.IsCheckedProperty, nameof(ShiftOffer.IsPermanent));
+
+                var recipientLabel = new Label();
+                recipientLabel.SetBinding(Label.TextProperty, nameof(ShiftOffer.Recipient));
+
+                var addressLabel = new Label();
+                addressLabel.SetBinding(Label.TextProperty, nameof(ShiftOffer.AddressLine1));
+
+                var cityLabel = new Label();
+                cityLabel.SetBinding(Label.TextProperty, nameof(ShiftOffer.City));
+
+                var tapGesture = new TapGestureRecognizer();
+                // The tap carries only the offer's GlobalIdentification; no Command is bound here,
+                // so a tap does nothing unless one is set elsewhere.
+                tapGesture.SetBinding(TapGestureRecognizer.CommandParameterProperty, nameof(ShiftOffer.GlobalIdentification));
+
+                var layout = new StackLayout
+                {
+                    Children =
+                    {
+                        dayLabel,
+                        new StackLayout { Orientation = StackOrientation.Horizontal, Children = { startLabel, endLabel } },
+                        positionLabel,
+                        permanentCheckBox,
+                        recipientLabel,
+                        addressLabel,
+                        cityLabel
+                    }
+                };
+                layout.GestureRecognizers.Add(tapGesture);
+
+                // ViewCell is needed because ListView rows must be cells, not bare views.
+                return new ViewCell { View = layout };
+            });
     }
 }

@@ -14,9 +14,9 @@ namespace Lorvavan.Mobile.Ess.Views
         private readonly ErrorViewModel viewModel;
 
         /// <summary>
-        /// Parameterless form defaults to GeneralError.
+        /// Parameterless form defaults to Unknown.
         /// </summary>
-        public ErrorView() : this(ApiConnectionState.GeneralError)
+        public ErrorView() : this(ApiConnectionState.Unknown)
         {
         }
 

@@ -1,16 +1,12 @@
 using System;
 using System.Threading.Tasks;
-using Lorvavan.Mobile.Bcl.Xamarin.Events;
 using Lorvavan.Mobile.Bcl.Xamarin.Extensions;
-using Lorvavan.Mobile.Bcl.Xamarin.Models.EventArgs;
 using Lorvavan.Mobile.Ess.PageTypes;
-using Lorvavan.Mobile.Ess.Services;
 using Lorvavan.Mobile.Ess.ViewModels;
 using Lorvavan.Mobile.Localization;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;
-using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Xamarin.Forms.Xaml;
 
 namespace Lorvavan.Mobile.Ess.Views

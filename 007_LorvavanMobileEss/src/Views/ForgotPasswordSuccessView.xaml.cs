@@ -1,4 +1,3 @@
-using Lorvavan.Mobile.Bcl.Core;
 using Lorvavan.Mobile.Ess.PageTypes;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -16,7 +16,7 @@ namespace Lorvavan.Mobile.Ess.Views
         /// <summary>
         /// Without an explicit event the screen treats its appearance as app start.
         /// </summary>
-        public InitialView() : this(AppLifecycleEvent.AppStart)
+        public InitialView() : this(AppLifecycleEvent.Startup)
         {
         }
 

@@ -4,7 +4,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 using Lorvavan.Mobile.Ess.PageTypes;
-using Lorvavan.Mobile.Ess.PageTypes.Enums;
 using Lorvavan.Mobile.Ess.ViewModelParameters;
 using Lorvavan.Mobile.Ess.ViewModels;
 using Lorvavan.Mobile.Bcl.Ioc;

@@ -1,3 +1,4 @@
+using System;
 using Lorvavan.Mobile.Ess.PageTypes;
 using Lorvavan.Mobile.Ess.ViewModels;
 using Xamarin.Forms.Xaml;
@@ -19,6 +20,14 @@ namespace Lorvavan.Mobile.Ess.Views
             // BindingContext is set in XAML from the Locator, so it exists once
             // InitializeComponent returns; reading it earlier would yield null.
             viewModel = BindingContext as MyNotificationsIndexViewModel;
+        }
+
+        /// <summary>
+        /// Initializes the <see cref="MyNotificationsIndexView"/> opened from a notification; the
+        /// list shows that notification among the others.
+        /// </summary>
+        public MyNotificationsIndexView(Guid notificationGuid) : this()
+        {
         }
 
         #endregion

@@ -1,6 +1,6 @@
+using System;
 using System.Threading.Tasks;
 using Lorvavan.Mobile.Backend;
-using Lorvavan.Mobile.Ess.Configurations;
 using Lorvavan.Mobile.Ess.Controls;
 using Lorvavan.Mobile.Ess.PageTypes;
 using Lorvavan.Mobile.Ess.ViewModels;
@@ -24,18 +24,41 @@ namespace Lorvavan.Mobile.Ess.Views
 		/// <summary>
 		/// Instantiate Ess <see cref="MyScheduleDetailsView"/>
 		/// </summary>
-		public MyScheduleDetailsView()
+		public MyScheduleDetailsView() : this(Guid.Empty)
+		{
+		}
+
+		private readonly Guid scheduleGuid;
+		private readonly MyScheduleDetailsViewModel viewModel;
+
+		/// <summary>
+		/// Instantiate Ess <see cref="MyScheduleDetailsView"/> for the schedule to show
+		/// </summary>
+		public MyScheduleDetailsView(Guid scheduleGuid)
 		{
 			InitializeComponent();
+			this.scheduleGuid = scheduleGuid;
+			viewModel = BindingContext as MyScheduleDetailsViewModel;
+			breaksListView.ItemTemplate = new DataTemplate(() => new ViewCell { View = (View)CreateBreakTemplate().CreateContent() });
+		}
+
+		protected override void OnAppearing()
+		{
+			viewModel.LoadedCommand.ExecuteAsync(scheduleGuid);
+		}
+
+		protected override void OnDisappearing()
+		{
+			viewModel.UnloadedCommand.Execute(null);
 		}
 
 		/// <summary>
 		/// Gets or sets Ess ViewModel object
 		/// </summary>
-		public EssMyScheduleDetailsViewModel EssViewModel
+		public MyScheduleDetailsViewModel EssViewModel
 		{
-			// Null when the binding context is not an EssMyScheduleDetailsViewModel.
-			get => BindingContext as EssMyScheduleDetailsViewModel;
+			// Null when the binding context is not a MyScheduleDetailsViewModel.
+			get => BindingContext as MyScheduleDetailsViewModel;
 			set => BindingContext = value;
 		}
 
@@ -48,7 +71,7 @@ namespace Lorvavan.Mobile.Ess.Views
 		/// <param name="userCode">Current user code</param>
 		/// <param name="pop">Handling OnAppearing or OnDisappearing should not initialize again</param>
 		/// <returns>Awaitable</returns>
-		public Task InitializeAsync(ErpLiteBackend backend, string userCode, bool pop = false)
+		public Task InitializeAsync(object backend, string userCode, bool pop = false)
 		{
 			// Nothing to load here; the view model supplied through EssViewModel provides the
 			// data.
@@ -137,5 +160,47 @@ namespace Lorvavan.Mobile.Ess.Views
 		}
 
 		#endregion Break template
+
+        
+        /// <summary>
+        /// LoadFromXaml must run before the lookups. FindByName returns null when the XAML lacks a
+        /// name, so the XAML must declare breaksListView before its ItemTemplate is set.
+        /// </summary>
+        private void __InitComponentRuntime() {
+            global::Xamarin.Forms.Xaml.Extensions.LoadFromXaml(this, typeof(MyScheduleDetailsView));
+            sourceLabel = global::Xamarin.Forms.NameScopeExtensions.FindByName<global::Xamarin.Forms.Label>(this, "sourceLabel");
+            breaksLabel = global::Xamarin.Forms.NameScopeExtensions.FindByName<global::Xamarin.Forms.Label>(this, "breaksLabel");
+            breaksListView = global::Xamarin.Forms.NameScopeExtensions.FindByName<global::Xamarin.Forms.ListView>(this, "breaksListView");
+            breaksListView.ItemTemplate = CreateBreakItemTemplate();
+        }
+        
+        private static global::Xamarin.Forms.DataTemplate CreateBreakItemTemplate() {
+            // The factory runs once per created cell, so each break row gets its own views.
+            return new global::Xamarin.Forms.DataTemplate(() => {
+                var startLayout = new global::Xamarin.Forms.StackLayout();
+                startLayout.SetBinding(global::Xamarin.Forms.BindableObject.BindingContextProperty, ".");
+                var startLabel = new global::Xamarin.Forms.Label();
+                // nameof keeps the path in step with a renamed property; it is resolved against
+                // each row's ObservableBreak.
+                startLabel.SetBinding(global::Xamarin.Forms.Label.TextProperty, nameof(global::Lorvavan.Mobile.Models.Ui.ObservableBreak.StartTime));
+                startLayout.Children.Add(startLabel);
+                
+                var endLayout = new global::Xamarin.Forms.StackLayout();
+                endLayout.SetBinding(global::Xamarin.Forms.BindableObject.BindingContextProperty, ".");
+                var endLabel = new global::Xamarin.Forms.Label();
+                endLabel.SetBinding(global::Xamarin.Forms.Label.TextProperty, nameof(global::Lorvavan.Mobile.Models.Ui.ObservableBreak.EndTime));
+                endLayout.Children.Add(endLabel);
+                
+                var grid = new global::Xamarin.Forms.Grid();
+                // Two star columns share the width equally, so a 300-wide row gives start and end
+                // 150 each.
+                grid.ColumnDefinitions.Add(new global::Xamarin.Forms.ColumnDefinition { Width = global::Xamarin.Forms.GridLength.Star });
+                grid.ColumnDefinitions.Add(new global::Xamarin.Forms.ColumnDefinition { Width = global::Xamarin.Forms.GridLength.Star });
+                grid.Children.Add(startLayout, 0, 0);
+                grid.Children.Add(endLayout, 1, 0);
+                
+                return new global::Xamarin.Forms.ViewCell { View = grid };
+            });
+        }
 	}
 }

@@ -37,8 +37,7 @@ namespace Lorvavan.Mobile.Ess.Views
         // Protected Methods
         protected override void OnAppearing()
         {
-            // The same LoadedCommand runs on appearing and disappearing; either may be absent, so
-            // both are null-checked.
+            // The view model or its command may be absent, so both are null-checked.
             viewModel?.LoadedCommand?.Execute();
 
             FocusEmailEntry();
@@ -46,7 +45,7 @@ namespace Lorvavan.Mobile.Ess.Views
 
         protected override void OnDisappearing()
         {
-            viewModel?.LoadedCommand?.Execute();
+            viewModel?.UnloadedCommand?.Execute();
         }
 
         protected override bool OnBackButtonPressed()

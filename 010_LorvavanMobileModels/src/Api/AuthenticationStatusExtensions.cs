@@ -7,19 +7,12 @@ namespace Lorvavan.Mobile.Models.Api
     /// </summary>
     public static class AuthenticationStatusExtensions
     {
-        public static bool IsSuccessful(this AuthenticationStatus authenticationStatus)
-        {
-            // Success after registration also counts as a successful sign-in.
-            return authenticationStatus == AuthenticationStatus.Success
-                || authenticationStatus == AuthenticationStatus.SuccessAfterRegistration;
-        }
-
         public static bool IsPasswordResetRequired(this AuthenticationStatus authenticationStatus)
         {
             // An expired password and an explicit reset both mean the user must set a new
             // password.
-            return authenticationStatus == AuthenticationStatus.PasswordExpired
-                || authenticationStatus == AuthenticationStatus.ResetPassword;
+            return authenticationStatus == AuthenticationStatus.ExpiredPwd
+                || authenticationStatus == AuthenticationStatus.RequireResetPwd;
         }
     }
 }

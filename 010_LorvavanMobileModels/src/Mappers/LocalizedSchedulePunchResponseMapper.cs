@@ -122,9 +122,9 @@ namespace Lorvavan.Mobile.Models.Mappers
 				case ApiSchedulePunchResponse.OutsideGeofencingRadius:
 					return StringResources.SchedulePunchResponse_Message_OutsideGeofencingRadius;
 
-				// Success has no localized message and returns the literal "NA". Callers must not
+				// NA has no localized message and returns the literal "NA". Callers must not
 				// show it as an error text.
-				case ApiSchedulePunchResponse.Success:
+				case ApiSchedulePunchResponse.NA:
 					return "NA";
 				default:
 					// Any value not listed, including undefined numeric casts, throws rather than

@@ -2,12 +2,13 @@ namespace Lorvavan.Mobile.Models.Ui
 {
     /// <summary>
     /// Result of checking connectivity: no network at all, a network but no API answer, or
-    /// connected.
+    /// connected; Unknown when the cause is not known.
     /// </summary>
     public enum ApiConnectionState
     {
         NoInternetConnection,
         ApiDown,
-        Connected
+        Connected,
+        Unknown
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using Xamarin.Essentials.Interfaces;
 
 namespace Lorvavan.Mobile.Bcl.Xamarin.App {
 

@@ -82,7 +82,7 @@ namespace Lorvavan.Mobile.Bcl.Xamarin.Permissions
 				case PermissionType.Phone: return new Phone();
 				case PermissionType.Photos: return new Photos();
 				case PermissionType.Reminders: return new Reminders();
-				case PermissionType.Sensors: return new Sensors();
+				case PermissionType.Sensors: return new global::Xamarin.Essentials.Permissions.Sensors();
 				case PermissionType.Sms: return new Sms();
 				case PermissionType.Speech: return new Speech();
 				case PermissionType.StorageRead: return new StorageRead();

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Unity;
 using Xamarin.Forms;
 
@@ -31,6 +32,18 @@ namespace Lorvavan.Mobile.Bcl.Xamarin.Mvvm.Ui
 			where T : VisualElement
 		{
 			return this.InitializeView<T>(pageType, null);
+		}
+
+		/// <summary>
+		/// Builds the view through the constructor that takes the parameter, or the parameterless one for null.
+		/// </summary>
+		public T InitializeView<T>(Type pageType, object constructorParameter)
+			where T : VisualElement
+		{
+			if (!ALLOWED_VISUAL_ELEMENT_TYPES.Any(allowedType => allowedType.IsAssignableFrom(pageType)))
+				throw new ArgumentException($"{pageType} is not a page or popup", nameof(pageType));
+
+			return (T)Activator.CreateInstance(pageType, BuildParameters(constructorParameter));
 		}
 	}
 }

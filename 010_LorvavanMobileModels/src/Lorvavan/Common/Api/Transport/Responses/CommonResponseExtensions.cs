@@ -34,7 +34,7 @@ namespace Lorvavan.Common.Api.Transport.Responses
         }
 
         /// <summary>
-        /// This is the fallback used when there is no response to convert. Its Status is Failure,
+        /// This is the fallback used when there is no response to convert. Its Status is Failed,
         /// its payload is default(T), and it carries one generic message.
         /// </summary>
         private static CommonResponse<T> GetDefaultFailureCommonResponse<T>()
@@ -44,7 +44,7 @@ namespace Lorvavan.Common.Api.Transport.Responses
                 Exception = null,
                 Messages = { "Unexpected response from server" },
                 Payload = default(T),
-                Status = ResponseStatus.Failure
+                Status = ResponseStatus.Failed
             };
 
             return newCommonResponse;
@@ -56,7 +56,7 @@ namespace Lorvavan.Common.Api.Transport.Responses
         /// by name without regard to case. Other payloads are cast directly, so a type mismatch
         /// throws InvalidCastException. Exception, Messages and Status are copied over as they are.
         /// </summary>
-        public static CommonResponse<T> ConvertFromObject<T>(CommonResponse<object> objectResponse)
+        public static CommonResponse<T> ConvertFromObject<T>(this CommonResponse<object> objectResponse)
         {
             if (objectResponse == null) return GetDefaultFailureCommonResponse<T>();
 

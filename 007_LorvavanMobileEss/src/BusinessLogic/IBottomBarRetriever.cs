@@ -1,0 +1,9 @@
+using Xamarin.Forms;
+
+namespace Lorvavan.Mobile.Ess.BusinessLogic
+{
+    public interface IBottomBarRetriever
+    {
+        VisualElement GetBottomBar();
+    }
+}

@@ -1,0 +1,7 @@
+namespace Lorvavan.Mobile.Ess.BusinessLogic
+{
+    public interface IInitialAuthenticatedViewNavigator
+    {
+        void NavigateToInitialView();
+    }
+}

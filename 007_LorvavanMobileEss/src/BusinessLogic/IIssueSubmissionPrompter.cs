@@ -1,0 +1,9 @@
+using System.Threading.Tasks;
+
+namespace Lorvavan.Mobile.Ess.BusinessLogic
+{
+    public interface IIssueSubmissionPrompter
+    {
+        Task DisplayIssueSubmissionPromptAsync(IssueSubmissionTrigger issueSubmissionTrigger);
+    }
+}

@@ -1,0 +1,9 @@
+namespace Lorvavan.Mobile.Models.Preferences
+{
+	/// <summary>
+	/// Marker for the models stored through the preferences services.
+	/// </summary>
+	public interface ILorvavanPreferenceModel
+	{
+	}
+}
