@@ -156,7 +156,12 @@ namespace LorvavanServer
             else if (u.MustResetPassword) status = AuthStatus.RequireResetPwd;
             else if (u.PasswordExpired) status = AuthStatus.ExpiredPwd;
             else status = AuthStatus.Success;
-            if (status != AuthStatus.Success) return Fail(AuthReply(status), Regex.Replace(status.ToString(), "(?<=[a-z])([A-Z])", " $1") + ".");
+            if (status != AuthStatus.Success) return Fail(AuthReply(status), status switch
+            {
+                AuthStatus.InvalidUserName => "The login name is not known.", AuthStatus.UserLoginDisabled => "The login is disabled.",
+                AuthStatus.AccountLockedOut => "The account is locked.", AuthStatus.InvalidPassword => "The password is incorrect.",
+                AuthStatus.RequireResetPwd => "The password must be changed.", _ => "The password has expired.",
+            });
 
             u.FailedLogins = 0;
             var client = clientGuid != Guid.Empty ? s.Client(clientGuid) : s.Client(u.Clients.FirstOrDefault());

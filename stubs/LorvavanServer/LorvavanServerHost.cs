@@ -132,7 +132,7 @@ namespace LorvavanServer
 
         public void StartSession(UserAccount user, Guid clientGuid, Guid divisionGuid)
         {
-            EndSession();
+            if (Session != null) s.Sessions.Remove(Session.Id);
             Session = new Session { Id = Guid.NewGuid().ToString("N"), UserGuid = user.UserGuid, ClientGuid = clientGuid, DivisionGuid = divisionGuid, PortalHost = Http.Request.Headers["PortalHost"].ToString() };
             s.Sessions[Session.Id] = Session;
             Http.Response.Cookies.Append(CookieName, Session.Id, new CookieOptions { Path = "/", HttpOnly = true });

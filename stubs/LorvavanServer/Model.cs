@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace LorvavanServer
 {
-    public enum ScheduleState { NotSignedIn = 0, SignedIn = 1, SignedOut = 2, MealStarted = 3, BreakStarted = 4 }
+    public enum ScheduleState { NotSignedIn = 0, SignedIn = 1, SignedOut = 2, MealStarted = 3, BreakStarted = 4, Confirmed = 5, Rejected = 6 }
     public enum OfferStatus { New = 0, Pending = 1, Approved = 2, Declined = 3, Rejected = 4, Closed = 5 }
     public enum AuthStatus { Success = 0, InvalidUserName = 1, InvalidPassword = 2, AccountLockedOut = 3, UserLoginDisabled = 5, RequireResetPwd = 6, ExpiredPwd = 7, UnknownError = 10 }
     public enum PunchStatus
