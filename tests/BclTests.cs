@@ -19,25 +19,24 @@ namespace Lorvavan.Tests
             DeviceStandIn.Folder = Path.Combine(Path.GetTempPath(), "lorvavan-tests-" + Guid.NewGuid().ToString("N"));
 
         [Fact]
-        public async Task AsyncCommandRunsOnlyWhenItCanAndTellsWhenThatChanges()
+        public async Task AsyncCommandRunsOnlyWhenItCanAndItsButtonFollowsRaiseCanExecuteChanged()
         {
             var allowed = false;
             var runs = 0;
-            var changes = 0;
             var command = new AsyncCommand(() => { runs++; return Task.CompletedTask; }, () => allowed);
-            EventHandler onChanged = (s, e) => changes++;
-            command.CanExecuteChanged += onChanged;
+            var button = new Button { Command = command };
 
             await command.ExecuteAsync();
             command.Execute(null);
             Assert.Equal(0, runs);
+            Assert.False(button.IsEnabled);
 
             allowed = true;
+            GC.Collect();
             command.RaiseCanExecuteChanged();
-            Assert.Equal(1, changes);
+            Assert.True(button.IsEnabled);
             await command.ExecuteAsync();
             Assert.Equal(1, runs);
-            GC.KeepAlive(onChanged);
         }
 
         [Fact]

@@ -9,11 +9,12 @@
 //   PhoneDialog: Kind, Title, Message, OkText, CancelText, DestructiveText, Options (action sheet),
 //                Placeholder, InputType, MinimumDate, MaximumDate, SelectedDate, SelectedTime,
 //                Use24HourClock
-//   PhoneDialog.Answer(text)     Alert: closes it (any text). Confirm: true when text is OkText, else
-//                                false. ActionSheet: chooses the option (or the cancel/destructive
+//   PhoneDialog.Answer(text)     Alert: closes it (any text). Confirm: true for OkText, false for
+//                                CancelText. ActionSheet: chooses the option (or the cancel/destructive
 //                                button) with that text. Prompt: types text and presses OK.
 //                                DatePrompt / TimePrompt: picks the date / time given as text and
-//                                presses OK.
+//                                presses OK. A text that is no button or option of the dialog
+//                                throws ArgumentException and leaves the dialog open.
 //   PhoneDialog.Cancel()         the back button: Alert closes, Confirm gives false, ActionSheet gives
 //                                CancelText, prompts give Ok == false.
 //   UserDialogs.LoadingTitles    titles of the loading indicators shown now (IsLoadingVisible)
@@ -240,9 +241,12 @@ namespace Acr.UserDialogs
         public async Task<bool> ConfirmAsync(string message, string title = null, string okText = null, string cancelText = null, CancellationToken? cancelToken = null)
         {
             okText ??= "Ok";
-            var dialog = new PhoneDialog(DialogKind.Confirm, text => text == okText, () => false)
+            cancelText ??= "Cancel";
+            var dialog = new PhoneDialog(DialogKind.Confirm,
+                text => text == okText || (text == cancelText ? false : throw new ArgumentException($"No button '{text}'.")),
+                () => false)
             {
-                Title = title, Message = message, OkText = okText, CancelText = cancelText ?? "Cancel"
+                Title = title, Message = message, OkText = okText, CancelText = cancelText
             };
             return (bool)await UserDialogs.Show(dialog);
         }
@@ -302,9 +306,9 @@ namespace Acr.UserDialogs
         public IDisposable Toast(string title, TimeSpan? dismissTimer = null)
         {
             UserDialogs.AddToast(title);
-            return new ProgressDialogNone();
+            return new ShownToast();
         }
 
-        private sealed class ProgressDialogNone : IDisposable { public void Dispose() { } }
+        private sealed class ShownToast : IDisposable { public void Dispose() { } }
     }
 }

@@ -32,6 +32,12 @@ namespace Microsoft.AppCenter.Crashes
 
     public static class Crashes
     {
+        /// <summary>Like the SDK, Crashes catches the app's unhandled exceptions.</summary>
+        static Crashes()
+        {
+            AppDomain.CurrentDomain.UnhandledException += (sender, e) => { if (e.ExceptionObject is Exception ex) ReportCrash(ex); };
+        }
+
         /// <summary>Asked for the attachments of a crash report.</summary>
         public static GetErrorAttachmentsCallback GetErrorAttachments;
 
@@ -49,7 +55,7 @@ namespace Microsoft.AppCenter.Crashes
         }
 
         /// <summary>The app crashed: the report is recorded with the attachments the app supplies for it.</summary>
-        public static void ReportCrash(Exception exception)
+        static void ReportCrash(Exception exception)
         {
             var report = new ErrorReport(exception);
             var attachments = GetErrorAttachments?.Invoke(report)?.ToArray() ?? new ErrorAttachmentLog[0];

@@ -86,7 +86,7 @@ namespace Lorvavan.Mobile.Bcl.Xamarin.PlatformServices
             string path,
             string contentType)
         {
-            var fileAttachment = new FileAttachment(path, contentType);
+            var fileAttachment = new FileAttachment(contentType, path);
 
             AddAttachment(fileAttachment);
         }

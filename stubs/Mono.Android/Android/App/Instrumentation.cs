@@ -15,6 +15,12 @@ namespace Android.App
         /// <summary>The package of the app the system runs.</summary>
         public string PackageName { get; set; }
 
+        /// <summary>The device's /data folder (app-private storage lives under data/&lt;package&gt;).</summary>
+        public string DataDirectory { get; set; }
+
+        /// <summary>The device's shared storage folder (/sdcard).</summary>
+        public string ExternalStorageDirectory { get; set; }
+
         /// <summary>Activity.StartActivity lands here.</summary>
         public virtual void ExecStartActivity(Context who, Intent intent) =>
             throw new ActivityNotFoundException("No activity found to handle " + intent);
@@ -39,10 +45,5 @@ namespace Android.App
         public void CallActivityOnStop(Activity activity) => activity.PerformStop();
         public void CallActivityOnDestroy(Activity activity) => activity.PerformDestroy();
         public void CallActivityOnNewIntent(Activity activity, Intent intent) => activity.PerformNewIntent(intent);
-    }
-
-    public class ActivityNotFoundException : Exception
-    {
-        public ActivityNotFoundException(string message) : base(message) { }
     }
 }

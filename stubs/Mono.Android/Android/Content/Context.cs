@@ -1,5 +1,5 @@
 // Stand-in for Android.Content.Context (Mono.Android): the app's package, its private and external files
-// folders (under the stand-in device's storage, see Android.OS.Environment) and its system services.
+// folders (in the device's storage folders, which the system - Instrumentation - knows) and its system services.
 using System.IO;
 using Android.App;
 using Android.Views.InputMethods;
@@ -17,12 +17,12 @@ namespace Android.Content
         public Context ApplicationContext => Application.Context;
 
         /// <summary>The app's private files folder: /data/data/&lt;package&gt;/files on the device's storage.</summary>
-        public Java.IO.File FilesDir => MakeDir(Path.Combine(Android.OS.Environment.DataDirectory.AbsolutePath, "data", PackageName, "files"));
+        public Java.IO.File FilesDir => MakeDir(Path.Combine(Instrumentation.Current.DataDirectory, "data", PackageName, "files"));
 
         /// <summary>The app's folder on external storage: Android/data/&lt;package&gt;/files[/type].</summary>
         public Java.IO.File GetExternalFilesDir(string type)
         {
-            string path = Path.Combine(Android.OS.Environment.ExternalStorageDirectory.AbsolutePath, "Android", "data", PackageName, "files");
+            string path = Path.Combine(Instrumentation.Current.ExternalStorageDirectory, "Android", "data", PackageName, "files");
             return MakeDir(type == null ? path : Path.Combine(path, type));
         }
 

@@ -69,3 +69,12 @@ namespace Android.Content
         public string ClassName { get; }
     }
 }
+
+namespace Android.Content
+{
+    /// <summary>No activity takes the intent.</summary>
+    public class ActivityNotFoundException : System.Exception
+    {
+        public ActivityNotFoundException(string message) : base(message) { }
+    }
+}

@@ -66,8 +66,13 @@ namespace Lorvavan.Mobile.Bcl.Xamarin.Mvvm.Dialog
             if (!viewModelToViewDictionary.TryGetValue(popupKey, out var popupType))
                 throw new ArgumentException($"No popup is registered under the key {popupKey}.", nameof(popupKey));
 
-            var popup = viewInstantiator.InitializeView<Popup>(popupType, popupParameter);
-            Application.Current.MainPage.Navigation.ShowPopup(popup);
+            // Callers may be on another thread (the shake detector's); views are made and shown on
+            // the UI thread.
+            Device.BeginInvokeOnMainThread(() =>
+            {
+                var popup = viewInstantiator.InitializeView<Popup>(popupType, popupParameter);
+                Application.Current.MainPage.Navigation.ShowPopup(popup);
+            });
         }
 
         public void ShowToast(string text) => Dialogs.Toast(text);

@@ -1,0 +1,103 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using AndroidHost;
+using Lorvavan.Mobile.Bcl.Ioc;
+using Lorvavan.Mobile.Ess.Android;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
+using Xunit;
+
+namespace Lorvavan.Tests
+{
+    /// <summary>
+    /// Test helper: the stand-in phone (stubs/AndroidHost) with the app launched as Android does, on the UI thread.
+    /// Screen reads what it shows; WaitFor polls it; Tap/Type act on it as a user does (key: number, text or automation id).
+    /// </summary>
+    public sealed class Phone : IDisposable
+    {
+        readonly MainThreadQueue ui = Forms.InitWithDedicatedUiThread();
+
+        public AndroidSystem System { get; private set; }
+
+        public Phone(IDictionary<string, string> preferences)
+        {
+            string data = Path.Combine(Path.GetTempPath(), "lorvavan-phone-" + Guid.NewGuid().ToString("N"));
+            ui.Invoke(() =>
+            {
+                IocAdapter.ResetIocContainer(); // a new app process: nothing registered yet
+                System = new AndroidSystem(typeof(MainActivity).Assembly, "com.lorvavan.mobile.ess");
+                System.Boot(data, preferences);
+                System.Launch();
+            });
+        }
+
+        public ScreenShot Screen => ui.Invoke(() => { System.RunPending(); return AndroidHost.Screen.Capture(System); });
+
+        public ScreenShot WaitFor(Func<ScreenShot, bool> condition, int seconds = 15)
+        {
+            DateTime end = DateTime.UtcNow.AddSeconds(seconds);
+            ScreenShot shot;
+            while (!condition(shot = Screen))
+            {
+                if (DateTime.UtcNow > end)
+                    throw new TimeoutException("The screen never showed what was waited for; it shows:\n" + shot.Text);
+                Thread.Sleep(50);
+            }
+            return shot;
+        }
+
+        public void Tap(string key) => ui.Invoke(() => Commands.Tap(AndroidHost.Screen.Capture(System), key));
+
+        public void Type(string key, string text) => ui.Invoke(() => Commands.Type(AndroidHost.Screen.Capture(System), key, text));
+
+        public void Do(Action<AndroidSystem> action) => ui.Invoke(() => action(System));
+
+        /// <summary>The user leaves and closes the app: every activity pauses, stops and is destroyed.</summary>
+        public void Dispose() => ui.Invoke(() =>
+        {
+            System.Pause();
+            foreach (var activity in System.Task.Reverse().ToList())
+                activity.Finish();
+            System.RunPending();
+            Application.ClearCurrent();
+        });
+    }
+
+    public class HostTests
+    {
+        [Fact]
+        public void StartWithApiDownShowsErrorPageAndRetryRunsTheStartDecisionAgain()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop(); // nothing listens there now
+
+            using var phone = new Phone(new Dictionary<string, string> { ["Hostname"] = "http://127.0.0.1:" + port });
+            ScreenShot shot = phone.WaitFor(s => s.Page?.GetType().Name == "ErrorView");
+            Assert.IsType<MainActivity>(Assert.Single(phone.System.Task)); // the splash started MainActivity and went
+            Assert.NotNull(shot.Find("RetryButton"));
+
+            // Now something answers on that port (and hangs up): Retry must ask the server again.
+            var server = new TcpListener(IPAddress.Loopback, port);
+            server.Start();
+            try
+            {
+                var accepted = server.AcceptTcpClientAsync();
+                phone.Tap("RetryButton");
+                Assert.True(accepted.Wait(TimeSpan.FromSeconds(15)), "Retry made no request to the server");
+                accepted.Result.Close();
+                phone.WaitFor(s => s.Page?.GetType().Name == "ErrorView" && s.Find("RetryButton") != null);
+            }
+            finally
+            {
+                server.Stop();
+            }
+        }
+    }
+}
