@@ -86,18 +86,13 @@ namespace Lorvavan.Tests
             // Now something answers on that port (and hangs up): Retry must ask the server again.
             var server = new TcpListener(IPAddress.Loopback, port);
             server.Start();
-            try
-            {
-                var accepted = server.AcceptTcpClientAsync();
-                phone.Tap("RetryButton");
-                Assert.True(accepted.Wait(TimeSpan.FromSeconds(15)), "Retry made no request to the server");
-                accepted.Result.Close();
-                phone.WaitFor(s => s.Page?.GetType().Name == "ErrorView" && s.Find("RetryButton") != null);
-            }
-            finally
-            {
-                server.Stop();
-            }
+            var accepted = server.AcceptTcpClientAsync();
+            phone.Tap("RetryButton");
+            bool asked = accepted.Wait(TimeSpan.FromSeconds(15));
+            server.Stop();
+            Assert.True(asked, "Retry made no request to the server");
+            accepted.Result.Close();
+            phone.WaitFor(s => s.Page?.GetType().Name == "ErrorView" && s.Find("RetryButton") != null);
         }
     }
 }
