@@ -57,7 +57,7 @@ namespace Lorvavan.Tests
 
         public void Do(Action<AndroidSystem> action) => ui.Invoke(() => action(System));
 
-        /// <summary>The user leaves and closes the app: every activity pauses, stops and is destroyed.</summary>
+        /// <summary>The user leaves and closes the app: every activity pauses, stops and is destroyed; the app's registrations go.</summary>
         public void Dispose() => ui.Invoke(() =>
         {
             System.Pause();
@@ -65,6 +65,7 @@ namespace Lorvavan.Tests
                 activity.Finish();
             System.RunPending();
             Application.ClearCurrent();
+            IocAdapter.ResetIocContainer();
         });
     }
 
@@ -92,7 +93,7 @@ namespace Lorvavan.Tests
             server.Stop();
             Assert.True(asked, "Retry made no request to the server");
             accepted.Result.Close();
-            phone.WaitFor(s => s.Page?.GetType().Name == "ErrorView" && s.Find("RetryButton") != null);
+            phone.WaitFor(s => s.Page?.GetType().Name == "ErrorView" && s.Page != shot.Page); // the decision's new error page
         }
     }
 }
