@@ -46,8 +46,11 @@ namespace AndroidHost
                         string p = args[++i];
                         preferences[p.Substring(0, p.IndexOf('='))] = p.Substring(p.IndexOf('=') + 1);
                         break;
+                    case "--deny-permissions":
+                        Xamarin.Essentials.DeviceStandIn.DeniesPermissionRequests = true;
+                        break;
                     default:
-                        Console.Error.WriteLine("usage: AndroidHost [--data <folder>] [--preference <Key>=<value>]...");
+                        Console.Error.WriteLine("usage: AndroidHost [--data <folder>] [--preference <Key>=<value>]... [--deny-permissions]");
                         return 2;
                 }
             }

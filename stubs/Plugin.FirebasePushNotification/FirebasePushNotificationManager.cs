@@ -35,6 +35,8 @@ namespace Plugin.FirebasePushNotification
                 throw new ArgumentNullException(nameof(context));
             if (createDefaultNotificationChannel && (int)Build.VERSION.SdkInt >= 26)
                 NotificationChannels[DefaultNotificationChannelId] = DefaultNotificationChannelName;
+            if (autoRegistration && (resetToken || CrossFirebasePushNotification.Current.Token == null))
+                CrossFirebasePushNotification.Manager.RaiseTokenRefresh(Guid.NewGuid().ToString("N")); // registered: the service issues a token
             IsInitialized = true;
         }
 

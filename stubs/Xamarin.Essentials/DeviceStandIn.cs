@@ -22,6 +22,9 @@ namespace Xamarin.Essentials
         /// <summary>Permissions granted to the app, by the names of the Permissions classes (e.g. "Camera").</summary>
         public static HashSet<string> GrantedPermissions { get; } = new HashSet<string>();
 
+        /// <summary>The user answers the app's permission requests with Deny (nothing more is granted).</summary>
+        public static bool DeniesPermissionRequests { get; set; }
+
         public static NetworkAccess NetworkAccess { get; set; } = NetworkAccess.Internet;
 
         public static bool HasAccelerometer { get; set; } = true;

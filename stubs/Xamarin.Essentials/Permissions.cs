@@ -17,9 +17,14 @@ namespace Xamarin.Essentials
                     return Task.FromResult(DeviceStandIn.GrantedPermissions.Contains(Name) ? PermissionStatus.Granted : PermissionStatus.Denied);
             }
 
-            /// <summary>The user grants what the app asks for.</summary>
+            /// <summary>The user grants what the app asks for (or denies it, DeviceStandIn.DeniesPermissionRequests).</summary>
             public Task<PermissionStatus> RequestAsync()
             {
+                if (DeviceStandIn.DeniesPermissionRequests)
+                {
+                    DeviceStandIn.Record($"permission {Name} denied");
+                    return CheckStatusAsync();
+                }
                 bool added;
                 lock (DeviceStandIn.GrantedPermissions) added = DeviceStandIn.GrantedPermissions.Add(Name);
                 if (added) DeviceStandIn.Record($"permission {Name} granted");
