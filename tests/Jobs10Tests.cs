@@ -47,7 +47,7 @@ namespace Lorvavan.Tests
                 if (s.HasDialog)
                     return s.Find(option)?.Kind == TargetKind.DialogButton;
                 var tiles = s.Targets.Where(t => t.Kind == TargetKind.Tile).ToList();
-                if (!s.Text.Contains("(loading") && tiles.Count > 0)
+                if (s.Page?.GetType().Name == "ProfileSettingsView" && !s.Text.Contains("(loading") && tiles.Count > 0)
                     phone.Tap((division ? tiles.Last() : tiles[0]).Number.ToString());
                 return false;
             });
@@ -61,9 +61,11 @@ namespace Lorvavan.Tests
         public static ScreenShot Activate(Phone phone, ServerFixture server, string login, string division = null)
         {
             string client;
+            int clients;
             lock (server.State)
             {
                 var user = server.State.UserByLogin(login);
+                clients = user.Clients.Count;
                 var d = server.State.Clients.SelectMany(c => c.Divisions)
                     .First(x => division == null ? user.Employments.Any(e => e.DivisionGuid == x.GlobalIdentification) : x.DivisionName == division);
                 division = d.DivisionName;
@@ -73,18 +75,26 @@ namespace Lorvavan.Tests
             phone.WaitForPage("ActivationStepsView");
             phone.Tap(StringResources.Generic_Start);
             CreatePin(phone, "1234");
-            var shot = phone.WaitFor(s => s.Page?.GetType().Name is "PermissionRequestsView" or "ProfileSettingsView");
-            if (shot.Page.GetType().Name == "PermissionRequestsView")
+            bool granted;
+            lock (DeviceStandIn.GrantedPermissions) granted = DeviceStandIn.GrantedPermissions.Contains("StorageWrite");
+            if (!granted) // else the permissions page goes on by itself
+            {
+                phone.WaitForPage("PermissionRequestsView");
                 phone.Tap(StringResources.PermissionRequestsView_PromptLabel);
-            shot = phone.WaitForPage("ProfileSettingsView");
-            if (shot.Targets.First(t => t.Kind == TargetKind.Tile).Label != client)
+            }
+            if (clients > 1)
                 Pick(phone, false, client);
+            else // chosen by itself
+                phone.WaitFor(s => s.Page?.GetType().Name == "ProfileSettingsView" && s.Find(client)?.Kind == TargetKind.Tile);
             Pick(phone, true, division);
-            phone.WaitFor(s => s.Find(StringResources.Generic_Continue)?.Element is Xamarin.Forms.VisualElement { IsEnabled: true });
+            phone.WaitFor(s => s.Page?.GetType().Name == "ProfileSettingsView"
+                && s.Find(StringResources.Generic_Continue)?.Element is Xamarin.Forms.VisualElement { IsEnabled: true });
             phone.Tap(StringResources.Generic_Continue);
             phone.WaitForPage("ActivationSuccessView");
             phone.Tap(StringResources.ActivationSuccessView_ContinueButtonText);
-            return phone.WaitForPage("HomeView");
+            // Home has loaded its tiles (or told why not): no call of the app is left running
+            return phone.WaitFor(s => s.Page?.GetType().Name == "HomeView" && !s.Text.Contains("(loading")
+                && (s.HasDialog || s.Targets.Count(t => t.Kind == TargetKind.Tile) > 1));
         }
     }
 
@@ -134,6 +144,7 @@ namespace Lorvavan.Tests
         public void U2_ConfirmedPinGetsATokenFromTheServerThatTheAppKeeps()
         {
             using var server = new ServerFixture();
+            lock (DeviceStandIn.GrantedPermissions) DeviceStandIn.GrantedPermissions.Clear(); // a fresh install
             using var phone = Jobs10Steps.NewPhone(server);
             Jobs10Steps.SignIn(phone, Seeded.Employee);
             phone.WaitForPage("ActivationStepsView");
@@ -141,7 +152,7 @@ namespace Lorvavan.Tests
 
             Jobs10Steps.CreatePin(phone, "2468");
 
-            phone.WaitFor(s => s.Page?.GetType().Name is "PermissionRequestsView" or "ProfileSettingsView");
+            phone.WaitForPage("PermissionRequestsView");
             var token = Assert.Single(server.State.Tokens);
             Assert.Equal(Seeded.EmployeeUserGuid, token.UserGuid);
             Assert.Equal(token.AuthenticationTokenGlobalId.ToString(), SecureStorage.GetAsync("Token").Result);
@@ -152,6 +163,7 @@ namespace Lorvavan.Tests
         public void U2_BadPinIsClearedDifferentPinsStartOverAndSkipGoesOnWithoutToken()
         {
             using var server = new ServerFixture();
+            lock (DeviceStandIn.GrantedPermissions) DeviceStandIn.GrantedPermissions.Clear(); // a fresh install
             using var phone = Jobs10Steps.NewPhone(server);
             Jobs10Steps.SignIn(phone, Seeded.Employee);
             phone.WaitForPage("ActivationStepsView");
@@ -173,7 +185,7 @@ namespace Lorvavan.Tests
             phone.Tap(StringResources.CreateTokenView_SkipButtonText);
             phone.WaitForDialog(StringResources.CreateTokenView_SkipGeneratingPromptMessage);
             phone.Tap(StringResources.Generic_Yes);
-            phone.WaitFor(s => s.Page?.GetType().Name is "PermissionRequestsView" or "ProfileSettingsView");
+            phone.WaitForPage("PermissionRequestsView");
             Assert.Empty(server.State.Tokens);
             Assert.Null(SecureStorage.GetAsync("Token").Result);
         }
@@ -195,7 +207,7 @@ namespace Lorvavan.Tests
 
                 phone.Tap(StringResources.PermissionRequestsView_PromptLabel);
 
-                phone.WaitForPage("ProfileSettingsView");
+                Jobs10Steps.Pick(phone, true, "North Clinic"); // the profile settings work on
                 Assert.DoesNotContain("StorageWrite", DeviceStandIn.GrantedPermissions);
             }
             finally
@@ -235,14 +247,14 @@ namespace Lorvavan.Tests
         public void U4_SaveWaitsForAllThreeChoicesAndACancelledPickerKeepsTheChoice()
         {
             using var server = new ServerFixture();
+            lock (DeviceStandIn.GrantedPermissions) DeviceStandIn.GrantedPermissions.Clear(); // a fresh install
             using var phone = Jobs10Steps.NewPhone(server);
             Jobs10Steps.SignIn(phone, Seeded.Employee);
             phone.WaitForPage("ActivationStepsView");
             phone.Tap(StringResources.Generic_Start);
             Jobs10Steps.CreatePin(phone, "1234");
-            phone.WaitFor(s => s.Page?.GetType().Name is "PermissionRequestsView" or "ProfileSettingsView");
-            if (phone.Screen.Page.GetType().Name == "PermissionRequestsView")
-                phone.Tap(StringResources.PermissionRequestsView_PromptLabel);
+            phone.WaitForPage("PermissionRequestsView");
+            phone.Tap(StringResources.PermissionRequestsView_PromptLabel);
             phone.WaitFor(s => s.Page?.GetType().Name == "ProfileSettingsView" && s.Find("Northwind Care") != null && !s.Text.Contains("(loading"));
 
             Assert.Throws<InvalidOperationException>(() => phone.Tap(StringResources.Generic_Continue)); // no division yet
