@@ -50,11 +50,31 @@ namespace AndroidHost
             dataFolder = Path.GetFullPath(dataFolder);
             DataDirectory = Path.Combine(dataFolder, "data");
             ExternalStorageDirectory = Path.Combine(dataFolder, "sdcard");
+            MountSharedStorage();
+            DeviceStandIn.PermissionGranted = _ => MountSharedStorage();
             DeviceStandIn.Folder = Path.Combine(dataFolder, "data", "data", PackageName, "shared_prefs");
             DeviceStandIn.PackageName = PackageName;
             foreach (KeyValuePair<string, string> p in preferences)
                 Preferences.Set(p.Key, p.Value);
             Current = this;
+        }
+
+        /// <summary>
+        /// The shared storage (/sdcard, kept in "storage") as the app sees it: as Android mounts a view of it per app,
+        /// it leads to the storage only while the app holds the storage permission; without it nothing can be written there.
+        /// </summary>
+        void MountSharedStorage()
+        {
+            string device = Path.GetDirectoryName(ExternalStorageDirectory), storage = Path.Combine(device, "storage");
+            var view = new FileInfo(ExternalStorageDirectory);
+            if (Directory.Exists(ExternalStorageDirectory) && view.LinkTarget == null && !Directory.Exists(storage))
+                Directory.Move(ExternalStorageDirectory, storage); // a device folder from before the views
+            Directory.CreateDirectory(storage);
+            if (view.LinkTarget != null)
+                view.Delete();
+            bool writable;
+            lock (DeviceStandIn.GrantedPermissions) writable = DeviceStandIn.GrantedPermissions.Contains(nameof(Permissions.StorageWrite));
+            Directory.CreateSymbolicLink(ExternalStorageDirectory, writable ? storage : Path.Combine(device, "no-storage-permission"));
         }
 
         /// <summary>The user taps the app's icon: the launcher activity starts, or the task comes back.</summary>

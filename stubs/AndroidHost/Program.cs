@@ -22,6 +22,7 @@ namespace AndroidHost
   type N <text>     type into an entry (or pick an option, a date yyyy-MM-dd, a time HH:mm, answer a prompt)
   enter N           press the keyboard's Done on an entry
   tap N             tap a button, list item, tile, link, tab, toolbar item, switch or dialog button
+  scroll N          scroll the list holding item N to its end
   back              the Back key (closes an open dialog first)
   pause | resume    leave the app (home) | return to it
   launch            tap the app's icon
@@ -42,12 +43,15 @@ namespace AndroidHost
                     case "--data" when i + 1 < args.Length:
                         data = args[++i];
                         break;
+                    case "--refuse" when i + 1 < args.Length:
+                        Xamarin.Essentials.DeviceStandIn.RefusedPermissions.Add(args[++i]);
+                        break;
                     case "--preference" when i + 1 < args.Length && args[i + 1].Contains('='):
                         string p = args[++i];
                         preferences[p.Substring(0, p.IndexOf('='))] = p.Substring(p.IndexOf('=') + 1);
                         break;
                     default:
-                        Console.Error.WriteLine("usage: AndroidHost [--data <folder>] [--preference <Key>=<value>]...");
+                        Console.Error.WriteLine("usage: AndroidHost [--data <folder>] [--preference <Key>=<value>]... [--refuse <Permission>]...");
                         return 2;
                 }
             }
@@ -150,6 +154,9 @@ namespace AndroidHost
                     case "tap" when words.Length >= 2:
                         Commands.Tap(shot, rest(1));
                         return true;
+                    case "scroll" when words.Length >= 2:
+                        Commands.Scroll(shot, rest(1));
+                        return true;
                     case "back":
                         Commands.Back(system);
                         return true;
@@ -212,6 +219,18 @@ namespace AndroidHost
                 return;
             }
             t.Act(null);
+        }
+
+        /// <summary>The user scrolls the list holding the item to its end: past its RemainingItemsThreshold, as the renderer tells it.</summary>
+        public static void Scroll(ScreenShot shot, string key)
+        {
+            Element e = Find(shot, key).Element;
+            while (e != null && !(e is ItemsView))
+                e = e.Parent;
+            if (!(e is ItemsView list))
+                throw new InvalidOperationException($"\"{key}\" is not in a list that scrolls");
+            if (list.RemainingItemsThreshold >= 0)
+                list.SendRemainingItemsThresholdReached();
         }
 
         /// <summary>Back: an open dialog (or light-dismiss popup) takes it first, otherwise the activity on top.</summary>

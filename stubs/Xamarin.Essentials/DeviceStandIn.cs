@@ -22,6 +22,12 @@ namespace Xamarin.Essentials
         /// <summary>Permissions granted to the app, by the names of the Permissions classes (e.g. "Camera").</summary>
         public static HashSet<string> GrantedPermissions { get; } = new HashSet<string>();
 
+        /// <summary>Permissions the user refuses when the app asks for them (the system dialog's "Deny").</summary>
+        public static HashSet<string> RefusedPermissions { get; } = new HashSet<string>();
+
+        /// <summary>Told the name of each permission the user grants (the system remounts shared storage for it).</summary>
+        public static Action<string> PermissionGranted { get; set; }
+
         public static NetworkAccess NetworkAccess { get; set; } = NetworkAccess.Internet;
 
         public static bool HasAccelerometer { get; set; } = true;

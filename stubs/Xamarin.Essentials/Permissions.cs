@@ -17,13 +17,17 @@ namespace Xamarin.Essentials
                     return Task.FromResult(DeviceStandIn.GrantedPermissions.Contains(Name) ? PermissionStatus.Granted : PermissionStatus.Denied);
             }
 
-            /// <summary>The user grants what the app asks for.</summary>
+            /// <summary>The user grants what the app asks for, unless set to refuse it (DeviceStandIn.RefusedPermissions).</summary>
             public Task<PermissionStatus> RequestAsync()
             {
-                bool added;
-                lock (DeviceStandIn.GrantedPermissions) added = DeviceStandIn.GrantedPermissions.Add(Name);
+                bool refused, added = false;
+                lock (DeviceStandIn.GrantedPermissions)
+                    if (!(refused = DeviceStandIn.RefusedPermissions.Contains(Name)))
+                        added = DeviceStandIn.GrantedPermissions.Add(Name);
+                if (refused) DeviceStandIn.Record($"permission {Name} refused");
                 if (added) DeviceStandIn.Record($"permission {Name} granted");
-                return Task.FromResult(PermissionStatus.Granted);
+                if (added) DeviceStandIn.PermissionGranted?.Invoke(Name);
+                return Task.FromResult(refused ? PermissionStatus.Denied : PermissionStatus.Granted);
             }
         }
 

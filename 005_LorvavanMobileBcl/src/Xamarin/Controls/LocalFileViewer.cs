@@ -11,10 +11,11 @@ namespace Lorvavan.Mobile.Bcl.Xamarin.Controls
             .SetDeclaringType(typeof(LocalFileViewer))
             .SetDefaultValue(null)
             .SetDefaultBindingMode(BindingMode.TwoWay)
+            .SetPropertyChangedDelegate((viewer, oldValue, newValue) => ((LocalFileViewer)viewer).Source = (string)newValue)
             .Create();
 
         /// <summary>
-        /// A separate string property that binds two-way by default. This class does not copy it to
+        /// A separate string property that binds two-way by default; each new value is shown as the
         /// WebView.Source.
         /// </summary>
         public string Uri
