@@ -195,7 +195,7 @@ namespace Lorvavan.Tests
         {
             using var server = new ServerFixture();
             lock (DeviceStandIn.GrantedPermissions) DeviceStandIn.GrantedPermissions.Clear(); // a fresh install
-            DeviceStandIn.DeniesPermissionRequests = true;
+            DeviceStandIn.RefusedPermissions.Add("StorageWrite");
             try
             {
                 using var phone = Jobs10Steps.NewPhone(server);
@@ -212,7 +212,7 @@ namespace Lorvavan.Tests
             }
             finally
             {
-                DeviceStandIn.DeniesPermissionRequests = false;
+                DeviceStandIn.RefusedPermissions.Clear();
             }
         }
 
