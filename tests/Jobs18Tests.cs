@@ -1,0 +1,150 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using AndroidHost;
+using LorvavanServer;
+using Xamarin.Essentials;
+using Xunit;
+using ApiShiftOffer = Lorvavan.Common.Mobile.Models.Api.ShiftOffer;
+
+namespace Lorvavan.Tests
+{
+    /// <summary>Issue 18 helpers: a device activated through the screens up to Home; finding an offer's row.</summary>
+    static class Jobs18Steps
+    {
+        public static Phone ActivatedAtHome(ServerFixture server, string user)
+        {
+            var phone = new Phone(new Dictionary<string, string> { ["Hostname"] = server.BaseUrl });
+            phone.WaitFor(s => s.Find("Sign in") != null);
+            phone.Type("Username", user);
+            phone.Type("Password", Seeded.Password);
+            phone.Tap("Sign in");
+            phone.WaitFor(s => s.Find("Start") != null);
+            phone.Tap("Start");
+            phone.WaitFor(s => s.Find("Skip") != null);
+            phone.Tap("Skip");
+            phone.WaitFor(s => s.HasDialog);
+            phone.Tap("Yes");
+            if (phone.WaitFor(s => s.Find("Grant permissions") != null || s.Find("Tap to select") != null).Find("Grant permissions") != null)
+                phone.Tap("Grant permissions"); // asked only while the phone has not granted them yet (earlier tests may have)
+            phone.WaitFor(s => s.Find("Tap to select") != null);
+            while (Still(phone).Find("Tap to select") != null) // the client (when not chosen for the user), then the division
+            {
+                phone.Tap("Tap to select");
+                var dialog = phone.WaitFor(s => s.HasDialog);
+                phone.Tap(dialog.Targets.Any(t => t.Label == "Northwind Care") ? "Northwind Care" : "North Clinic");
+            }
+            phone.Tap("Continue");
+            phone.WaitFor(s => s.Page?.GetType().Name == "ActivationSuccessView");
+            phone.Tap("Continue");
+            phone.WaitFor(s => s.Page?.GetType().Name == "HomeView");
+            Still(phone);
+            return phone;
+        }
+
+        /// <summary>Waits until the screen has stayed the same for 0.4 s, as the console host does before a command.</summary>
+        public static ScreenShot Still(Phone phone)
+        {
+            string last = null;
+            DateTime since = DateTime.UtcNow;
+            return phone.WaitFor(s =>
+            {
+                if (s.Text != last) { last = s.Text; since = DateTime.UtcNow; }
+                return DateTime.UtcNow - since > TimeSpan.FromMilliseconds(400);
+            });
+        }
+
+        /// <summary>The number of the offer's list row (or of its message icon, "Image").</summary>
+        public static string Row(ScreenShot shot, Guid offer, string label = null) => shot.Targets.First(t => t.Kind == TargetKind.Tile
+            && (label == null || t.Label == label) && (t.Element.BindingContext as ApiShiftOffer)?.GlobalIdentification == offer).Number.ToString();
+
+        public static ShiftOffer Held(ServerFixture server, Guid offer)
+        {
+            lock (server.State) return server.State.ShiftOffers.Single(o => o.GlobalIdentification == offer);
+        }
+    }
+
+    public class Jobs18Tests
+    {
+        [Fact]
+        public void EmployeeReadsOpensMapsAndAcceptsAShiftOffer()
+        {
+            using var server = new ServerFixture();
+            using var phone = Jobs18Steps.ActivatedAtHome(server, Seeded.Employee);
+            phone.Tap("My shift offers");
+            phone.WaitFor(s => s.Page?.GetType().Name == "MyShiftOffersIndexView" && s.Text.Contains("| New"));
+            var list = Jobs18Steps.Still(phone);
+
+            phone.Tap(Jobs18Steps.Row(list, Seeded.NewOffer, "Image"));
+            Assert.Contains("Cover for a colleague on the early shift.", phone.WaitFor(s => s.HasDialog).Text);
+            phone.Tap("OK");
+
+            phone.Tap(Jobs18Steps.Row(Jobs18Steps.Still(phone), Seeded.NewOffer));
+            phone.WaitFor(s => s.Page?.GetType().Name == "MyShiftOfferDetailsView" && s.Find("Accept") != null);
+            phone.WaitFor(_ => Jobs18Steps.Held(server, Seeded.NewOffer).ReadByEmployee); // marked read once loaded
+
+            phone.Tap("Map");
+            phone.WaitFor(_ => DeviceStandIn.Requests.Contains("map opened at 120 Harbour Street, Springfield, IL 62701"));
+
+            phone.Tap("Accept");
+            var details = phone.WaitFor(s => s.Find("Accept") == null && s.Text.Contains("Pending"));
+            Assert.Null(details.Find("Decline"));
+            var held = Jobs18Steps.Held(server, Seeded.NewOffer);
+            Assert.Equal(OfferStatus.Pending, held.Status);
+            Assert.NotNull(held.EmployeeResponseDate);
+
+            phone.Do(system => system.Back());
+            phone.WaitFor(s => s.Page?.GetType().Name == "MyShiftOffersIndexView");
+            list = Jobs18Steps.Still(phone);
+            Assert.EndsWith("| Pending", list.Targets.First(t => t.Number.ToString() == Jobs18Steps.Row(list, Seeded.NewOffer)).Label);
+        }
+
+        [Fact]
+        public void AnOfferAlreadyAnsweredShowsNoAcceptOrDecline()
+        {
+            using var server = new ServerFixture();
+            using var phone = Jobs18Steps.ActivatedAtHome(server, Seeded.Employee);
+            phone.Tap("My shift offers");
+            phone.WaitFor(s => s.Text.Contains("| Pending"));
+            phone.Tap(Jobs18Steps.Row(Jobs18Steps.Still(phone), Seeded.AcceptedOffer));
+            phone.WaitFor(s => s.Page?.GetType().Name == "MyShiftOfferDetailsView" && s.Text.Contains("Pending"));
+            Jobs18Steps.Still(phone);
+            Assert.Null(phone.Screen.Find("Accept"));
+            Assert.Null(phone.Screen.Find("Decline"));
+        }
+
+        [Fact]
+        public void MobileAdminApprovesAnOfferTheEmployeeAccepted()
+        {
+            using var server = new ServerFixture();
+            using var phone = Jobs18Steps.ActivatedAtHome(server, Seeded.Admin);
+            phone.Tap("Shift offers (admin)");
+            phone.WaitFor(s => s.Text.Contains("| Pending"));
+            phone.Tap(Jobs18Steps.Row(Jobs18Steps.Still(phone), Seeded.AcceptedOffer));
+            phone.WaitFor(s => s.Page?.GetType().Name == "AdminShiftOfferDetailsView" && s.Find("Approve") != null);
+            phone.WaitFor(_ => Jobs18Steps.Held(server, Seeded.AcceptedOffer).ReadBySupervisor);
+
+            phone.Tap("Approve");
+            var details = phone.WaitFor(s => s.Find("Approve") == null && s.Text.Contains("Approved"));
+            Assert.Null(details.Find("Decline"));
+            var held = Jobs18Steps.Held(server, Seeded.AcceptedOffer);
+            Assert.Equal(OfferStatus.Approved, held.Status);
+            Assert.NotNull(held.SupervisorResponseDate);
+        }
+
+        [Fact]
+        public void AnOfferNoEmployeeAnsweredShowsNoApproveOrDecline()
+        {
+            using var server = new ServerFixture();
+            using var phone = Jobs18Steps.ActivatedAtHome(server, Seeded.Admin);
+            phone.Tap("Shift offers (admin)");
+            phone.WaitFor(s => s.Text.Contains("| New"));
+            phone.Tap(Jobs18Steps.Row(Jobs18Steps.Still(phone), Seeded.NewOffer));
+            phone.WaitFor(s => s.Page?.GetType().Name == "AdminShiftOfferDetailsView" && s.Text.Contains("Emma Employee"));
+            Jobs18Steps.Still(phone);
+            Assert.Null(phone.Screen.Find("Approve"));
+            Assert.Null(phone.Screen.Find("Decline"));
+            Assert.Equal(OfferStatus.New, Jobs18Steps.Held(server, Seeded.NewOffer).Status);
+        }
+    }
+}
