@@ -1500,6 +1500,12 @@ namespace Lorvavan.Mobile.Localization {
             }
         }
 
+        public static string Permission_StorageWrite {
+            get {
+                return GetStringByKey("Permission_StorageWrite");
+            }
+        }
+
         public static string PermissionRequestsView_LocationHeading {
             get {
                 return GetStringByKey("PermissionRequestsView_LocationHeading");

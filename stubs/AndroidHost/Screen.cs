@@ -159,8 +159,10 @@ namespace AndroidHost
                 w.Target(TargetKind.Toolbar, ti.Text ?? ti.AutomationId ?? (ti.IconImageSource as FileImageSource)?.File, ti.AutomationId,
                     ti, _ => ((IMenuItemController)ti).Activate(), ti.IsEnabled);
             }
-            if (page is ContentPage content && content.Content != null)
-                RenderView(w, content.Content);
+            if (page is ContentPage content && content.ControlTemplate != null)
+                RenderChildren(w, content); // the template's views, the page's content in its ContentPresenter
+            else if (page is ContentPage content2 && content2.Content != null)
+                RenderView(w, content2.Content);
         }
 
         static string TabTitle(Page tab) =>

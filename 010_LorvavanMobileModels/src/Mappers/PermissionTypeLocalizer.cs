@@ -15,6 +15,8 @@ namespace Lorvavan.Mobile.Models.Mappers
             {
                 case PermissionType.LocationWhenInUse:
                     return StringResources.Permission_LocationWhenInUse;
+                case PermissionType.StorageWrite:
+                    return StringResources.Permission_StorageWrite;
                 default:
                     // Any other value throws, so a new permission type needs its own case here
                     // first.
