@@ -46,6 +46,8 @@ namespace Lorvavan.Tests
             foreach (string shown in new[] { "alex.admin", "Alex Admin", "Northwind Care", "North Clinic" })
                 Assert.Contains(shown, profile.Text);
             Assert.DoesNotContain("Some permissions are not granted.", profile.Text);
+            var permission = (Xamarin.Forms.StackLayout)profile.Find("Storage (save files)").Element; // granted during activation
+            Assert.Same(Xamarin.Forms.Application.Current.Resources["PermissionStatusGrantedIconLabelStyle"], permission.Children[0].Style);
 
             // Division: Field Services (time entries only, no employment there): Home loses the schedule and admin tiles.
             phone.Tap(Change(profile, 1));
