@@ -313,6 +313,12 @@ namespace AndroidHost
                 int index = i;
                 Cell cell = templated[i];
                 w.Target(TargetKind.Item, CellText(cell), list.AutomationId, cell, _ => list.NotifyRowTapped(index, cell));
+                if (cell is ViewCell { View: not null } viewCell) // what a row holds can be tapped too (buttons in a row)
+                {
+                    w.Depth++;
+                    RenderChildren(new Writer.OnlyTargets(w), viewCell.View);
+                    w.Depth--;
+                }
             }
         }
 

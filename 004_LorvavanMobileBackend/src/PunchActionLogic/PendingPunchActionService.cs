@@ -121,11 +121,11 @@ namespace Lorvavan.Mobile.Backend.PunchActionLogic
             => _userPreferencesReaderService.GetIsMobilePendingPunchAllowed() && !schedule.MealStartTime.HasValue;
 
         /// <summary>
-        /// Requires the Confirmed state together with no recorded meal end.
+        /// Requires the MealStarted state together with no recorded meal end.
         /// </summary>
         public Boolean IsPendingMealEndRequired(MySchedule schedule)
             => _userPreferencesReaderService.GetIsMobilePendingPunchAllowed() &&
-               (schedule.ConfirmationState == ScheduleConfirmationState.Confirmed && !schedule.MealEndTime.HasValue);
+               (schedule.ConfirmationState == ScheduleConfirmationState.MealStarted && !schedule.MealEndTime.HasValue);
 
         public Boolean IsPendingBreakStartRequired(MySchedule schedule, Break @break)
             => _userPreferencesReaderService.GetIsMobilePendingPunchAllowed() && !@break.StartTime.HasValue;

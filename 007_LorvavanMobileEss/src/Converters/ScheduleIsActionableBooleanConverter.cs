@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using Lorvavan.Common.Mobile.Models.Api;
+using Lorvavan.Mobile.Models.Ui;
 
 namespace Lorvavan.Mobile.Ess.Converters
 {
@@ -14,10 +15,10 @@ namespace Lorvavan.Mobile.Ess.Converters
 	{
 		public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
 		{
-			if (value == null || !(value is MySchedule))
+			if (value == null || !(value is ObservableMySchedule))
 				return false;
 
-			var oms = value as MySchedule;
+			var oms = value as ObservableMySchedule;
 
 			if (oms.ConfirmationState == ScheduleConfirmationState.Rejected)
 				return false;

@@ -242,6 +242,15 @@ namespace Lorvavan.Mobile.Ess.ViewModels
             // that task.
             CommonResponse<MySchedulePunchActionResponse> punchActionResponse = null;
 
+            if (!schedulePunchActionCooldownValidator.CheckHasCooldownTimePassed(Schedule))
+            {
+                await dialogService.ShowMessage(StringResources.MyScheduleDetailsView_CooldownAlertMessage,
+                                                StringResources.SchedulePunchResponse_Title_PunchActionFailed,
+                                                StringResources.Generic_Ok,
+                                                null);
+                return;
+            }
+
             var location = await geoLocator.GetLastKnownLocationAsync();
             if (location is null)
             {
