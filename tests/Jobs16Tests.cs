@@ -1,0 +1,223 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using AndroidHost;
+using Lorvavan.Mobile.Localization;
+using Xamarin.Essentials;
+using Xunit;
+using Srv = LorvavanServer;
+
+namespace Lorvavan.Tests
+{
+    /// <summary>Steps of issues 16 and 17: activating a fresh phone to Home, and reading punch buttons.</summary>
+    public static class Jobs16Steps
+    {
+        /// <summary>A freshly installed app, activated through its screens (PIN skipped) for the division; ends on Home.</summary>
+        public static Phone ActivateToHome(ServerFixture server, string login, string division)
+        {
+            lock (DeviceStandIn.GrantedPermissions) DeviceStandIn.GrantedPermissions.Clear(); // a new install holds none
+            var phone = new Phone(new Dictionary<string, string> { ["Hostname"] = server.BaseUrl });
+            phone.WaitFor(s => s.Find("Username") != null);
+            phone.Type("Username", login);
+            phone.Type("Password", Seeded.Password);
+            foreach (string key in new[] { "Sign in", "Start", "Skip", "Yes", "Grant permissions" })
+                Press(phone, key);
+            for (int attempt = 0; ; attempt++) // the division picker opens once the divisions have come
+            {
+                Press(phone, "Tap to select");
+                try { phone.WaitFor(s => s.Find(division) != null, 2); break; }
+                catch (TimeoutException) when (attempt < 5) { if (phone.Screen.HasDialog) phone.Do(system => Commands.Back(system)); }
+            }
+            Press(phone, division);
+            Press(phone, "Continue");
+            phone.WaitFor(s => s.Page?.GetType().Name == "ActivationSuccessView");
+            Press(phone, "Continue");
+            phone.WaitFor(s => s.Page?.GetType().Name == "HomeView" && s.Text.Contains("Welcome"));
+            return phone;
+        }
+
+        /// <summary>Waits until the key can be tapped (shown, enabled, nothing loading), then taps it.</summary>
+        public static void Press(Phone phone, string key)
+        {
+            phone.WaitFor(s => s.Find(key) != null && !s.Text.Contains("(loading") && !IsDisabled(s, key));
+            phone.Tap(key);
+        }
+
+        /// <summary>Taps the tile (not the list item) whose text contains the given text.</summary>
+        public static void TapTile(Phone phone, string text)
+        {
+            Target tile = phone.WaitFor(s => s.Targets.Any(t => t.Kind == TargetKind.Tile && t.Label.Contains(text)))
+                .Targets.First(t => t.Kind == TargetKind.Tile && t.Label.Contains(text));
+            phone.Tap(tile.Number.ToString());
+        }
+
+        /// <summary>True when the target (a punch tile: its button, on the next line) is shown disabled.</summary>
+        public static bool IsDisabled(ScreenShot shot, string key)
+        {
+            Target t = shot.Find(key);
+            string[] lines = shot.Text.Split('\n');
+            int i = Array.FindIndex(lines, l => l.Contains("[" + t.Number + "] "));
+            int Indent(string line) => line.Length - line.TrimStart().Length;
+            return lines[i].Contains("(disabled)")
+                || (t.Kind == TargetKind.Tile && i + 1 < lines.Length && Indent(lines[i + 1]) > Indent(lines[i]) && lines[i + 1].Contains("(disabled)"));
+        }
+
+        /// <summary>Answers the pending-punch prompts: Yes, the date when asked, then the time.</summary>
+        public static void AnswerPendingTime(Phone phone, DateTime time)
+        {
+            Press(phone, StringResources.Generic_Yes);
+            ScreenShot shot = phone.WaitFor(s => s.Find("answer (") != null);
+            if (shot.Find("answer (date") != null)
+            {
+                phone.Type("answer (date", time.ToString("yyyy-MM-dd"));
+                phone.WaitFor(s => s.Find("answer (time") != null);
+            }
+            phone.Type("answer (time", time.ToString("HH:mm"));
+        }
+    }
+
+    public class Jobs16Tests : IDisposable
+    {
+        public void Dispose() { lock (DeviceStandIn.GrantedPermissions) DeviceStandIn.GrantedPermissions.Clear(); } // the next test's phone is a new install
+
+        static Srv.MySchedule Shift(ServerFixture server, Guid guid)
+        {
+            lock (server.State) return server.State.Schedules.Single(x => x.GlobalIdentification == guid);
+        }
+
+        static Phone OpenShift(ServerFixture server, Guid guid)
+        {
+            Phone phone = Jobs16Steps.ActivateToHome(server, Seeded.Employee, "North Clinic");
+            Jobs16Steps.Press(phone, "My schedules");
+            Srv.MySchedule shift = Shift(server, guid);
+            Jobs16Steps.TapTile(phone, $"| {shift.StartTime:d} | ");
+            phone.WaitFor(s => s.Page?.GetType().Name == "MyScheduleDetailsView" && s.Text.Contains($"{shift.StartTime:D}"));
+            return phone;
+        }
+
+        [Fact]
+        public void MySchedulesListsTheShiftsAndAPunchInOnTheOpenedShiftIsRecorded()
+        {
+            using var server = new ServerFixture();
+            using Phone phone = Jobs16Steps.ActivateToHome(server, Seeded.Employee, "North Clinic");
+            Jobs16Steps.Press(phone, "My schedules");
+            Srv.MySchedule shift = Shift(server, Seeded.CurrentShift);
+            ScreenShot list = phone.WaitFor(s => s.Text.Contains(" | 8:58 | 17:03")); // yesterday's punches
+            Assert.Contains($"Action | {shift.StartTime:d} | Nurse | T | 120 Harbour Street | , | Springfield | {shift.StartTime:H:mm} | - | {shift.EndTime:H:mm}\"", list.Text);
+            Assert.Contains("VIEW | " + DateTime.Today.AddDays(2).ToString("d") + " | Nurse | P |", list.Text);
+
+            Jobs16Steps.TapTile(phone, $"| {shift.StartTime:d} | ");
+            phone.WaitFor(s => s.Text.Contains("120 Harbour Street Suite 4 Springfield, IL 62701"));
+            Jobs16Steps.Press(phone, "icon | Start shift");
+            ScreenShot details = phone.WaitFor(s => Jobs16Steps.IsDisabled(s, "icon | Start shift"));
+
+            Srv.PunchRecord punch;
+            lock (server.State)
+            {
+                Assert.Equal(Srv.ScheduleState.SignedIn, shift.ConfirmationState);
+                punch = Assert.Single(server.State.Punches);
+                Assert.Equal(("StartShift", Seeded.CurrentShift), (punch.Action, punch.TargetGuid));
+                Assert.Equal((DeviceStandIn.Position.Latitude, DeviceStandIn.Position.Longitude), (punch.Latitude, punch.Longitude));
+                Assert.Contains(server.State.Devices, d => d.MobileDeviceGlobalId == punch.MobileDeviceGuid);
+            }
+            Assert.Contains($"\n{punch.Time:H:mm}\n", details.Text);
+            Jobs16Steps.Press(phone, "icon | Start meal"); // within a minute of the punch-in
+            phone.WaitFor(s => s.Text.Contains(StringResources.MyScheduleDetailsView_CooldownAlertMessage));
+            Jobs16Steps.Press(phone, StringResources.Generic_Ok);
+            lock (server.State) Assert.Single(server.State.Punches);
+
+            Jobs16Steps.Press(phone, "Map");
+            phone.WaitFor(s => DeviceStandIn.Requests.Contains("map opened at 120 Harbour Street, Springfield, IL 62701"));
+            phone.Do(system => Commands.Back(system));
+            phone.WaitFor(s => s.Text.Contains($"{shift.EndTime:H:mm} | In | Out | {punch.Time:H:mm} | -\""));
+        }
+
+        [Fact]
+        public void PunchesOnAShiftSendThePhonePositionAndAForgottenMealEndIsAskedFor()
+        {
+            using var server = new ServerFixture();
+            DateTime clock = DateTime.Now.AddMinutes(-40); // the server's time moves on as the test says; punches are older than the app's one-minute cooldown
+            server.State.Clock = () => clock;
+            using Phone phone = OpenShift(server, Seeded.CurrentShift);
+            Srv.MySchedule shift = Shift(server, Seeded.CurrentShift);
+            void Punch(string tile, Srv.ScheduleState state)
+            {
+                Jobs16Steps.Press(phone, tile);
+                phone.WaitFor(s => { lock (server.State) return shift.ConfirmationState == state && !s.HasDialog && !s.Text.Contains("(loading"); });
+                clock = clock.AddMinutes(5);
+            }
+
+            Punch("icon | Start shift", Srv.ScheduleState.SignedIn);
+            Punch("icon | Start meal", Srv.ScheduleState.MealStarted);
+            Jobs16Steps.Press(phone, "icon | Start break"); // the meal was never ended: the app asks for its end first
+            phone.WaitFor(s => s.Text.Contains(StringResources.Tlm_PendingMealEndRequiredMessage));
+            DateTime mealEnd = clock.AddMinutes(-2);
+            Jobs16Steps.AnswerPendingTime(phone, mealEnd);
+            phone.WaitFor(s => { lock (server.State) return shift.ConfirmationState == Srv.ScheduleState.BreakStarted; });
+            clock = clock.AddMinutes(5);
+            Punch("icon | End break", Srv.ScheduleState.SignedIn);
+            Jobs16Steps.Press(phone, "Add break");
+            phone.WaitFor(s => s.Text.Contains("Breaks: 2"));
+            Punch("icon | End shift", Srv.ScheduleState.SignedOut);
+
+            ScreenShot shot = phone.WaitFor(s => Jobs16Steps.IsDisabled(s, "icon | End shift") && Jobs16Steps.IsDisabled(s, "icon | Start meal"));
+            lock (server.State)
+            {
+                Assert.Equal(new[] { "StartShift", "StartMeal", "EndMeal (pending)", "StartBreak", "EndBreak", "EndShift" },
+                    server.State.Punches.Select(p => p.Action));
+                Assert.All(server.State.Punches, p => Assert.Equal((DeviceStandIn.Position.Latitude, DeviceStandIn.Position.Longitude), (p.Latitude, p.Longitude)));
+                Assert.Equal(mealEnd.ToString("yyyy-MM-dd HH:mm"), shift.MealEndTime?.ToString("yyyy-MM-dd HH:mm"));
+                foreach (DateTime? t in new[] { shift.PunchInTime, shift.PunchOutTime, shift.MealStartTime, shift.MealEndTime, shift.Breaks[0].StartTime, shift.Breaks[0].EndTime })
+                    Assert.Contains($"\n{t:H:mm}\n", shot.Text.Replace(" | ", "\n").Replace("\"", "\n"));
+            }
+        }
+
+        [Fact]
+        public void APunchOutsideItsWindowIsDisabledAndWithoutALocationTheLocationMessageShows()
+        {
+            using var server = new ServerFixture();
+            using Phone phone = OpenShift(server, Guid.Parse("5c000000-0000-4000-8000-000000000002")); // tomorrow's shift
+            ScreenShot shot = phone.WaitFor(s => s.Text.Contains("120 Harbour Street Suite 4"));
+            Assert.True(Jobs16Steps.IsDisabled(shot, "icon | Start shift"));
+            Assert.True(Jobs16Steps.IsDisabled(shot, "icon | End shift"));
+
+            phone.Do(system => Commands.Back(system));
+            Srv.MySchedule current = Shift(server, Seeded.CurrentShift);
+            Jobs16Steps.TapTile(phone, $"| {current.StartTime:d} | ");
+            phone.WaitFor(s => s.Text.Contains($"{current.StartTime:D}") && !Jobs16Steps.IsDisabled(s, "icon | Start shift"));
+            Location position = DeviceStandIn.Position;
+            try
+            {
+                DeviceStandIn.Position = null; // the phone loses its location
+                phone.Tap("icon | Start shift");
+                phone.WaitFor(s => s.Text.Contains(StringResources.Tlm_LocationNullDialogMessage) && s.Text.Contains(StringResources.Tlm_GpsError));
+                Jobs16Steps.Press(phone, StringResources.Generic_Ok);
+            }
+            finally { DeviceStandIn.Position = position; }
+            lock (server.State) Assert.Empty(server.State.Punches);
+        }
+
+        [Fact]
+        public void AskingToDropAShiftAndCancellingTheRequestIsRecorded()
+        {
+            using var server = new ServerFixture();
+            Guid tomorrow = Guid.Parse("5c000000-0000-4000-8000-000000000002");
+            using Phone phone = OpenShift(server, tomorrow);
+            Srv.MySchedule shift = Shift(server, tomorrow);
+
+            Jobs16Steps.Press(phone, StringResources.Tlm_CreateShiftRemovalRequestButtonText);
+            Jobs16Steps.Press(phone, StringResources.Generic_Yes);
+            phone.WaitFor(s => s.Text.Contains(StringResources.Tlm_ShiftRemovalRequestConfirmationMessageText));
+            lock (server.State) Assert.True(shift.HasPendingShiftRemovalRequest);
+            Jobs16Steps.Press(phone, StringResources.Generic_Ok);
+            phone.WaitFor(s => s.Find(StringResources.Tlm_CancelShiftRemovalRequestButtonText) != null);
+
+            Jobs16Steps.Press(phone, StringResources.Tlm_CancelShiftRemovalRequestButtonText);
+            Jobs16Steps.Press(phone, StringResources.Generic_Yes);
+            phone.WaitFor(s => s.Text.Contains(StringResources.Tlm_CancelShiftRemovalRequestConfirmationMessageText));
+            Jobs16Steps.Press(phone, StringResources.Generic_Ok);
+            phone.WaitFor(s => !s.HasDialog && s.Find(StringResources.Tlm_CancelShiftRemovalRequestButtonText) == null);
+            lock (server.State) Assert.False(shift.HasPendingShiftRemovalRequest);
+        }
+    }
+}
