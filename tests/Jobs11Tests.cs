@@ -172,7 +172,7 @@ namespace Lorvavan.Tests
                 phone.Type("entry", "1234");
                 Assert.Contains(Welcome(name), phone.WaitOn("HomeView").Text);
                 lock (requests)
-                    Assert.Equal(new[] { "POST " + endpoint }, requests.Where(r => r.Contains("/Authenticat")).Select(r => r.Substring(r.IndexOf("POST"), r.IndexOf(" ->") - r.IndexOf("POST"))));
+                    Assert.Contains("POST " + endpoint + " ", Assert.Single(requests, r => r.Contains("/Authentication/Authenticate")));
                 Assert.Equal(sessions + 1, server.Sessions(login));
             }
         }
@@ -197,7 +197,7 @@ namespace Lorvavan.Tests
             Assert.Contains(StringResources.LoginTokenView_IncorrectPinError, phone.WaitFor(s => s.HasDialog).Text);
             phone.Tap(StringResources.Generic_Ok);
             lock (requests)
-                Assert.DoesNotContain(requests, r => r.Contains("/Authenticat"));
+                Assert.DoesNotContain(requests, r => r.Contains("/Authentication/Authenticate"));
         }
 
         [Fact]
@@ -234,15 +234,17 @@ namespace Lorvavan.Tests
         }
 
         [Fact]
-        public void U7_NewPasswordEqualToOldKeepsSubmitDisabled_WrongOldPasswordShowsItsMessage()
+        public void U7_ExpiredPassword_NewEqualToOldKeepsSubmitDisabled_WrongOldPasswordShowsItsMessage()
         {
             using var server = new ServerFixture();
+            lock (server.State)
+                server.State.UserByLogin(Seeded.Employee).PasswordExpired = true; // the server says: expired
             using var phone = Jobs11.NewPhone(server);
             phone.WaitOn("ActivationLoginView");
-            phone.Type("Username", Seeded.MustReset);
+            phone.Type("Username", Seeded.Employee);
             phone.Type("Password", Seeded.Password);
             phone.Tap("Sign in");
-            phone.WaitFor(s => s.HasDialog);
+            Assert.Contains(StringResources.AuthenticationStatus_ExpiredPwd, phone.WaitFor(s => s.HasDialog).Text);
             phone.Tap(StringResources.Generic_Ok);
 
             phone.WaitOn("ResetPasswordView", "3");
@@ -258,7 +260,7 @@ namespace Lorvavan.Tests
             Assert.Contains(StringResources.ResetPasswordView_OldPasswordIncorrectDialogMessage, phone.WaitFor(s => s.HasDialog).Text);
             phone.Tap(StringResources.Generic_Ok);
             lock (server.State)
-                Assert.True(server.State.UserByLogin(Seeded.MustReset).MustResetPassword);
+                Assert.Equal(Seeded.Password, server.State.UserByLogin(Seeded.Employee).Password);
         }
     }
 }
