@@ -108,12 +108,14 @@ namespace Lorvavan.Mobile.Ess.Initialization
 			if (navRequest == null)
 				return;
 
-			// Only the forgot-password security-question link is acted on. The request is stored
-			// for that page to pick up later, and other page keys are ignored.
+			// Only the forgot-password security-question link is acted on, and other page keys are
+			// ignored. The request is stored and the start decision run, which picks it up: the app
+			// getting the link (a new activity) may have its startup steps blocked by a setup page.
 			if (navRequest.PageKey == "ForgotPasswordSecurityQuestionViewModel")
 			{
 				var repo = IocAdapter.Get<INavigationRequestRepository>();
 				repo.SetNavigationRequest("ForgotPasswordSecurityQuestion", navRequest);
+				InitializeUi(AppLifecycleEvent.Startup);
 			}
 		}
 
