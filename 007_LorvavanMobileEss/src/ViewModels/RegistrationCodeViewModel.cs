@@ -188,7 +188,7 @@ namespace Lorvavan.Mobile.Ess.ViewModels
 				.Value;
 			_registrationProgressPreferencesService.Set(registrationProgress);
 
-			var nextView = registrationProgress.IsAppActivated
+			var nextView = registrationProgress.IsExistingPortalUser
 				? "RegistrationConfirmPasswordViewModel"
 				: "RegistrationCreatePasswordViewModel";
 			GoToNextView(nextView);

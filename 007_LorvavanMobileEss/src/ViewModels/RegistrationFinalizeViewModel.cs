@@ -227,18 +227,16 @@ namespace Lorvavan.Mobile.Ess.ViewModels
 			_userPreferencesWriterService.SetLoginName(registrationProgress.EmailAddress);
 			await _userPreferencesWriterService.SetPasswordAsync(registrationProgress.Password);
 
+			NextStepsText = isExistingUser
+				? StringResources.RegistrationFinalizeView_ExistingUserSuccessNextStepsText
+				: StringResources.RegistrationFinalizeView_NewUserSuccessNextStepsText;
+
 			// An already activated app is sent to profile settings after the next authenticated
 			// login, through the pending request stored here.
 			if (registrationProgress.IsAppActivated)
 			{
-				NextStepsText = StringResources.RegistrationFinalizeView_ExistingUserSuccessNextStepsText;
-
 				var navigationRequest = new NavigationRequest(nameof(ModifyProfileSettingsViewModel));
 				_navigationRequestRepository.SetNavigationRequest("PendingAuthenticatedNavigationRequest", navigationRequest);
-			}
-			else
-			{
-				NextStepsText = StringResources.RegistrationFinalizeView_NewUserSuccessNextStepsText;
 			}
 
 			// Removed only after the login and password have been written, because both are read

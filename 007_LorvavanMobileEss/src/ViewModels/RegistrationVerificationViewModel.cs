@@ -125,7 +125,7 @@ namespace Lorvavan.Mobile.Ess.ViewModels
             // address.
             _registrationProgressPreferencesService.Set(registrationProgress);
 
-            _navigationService.NavigateTo(nameof(RegistrationCodeViewModel));
+            GoToNextView(nameof(RegistrationCodeViewModel));
         }
 
         private void LoadedExecuted()
