@@ -52,6 +52,7 @@ namespace AndroidHost
             ExternalStorageDirectory = Path.Combine(dataFolder, "sdcard");
             DeviceStandIn.Folder = Path.Combine(dataFolder, "data", "data", PackageName, "shared_prefs");
             DeviceStandIn.PackageName = PackageName;
+            DeviceStandIn.CaptureScreen = () => System.Text.Encoding.UTF8.GetBytes(Screen.Capture(this).Text); // the screen is text
             foreach (KeyValuePair<string, string> p in preferences)
                 Preferences.Set(p.Key, p.Value);
             Current = this;
@@ -91,6 +92,11 @@ namespace AndroidHost
                 intent.PutExtra(d.Key, d.Value);
             Start(intent);
         }
+
+        /// <summary>A push arrives while the app runs: the push service hands its data to the app.</summary>
+        public void Push(IDictionary<string, string> data) =>
+            Plugin.FirebasePushNotification.CrossFirebasePushNotification.Manager.RaiseNotificationReceived(
+                data.ToDictionary(d => d.Key, d => (object)d.Value));
 
         /// <summary>Home: the app goes to the background (its top activity pauses and stops).</summary>
         public void Pause()
@@ -169,6 +175,12 @@ namespace AndroidHost
             Type appType = appAssembly.GetTypes().Single(t => t.GetCustomAttribute<ApplicationAttribute>() != null
                 && typeof(Android.App.Application).IsAssignableFrom(t));
             application = (Android.App.Application)Activator.CreateInstance(appType, IntPtr.Zero, JniHandleOwnership.DoNotTransfer);
+            Environment.SetEnvironmentVariable("HOME", application.FilesDir.AbsolutePath); // as Xamarin.Android's runtime sets it
+            DeviceStandIn.NewProcess();
+            foreach (var dialog in Acr.UserDialogs.UserDialogs.OpenDialogs) // the dialogs of the process before went with it
+                dialog.Cancel();
+            foreach (var dialog in Xamarin.Forms.Platform.Android.PopupManager.OpenDialogs)
+                dialog.Cancel();
             CallApplicationOnCreate(application);
             return application;
         }

@@ -22,10 +22,12 @@ namespace AndroidHost
   type N <text>     type into an entry (or pick an option, a date yyyy-MM-dd, a time HH:mm, answer a prompt)
   enter N           press the keyboard's Done on an entry
   tap N             tap a button, list item, tile, link, tab, toolbar item, switch or dialog button
+  taps K N          tap N K times in quick succession
   back              the Back key (closes an open dialog first)
   pause | resume    leave the app (home) | return to it
   launch            tap the app's icon
   link <url>        open a link (app links: lorvavan-mobile://..., https://<host>/ForgotPasswordSecurityQuestion/.../Verify)
+  push k=v ...      a notification carrying this data arrives while the app runs
   notify k=v ...    tap a notification carrying this data
   shake             shake the phone
   screen            print the screen again
@@ -150,6 +152,10 @@ namespace AndroidHost
                     case "tap" when words.Length >= 2:
                         Commands.Tap(shot, rest(1));
                         return true;
+                    case "taps" when words.Length >= 3 && int.TryParse(words[1], out int times):
+                        for (int i = 0; i < times; i++)
+                            Commands.Tap(shot, rest(2));
+                        return true;
                     case "back":
                         Commands.Back(system);
                         return true;
@@ -164,6 +170,10 @@ namespace AndroidHost
                         return true;
                     case "link" when words.Length == 2:
                         system.OpenLink(words[1]);
+                        return true;
+                    case "push":
+                        system.Push(words.Skip(1).Where(w => w.Contains('='))
+                            .ToDictionary(w => w.Substring(0, w.IndexOf('=')), w => w.Substring(w.IndexOf('=') + 1)));
                         return true;
                     case "notify":
                         system.TapNotification(words.Skip(1).Where(w => w.Contains('='))

@@ -227,6 +227,9 @@ namespace AndroidHost
                     if (indicator.IsRunning)
                         w.Line("(working...)");
                     return;
+                case Image image when image.Source is StreamImageSource data:
+                    w.Line($"[image: {data.Stream(System.Threading.CancellationToken.None).Result.Length} bytes]");
+                    return;
                 case WebView web:
                     w.Line("[web view] " + (web.Source as UrlWebViewSource)?.Url);
                     return;

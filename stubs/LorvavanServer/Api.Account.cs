@@ -20,7 +20,7 @@ namespace LorvavanServer
             Post("/MobileDiagnostics/UploadLog", c =>
             {
                 var b = c.Body<LogFileBody>();
-                s.LogUploads.Add(new LogUpload { Received = c.Now, UserLoginName = b.UserLoginName, UserMessage = b.UserMessage, AppVersion = b.AppVersion, LogBytes = b.LogFileData?.Length ?? 0, ScreenshotBytes = b.ScreenshotImageData?.Length ?? 0 });
+                s.LogUploads.Add(new LogUpload { Received = c.Now, UserLoginName = b.UserLoginName, UserMessage = b.UserMessage, AppVersion = b.AppVersion, LogBytes = b.LogFileData?.Length ?? 0, ScreenshotBytes = b.ScreenshotImageData?.Length ?? 0, Body = b });
                 return Ok(true);
             }, open: true);
             Get("/PurchasedModules/Get", c => Ok(s.Client(c.Session.ClientGuid)?.PurchasedModules ?? new List<string>()));

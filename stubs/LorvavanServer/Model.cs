@@ -56,7 +56,7 @@ namespace LorvavanServer
     public class PunchRecord { public Guid TargetGuid; public string Action; public DateTime Time; public Guid MobileDeviceGuid; public double Latitude; public double Longitude; }
     public class PasswordRecovery { public Guid Guid; public Guid UserGuid; public DateTime Expires; public bool AnswerValidated; public bool Used; }
     public class RegistrationCode { public string Email; public Guid ClientGuid; public string Code; public DateTime Expires; public Guid? RegistrationGuid; public bool Used; }
-    public class LogUpload { public DateTime Received; public string UserLoginName; public string UserMessage; public string AppVersion; public int LogBytes; public int ScreenshotBytes; }
+    public class LogUpload { public DateTime Received; public string UserLoginName; public string UserMessage; public string AppVersion; public int LogBytes; public int ScreenshotBytes; public LogFileBody Body; }
 
     public class Client
     {

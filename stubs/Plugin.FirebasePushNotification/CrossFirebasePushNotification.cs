@@ -81,6 +81,12 @@ namespace Plugin.FirebasePushNotification
         public event FirebasePushNotificationDataEventHandler OnNotificationDeleted;
         public event FirebasePushNotificationErrorEventHandler OnNotificationError;
 
+        /// <summary>A new app process starts: no handler is attached yet.</summary>
+        internal void Clear()
+        {
+            OnTokenRefresh = null; OnNotificationReceived = null; onNotificationOpened = null; OnNotificationDeleted = null; OnNotificationError = null;
+        }
+
         /// <summary>A new token is issued: stored, then announced.</summary>
         public void RaiseTokenRefresh(string token)
         {

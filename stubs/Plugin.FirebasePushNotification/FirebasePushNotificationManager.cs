@@ -2,8 +2,10 @@
 // set up on the phone by the app's Application, and given the intent of an activity started by a tap on a
 // notification. ProcessIntent hands the tapped notification's data (the intent's extras) to OnNotificationOpened;
 // when the app is not listening yet (cold start) it keeps the response until a handler is attached.
+// Initialize (once per app process) registers with the push service: the install's token (kept in the app's files, new on resetToken) is issued.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using Android.App;
 using Android.Content;
 using Android.OS;
@@ -36,6 +38,13 @@ namespace Plugin.FirebasePushNotification
             if (createDefaultNotificationChannel && (int)Build.VERSION.SdkInt >= 26)
                 NotificationChannels[DefaultNotificationChannelId] = DefaultNotificationChannelName;
             IsInitialized = true;
+            CrossFirebasePushNotification.Manager.Clear(); // Initialize runs once per app process (Application.OnCreate)
+            delayedResponse = null;
+            string tokenFile = Path.Combine(context.FilesDir.AbsolutePath, "firebase_token");
+            if (resetToken || !File.Exists(tokenFile))
+                File.WriteAllText(tokenFile, "fcm-" + Guid.NewGuid().ToString("N"));
+            if (autoRegistration)
+                CrossFirebasePushNotification.Manager.RaiseTokenRefresh(File.ReadAllText(tokenFile));
         }
 
         public static void ProcessIntent(Activity activity, Intent intent, bool enableDelayedResponse = true)

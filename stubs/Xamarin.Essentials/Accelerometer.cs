@@ -22,6 +22,12 @@ namespace Xamarin.Essentials
 
         public static void Stop() => IsMonitoring = false;
 
+        internal static void Reset()
+        {
+            ShakeDetected = null;
+            IsMonitoring = false;
+        }
+
         internal static bool RaiseShake()
         {
             var handler = ShakeDetected;

@@ -44,6 +44,9 @@ namespace Xamarin.Essentials
         public static List<string> Requests { get; } = new List<string>();
         public static List<EmailMessage> SentEmails { get; } = new List<EmailMessage>();
 
+        /// <summary>A new app process starts: nothing listens to the sensors yet.</summary>
+        public static void NewProcess() => Accelerometer.Reset();
+
         /// <summary>The user shakes the phone. True when the app was listening.</summary>
         public static bool Shake() => Accelerometer.RaiseShake();
 

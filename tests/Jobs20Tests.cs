@@ -1,0 +1,272 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using AndroidHost;
+using Lorvavan.Mobile.Bcl.Diagnostics;
+using Lorvavan.Mobile.Bcl.Ioc;
+using Lorvavan.Mobile.Localization;
+using Microsoft.AppCenter.Crashes;
+using Plugin.FirebasePushNotification;
+using Xamarin.Essentials;
+using Xunit;
+
+namespace Lorvavan.Tests
+{
+    /// <summary>Steps the job tests of issue 20 share: activation through the screens, the debug menu, a release start.</summary>
+    public static class Jobs20Steps
+    {
+        public static Phone NewPhone(ServerFixture server) => new Phone(new Dictionary<string, string> { ["Hostname"] = server.BaseUrl });
+
+        public static ScreenShot WaitForPage(this Phone phone, string view) =>
+            phone.WaitFor(s => s.Page?.GetType().Name == view && !s.HasDialog && !s.Text.Contains("(loading"));
+
+        /// <summary>Waits until the key is on the screen and can be used, then taps it.</summary>
+        public static void TapWhenReady(this Phone phone, string key)
+        {
+            phone.WaitFor(s => s.Find(key)?.Element is not Xamarin.Forms.VisualElement { IsEnabled: false } && s.Find(key) != null && !s.Text.Contains("(loading"));
+            phone.Tap(key);
+        }
+
+        public static void SignIn(this Phone phone, string page)
+        {
+            phone.WaitForPage(page);
+            phone.Type(StringResources.Generic_Password, Seeded.Password);
+            phone.Tap(StringResources.Generic_SignIn);
+        }
+
+        /// <summary>U1-U4 as the user does them for the employee (PIN or none, North Clinic), up to Home.</summary>
+        public static void Activate(this Phone phone, string pin = null)
+        {
+            phone.WaitForPage("ActivationLoginView");
+            phone.Type(StringResources.Generic_Username, Seeded.Employee);
+            phone.SignIn("ActivationLoginView");
+            phone.TapWhenReady(StringResources.Generic_Start);
+            if (pin == null)
+            {
+                phone.TapWhenReady(StringResources.CreateTokenView_SkipButtonText);
+                phone.TapWhenReady(StringResources.Generic_Yes);
+            }
+            else
+            {
+                phone.WaitForPage("CreateTokenView");
+                phone.Type("entry", pin);
+                phone.WaitFor(s => s.Text.Contains(StringResources.CreateTokenView_ConfirmPinStatus));
+                phone.Type("entry", pin);
+            }
+            if (phone.WaitFor(s => s.Page?.GetType().Name is "PermissionRequestsView" or "ProfileSettingsView").Page.GetType().Name == "PermissionRequestsView")
+                phone.TapWhenReady(StringResources.PermissionRequestsView_PromptLabel); // asked once per device
+            phone.WaitForPage("ProfileSettingsView");
+            for (int i = 0; ; i++) // the division tile answers once the page has loaded its lists
+            {
+                phone.Tap(phone.Screen.Targets.Last(t => t.Kind == TargetKind.Tile).Number.ToString());
+                try { phone.WaitFor(s => s.Find("North Clinic")?.Kind == TargetKind.DialogButton, 2); break; }
+                catch (TimeoutException) when (i < 5) { }
+            }
+            phone.Tap("North Clinic");
+            phone.TapWhenReady(StringResources.Generic_Continue);
+            phone.WaitForPage("ActivationSuccessView");
+            phone.Tap(StringResources.ActivationSuccessView_ContinueButtonText);
+            phone.WaitForPage("HomeView");
+        }
+
+        /// <summary>D1: ten quick taps on the logo, then the passcode.</summary>
+        public static void OpenDebugMenu(this Phone phone, string passcode)
+        {
+            for (int i = 0; i < 10; i++)
+                phone.Tap("LorvavanMobileLogo");
+            phone.WaitFor(s => s.Text.Contains("Enter Passcode:"));
+            phone.Type("1", passcode);
+        }
+
+        /// <summary>The user closes the app and its process ends; started again, it is a release build when asked.</summary>
+        public static void CloseApp(this Phone phone, bool releaseBuild = false) => phone.Do(system =>
+        {
+            system.Pause();
+            foreach (var activity in system.Task.Reverse().ToList())
+                activity.Finish();
+            system.RunPending();
+            system.KillApplicationProcess();
+            Xamarin.Forms.Application.ClearCurrent();
+            IocAdapter.ResetIocContainer();
+            if (releaseBuild)
+                IocAdapter.Register<IBuildConfigurationDetector>(new ProductionBuild(), RegistrationScope.Singleton);
+        });
+
+        /// <summary>What BuildConfigurationDetector says when built with PROD (dotnet run -c Release); the tests run the Debug build.</summary>
+        class ProductionBuild : IBuildConfigurationDetector
+        {
+            public bool IsProductionBuildConfig => true;
+            public bool IsHotfixBuildConfig => false;
+            public bool IsBetaBuildConfig => false;
+            public bool IsAlphaBuildConfig => false;
+            public bool IsDebugBuildConfig => false;
+            public bool IsUiTestBuildConfig => false;
+            public BuildConfiguration GetBuildConfiguration() => BuildConfiguration.Production;
+        }
+    }
+
+    /// <summary>Jobs S6, S7, S8, D1, D2 (issue 20).</summary>
+    public class Jobs20Tests
+    {
+        static readonly Dictionary<string, string> OfferPush = new Dictionary<string, string>
+        {
+            ["title"] = "Shift offer", ["body"] = "A shift is offered", ["NotificationModelType"] = "VW_API_SELF_MyShiftPost",
+            ["NotificationModelGuid"] = Seeded.NewOffer.ToString()
+        };
+
+        [Fact]
+        public void S6_TokenReachesTheServerAndNotificationsOpenTheirPages()
+        {
+            using var server = new ServerFixture();
+            using var phone = Jobs20Steps.NewPhone(server);
+            phone.Activate("2468");
+            string token = CrossFirebasePushNotification.Current.Token;
+            lock (server.State)
+                Assert.Equal(token, Assert.Single(server.State.Devices).NotificationToken);
+            Assert.StartsWith("fcm-", token);
+
+            // In front: View/Dismiss, View opens the offer.
+            phone.Do(s => s.Push(OfferPush));
+            phone.WaitFor(s => s.HasDialog && s.Text.Contains("A shift is offered"));
+            phone.Tap(StringResources.Generic_View);
+            phone.WaitForPage("MyShiftOfferDetailsView");
+
+            // Tapped while the app was closed: the notifications list after login.
+            phone.CloseApp();
+            phone.Do(s => s.TapNotification(new Dictionary<string, string> { ["title"] = "News", ["body"] = "Read it" }));
+            phone.WaitForPage("LoginTokenView");
+            phone.Type("entry", "2468");
+            phone.WaitForPage("MyNotificationsIndexView");
+        }
+
+        [Fact]
+        public void S7_S8_ReleaseBuildLogsToFilesStartsAppCenterAndAnIssueReportUploadsTheNewestLog()
+        {
+            using var server = new ServerFixture();
+            using var phone = Jobs20Steps.NewPhone(server);
+            phone.Activate();
+            int callbacks = Crashes.GetErrorAttachments?.GetInvocationList().Length ?? 0;
+            phone.CloseApp(releaseBuild: true);
+            phone.Do(s => s.Launch());
+            phone.WaitForPage("LoginCredentialsView");
+            string logs = Path.Combine(phone.System.Top.FilesDir.AbsolutePath, "Logs");
+            Assert.NotEmpty(Directory.GetFiles(logs, "*.log"));
+            Assert.True(Crashes.IsEnabledAsync().Result);
+            Assert.Equal(callbacks + 1, Crashes.GetErrorAttachments.GetInvocationList().Length);
+
+            Assert.True(phone.System.Shake());
+            phone.WaitFor(s => s.Text.Contains(StringResources.IssueSubmissionPrompter_DialogMessage));
+            phone.Tap(StringResources.Generic_Yes);
+            phone.WaitFor(s => s.Text.Contains("---- popup ----") && s.Text.Contains("[image: "));
+            phone.Type(StringResources.SubmitIssueView_UserMessagePlaceholderText, "The list is empty");
+            phone.Tap(StringResources.Generic_Submit);
+            phone.WaitFor(s => !s.Text.Contains("---- popup ----"));
+            lock (server.State)
+            {
+                var upload = Assert.Single(server.State.LogUploads).Body;
+                Assert.Equal("The list is empty", upload.UserMessage);
+                Assert.Equal(Seeded.Employee, upload.UserLoginName);
+                Assert.Equal(server.State.Devices.Single().MobileDeviceGlobalId, upload.MobileDeviceGuid);
+                string newest = Directory.GetFiles(logs, "*.log").OrderByDescending(File.GetCreationTime).First();
+                Assert.StartsWith(System.Text.Encoding.UTF8.GetString(upload.LogFileData), File.ReadAllText(newest));
+                Assert.NotEmpty(upload.LogFileData);
+            }
+
+            // S8: an error the code tracks reaches App Center; a crash report gets the newest log attached.
+            server.Dispose();
+            phone.SignIn("LoginCredentialsView");
+            phone.WaitFor(_ => { lock (Crashes.TrackedErrors) return Crashes.TrackedErrors.Any(e =>
+                e.Properties != null && e.Properties.TryGetValue("url", out string url) && url.StartsWith(server.BaseUrl)); });
+            var attachment = Crashes.GetErrorAttachments(new ErrorReport(new Exception("crash"))).Single();
+            Assert.NotEmpty(attachment.Data);
+            phone.TapWhenReady(StringResources.Generic_Ok);
+        }
+
+        [Fact]
+        public void S7_AnsweringNoSendsNothing()
+        {
+            using var server = new ServerFixture();
+            using var phone = Jobs20Steps.NewPhone(server);
+            phone.WaitForPage("ActivationLoginView");
+            Assert.True(phone.System.Shake());
+            phone.WaitFor(s => s.Text.Contains(StringResources.IssueSubmissionPrompter_DialogMessage));
+            phone.Tap(StringResources.Generic_No);
+            var shot = phone.WaitForPage("ActivationLoginView");
+            Assert.DoesNotContain("---- popup ----", shot.Text);
+            lock (server.State)
+                Assert.Empty(server.State.LogUploads);
+        }
+
+        [Fact]
+        public void D1_DebugMenuShowsTheInfoDropsTheTokenDeletesDataAndChangesTheServer()
+        {
+            using var server = new ServerFixture();
+            using var other = new ServerFixture();
+            using var phone = Jobs20Steps.NewPhone(server);
+            phone.Activate("2468");
+            phone.OpenDebugMenu("0260");
+            var shot = phone.WaitFor(s => s.Page?.GetType().Name == "DebugView" && s.Text.Contains("FullName: Emma Employee"));
+            lock (server.State)
+                Assert.Contains("DeviceGlobalId: " + server.State.Devices.Single().MobileDeviceGlobalId, shot.Text);
+            Assert.Contains("NotificationToken: " + CrossFirebasePushNotification.Current.Token, shot.Text);
+            Assert.Contains("BuildNumber: ", shot.Text);
+
+            Assert.NotNull(SecureStorage.GetAsync("Token").Result);
+            phone.Tap("Drop token");
+            phone.TapWhenReady("Yes");
+            phone.WaitForPage("DebugView");
+            Assert.Null(SecureStorage.GetAsync("Token").Result);
+
+            phone.Tap("Delete all data");
+            phone.TapWhenReady("Yes");
+            phone.WaitForPage("ActivationLoginView");
+            Assert.Null(Preferences.Get("LoginName", null));
+
+            phone.OpenDebugMenu("0260");
+            phone.WaitForPage("DebugView");
+            phone.Type("1", other.BaseUrl);
+            phone.Type("2", "other.lorvavan.example");
+            phone.Tap("Update connection information");
+            phone.TapWhenReady("Yes");
+            phone.WaitForPage("ActivationLoginView");
+            phone.Type(StringResources.Generic_Username, Seeded.Employee);
+            phone.SignIn("ActivationLoginView");
+            phone.WaitForPage("ActivationStepsView");
+            lock (other.State)
+                Assert.Equal("other.lorvavan.example", Assert.Single(other.State.Sessions.Values).PortalHost);
+        }
+
+        [Fact]
+        public void D1_WrongPasscodeOpensNothing()
+        {
+            using var server = new ServerFixture();
+            using var phone = Jobs20Steps.NewPhone(server);
+            phone.WaitForPage("ActivationLoginView");
+            phone.OpenDebugMenu("1234");
+            Assert.Equal("ActivationLoginView", phone.WaitForPage("ActivationLoginView").Page.GetType().Name);
+            System.Threading.Thread.Sleep(500);
+            Assert.Equal("ActivationLoginView", phone.Screen.Page.GetType().Name);
+        }
+
+        [Fact]
+        public void D2_ReleaseBuildEmailsItsLogFiles()
+        {
+            using var server = new ServerFixture();
+            using var phone = Jobs20Steps.NewPhone(server);
+            phone.CloseApp(releaseBuild: true);
+            phone.Do(s => s.Launch());
+            phone.WaitForPage("ActivationLoginView");
+            phone.OpenDebugMenu("0260");
+            phone.WaitForPage("DebugView");
+            int sent = DeviceStandIn.SentEmails.Count;
+            phone.Tap("E-mail logs");
+            phone.TapWhenReady("All logs");
+            phone.WaitFor(_ => DeviceStandIn.SentEmails.Count > sent);
+            string logs = Path.Combine(phone.System.Top.FilesDir.AbsolutePath, "Logs");
+            var attached = DeviceStandIn.SentEmails.Last().Attachments.Select(a => a.FullPath).ToList();
+            Assert.NotEmpty(attached);
+            Assert.Equal(Directory.GetFiles(logs, "*.log").OrderBy(f => f), attached.OrderBy(f => f));
+        }
+    }
+}
