@@ -24,7 +24,7 @@ namespace Lorvavan.Tests
         /// <summary>Waits until the key is on the screen and can be used, then taps it.</summary>
         public static void TapWhenReady(this Phone phone, string key)
         {
-            phone.WaitFor(s => s.Find(key)?.Element is not Xamarin.Forms.VisualElement { IsEnabled: false } && s.Find(key) != null && !s.Text.Contains("(loading"));
+            phone.WaitFor(s => s.Find(key) is Target t && t.Element is not Xamarin.Forms.VisualElement { IsEnabled: false } && !s.Text.Contains("(loading"));
             phone.Tap(key);
         }
 
@@ -244,7 +244,7 @@ namespace Lorvavan.Tests
             using var phone = Jobs20Steps.NewPhone(server);
             phone.WaitForPage("ActivationLoginView");
             phone.OpenDebugMenu("1234");
-            Assert.Equal("ActivationLoginView", phone.WaitForPage("ActivationLoginView").Page.GetType().Name);
+            phone.WaitForPage("ActivationLoginView");
             System.Threading.Thread.Sleep(500);
             Assert.Equal("ActivationLoginView", phone.Screen.Page.GetType().Name);
         }

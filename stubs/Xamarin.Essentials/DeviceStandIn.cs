@@ -28,7 +28,7 @@ namespace Xamarin.Essentials
 
         public static DisplayInfo Display { get; set; } = new DisplayInfo(1080, 2340, 2.75);
 
-        /// <summary>Returns the screen as PNG bytes; null means the phone cannot take screenshots.</summary>
+        /// <summary>Returns the screen as image bytes (the host phone: its printed text); null means the phone cannot take screenshots.</summary>
         public static Func<byte[]> CaptureScreen { get; set; }
 
         public static string AppName { get; set; } = "Lorvavan ESS";
