@@ -34,7 +34,7 @@ namespace Xamarin.Essentials
 
         public static DisplayInfo Display { get; set; } = new DisplayInfo(1080, 2340, 2.75);
 
-        /// <summary>Returns the screen as PNG bytes; null means the phone cannot take screenshots.</summary>
+        /// <summary>Returns the screen as image bytes (the host phone: its printed text); null means the phone cannot take screenshots.</summary>
         public static Func<byte[]> CaptureScreen { get; set; }
 
         public static string AppName { get; set; } = "Lorvavan ESS";
@@ -49,6 +49,9 @@ namespace Xamarin.Essentials
         /// <summary>What the app asked the phone to open or send, in order (maps, e-mails, settings).</summary>
         public static List<string> Requests { get; } = new List<string>();
         public static List<EmailMessage> SentEmails { get; } = new List<EmailMessage>();
+
+        /// <summary>A new app process starts: nothing listens to the sensors yet.</summary>
+        public static void NewProcess() => Accelerometer.Reset();
 
         /// <summary>The user shakes the phone. True when the app was listening.</summary>
         public static bool Shake() => Accelerometer.RaiseShake();
