@@ -58,15 +58,27 @@ namespace Lorvavan.Tests
         public void Do(Action<AndroidSystem> action) => ui.Invoke(() => action(System));
 
         /// <summary>The user leaves and closes the app: every activity pauses, stops and is destroyed; the app's registrations go.</summary>
-        public void Dispose() => ui.Invoke(() =>
+        public void Dispose()
         {
-            System.Pause();
-            foreach (var activity in System.Task.Reverse().ToList())
-                activity.Finish();
-            System.RunPending();
-            Application.ClearCurrent();
-            IocAdapter.ResetIocContainer();
-        });
+            ui.Invoke(() =>
+            {
+                System.Pause();
+                foreach (var activity in System.Task.Reverse().ToList())
+                    activity.Finish();
+                System.RunPending();
+            });
+            // Calls the app still had on their way end while the test's server is up (it goes after the phone).
+            for (int i = 0; i < 10; i++)
+            {
+                Thread.Sleep(50);
+                ui.Invoke(() => System.RunPending());
+            }
+            ui.Invoke(() =>
+            {
+                Application.ClearCurrent();
+                IocAdapter.ResetIocContainer();
+            });
+        }
     }
 
     public class HostTests

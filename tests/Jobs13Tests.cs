@@ -68,8 +68,8 @@ namespace Lorvavan.Tests
             OnPage(phone, "PermissionRequestsView");
             phone.Tap("Grant permissions");
             OnPage(phone, "ProfileSettingsView");
-            phone.Tap("Tap to select");
-            Answer(phone, "Field Services");
+            Jobs10Steps.Pick(phone, true, "Field Services");
+            phone.WaitFor(s => s.Find("Continue")?.Element is VisualElement { IsEnabled: true });
             phone.Tap("Continue");
             OnPage(phone, "ActivationSuccessView");
             CloseAndReopen(phone);

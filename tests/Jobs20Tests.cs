@@ -18,9 +18,6 @@ namespace Lorvavan.Tests
     {
         public static Phone NewPhone(ServerFixture server) => new Phone(new Dictionary<string, string> { ["Hostname"] = server.BaseUrl });
 
-        public static ScreenShot WaitForPage(this Phone phone, string view) =>
-            phone.WaitFor(s => s.Page?.GetType().Name == view && !s.HasDialog && !s.Text.Contains("(loading"));
-
         /// <summary>Waits until the key is on the screen and can be used, then taps it.</summary>
         public static void TapWhenReady(this Phone phone, string key)
         {
