@@ -30,6 +30,8 @@ namespace Lorvavan.Tests
             ui.Invoke(() =>
             {
                 IocAdapter.ResetIocContainer(); // a new app process: nothing registered yet
+                lock (Xamarin.Essentials.DeviceStandIn.GrantedPermissions)
+                    Xamarin.Essentials.DeviceStandIn.GrantedPermissions.Clear(); // a fresh install has been granted nothing
                 System = new AndroidSystem(typeof(MainActivity).Assembly, "com.lorvavan.mobile.ess");
                 System.Boot(data, preferences);
                 System.Launch();
@@ -57,6 +59,16 @@ namespace Lorvavan.Tests
 
         public void Do(Action<AndroidSystem> action) => ui.Invoke(() => action(System));
 
+        /// <summary>Lets the calls the app still has on their way end (while the test's server is up) before the app closes.</summary>
+        public void Settle()
+        {
+            for (int i = 0; i < 10; i++)
+            {
+                Thread.Sleep(50);
+                ui.Invoke(() => System.RunPending());
+            }
+        }
+
         /// <summary>The user leaves and closes the app: every activity pauses, stops and is destroyed; the app's registrations go.</summary>
         public void Dispose()
         {
@@ -67,12 +79,7 @@ namespace Lorvavan.Tests
                     activity.Finish();
                 System.RunPending();
             });
-            // Calls the app still had on their way end while the test's server is up (it goes after the phone).
-            for (int i = 0; i < 10; i++)
-            {
-                Thread.Sleep(50);
-                ui.Invoke(() => System.RunPending());
-            }
+            Settle();
             ui.Invoke(() =>
             {
                 Application.ClearCurrent();

@@ -79,16 +79,20 @@ namespace Lorvavan.Tests
         }
 
         /// <summary>The user closes the app (its process ends) and opens it again later.</summary>
-        public static void Reopen(this Phone phone) => phone.Do(system =>
+        public static void Reopen(this Phone phone)
         {
-            system.Pause();
-            foreach (var activity in system.Task.Reverse().ToList())
-                activity.Finish();
-            system.RunPending();
-            Application.ClearCurrent();
-            IocAdapter.ResetIocContainer();
-            system.Launch();
-        });
+            phone.Settle();
+            phone.Do(system =>
+            {
+                system.Pause();
+                foreach (var activity in system.Task.Reverse().ToList())
+                    activity.Finish();
+                system.RunPending();
+                Application.ClearCurrent();
+                IocAdapter.ResetIocContainer();
+                system.Launch();
+            });
+        }
 
         /// <summary>The requests the server gets from now on ("POST /Authentication/AuthenticateUserToken -> 200"...).</summary>
         public static List<string> Record(this ServerFixture server)

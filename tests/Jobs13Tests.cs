@@ -20,17 +20,21 @@ namespace Lorvavan.Tests
         }
 
         /// <summary>The user closes the app and the system ends its process; then the user opens it again.</summary>
-        static void CloseAndReopen(Phone phone) => phone.Do(s =>
+        static void CloseAndReopen(Phone phone)
         {
-            s.Pause();
-            foreach (var a in s.Task.Reverse().ToList())
-                a.Finish();
-            s.RunPending();
-            s.KillApplicationProcess();
-            Application.ClearCurrent();
-            IocAdapter.ResetIocContainer();
-            s.Launch();
-        });
+            phone.Settle();
+            phone.Do(s =>
+            {
+                s.Pause();
+                foreach (var a in s.Task.Reverse().ToList())
+                    a.Finish();
+                s.RunPending();
+                s.KillApplicationProcess();
+                Application.ClearCurrent();
+                IocAdapter.ResetIocContainer();
+                s.Launch();
+            });
+        }
 
         /// <summary>From a sign-in screen: Register, the e-mail address, the employer, the code from the e-mail.</summary>
         static void RegisterUpToTheCode(Phone phone, ServerFixture server, string email)

@@ -77,18 +77,22 @@ namespace Lorvavan.Tests
         }
 
         /// <summary>The user closes the app and its process ends; started again, it is a release build when asked.</summary>
-        public static void CloseApp(this Phone phone, bool releaseBuild = false) => phone.Do(system =>
+        public static void CloseApp(this Phone phone, bool releaseBuild = false)
         {
-            system.Pause();
-            foreach (var activity in system.Task.Reverse().ToList())
-                activity.Finish();
-            system.RunPending();
-            system.KillApplicationProcess();
-            Xamarin.Forms.Application.ClearCurrent();
-            IocAdapter.ResetIocContainer();
-            if (releaseBuild)
-                IocAdapter.Register<IBuildConfigurationDetector>(new ProductionBuild(), RegistrationScope.Singleton);
-        });
+            phone.Settle();
+            phone.Do(system =>
+            {
+                system.Pause();
+                foreach (var activity in system.Task.Reverse().ToList())
+                    activity.Finish();
+                system.RunPending();
+                system.KillApplicationProcess();
+                Xamarin.Forms.Application.ClearCurrent();
+                IocAdapter.ResetIocContainer();
+                if (releaseBuild)
+                    IocAdapter.Register<IBuildConfigurationDetector>(new ProductionBuild(), RegistrationScope.Singleton);
+            });
+        }
 
         /// <summary>What BuildConfigurationDetector says when built with PROD (dotnet run -c Release); the tests run the Debug build.</summary>
         class ProductionBuild : IBuildConfigurationDetector
