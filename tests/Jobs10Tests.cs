@@ -55,10 +55,10 @@ namespace Lorvavan.Tests
         }
 
         /// <summary>
-        /// U1-U4: activates this fresh phone for the login (PIN 1234, permissions granted) in the division given,
-        /// by default that of the login's first employment on the server; ends on Home.
+        /// U1-U4: activates this fresh phone for the login (the PIN given, or skipped when null; permissions granted)
+        /// in the division given, by default that of the login's first employment on the server; ends on Home.
         /// </summary>
-        public static ScreenShot Activate(Phone phone, ServerFixture server, string login, string division = null)
+        public static ScreenShot Activate(Phone phone, ServerFixture server, string login, string division = null, string pin = "1234")
         {
             string client;
             int clients;
@@ -74,7 +74,15 @@ namespace Lorvavan.Tests
             SignIn(phone, login);
             phone.WaitForPage("ActivationStepsView");
             phone.Tap(StringResources.Generic_Start);
-            CreatePin(phone, "1234");
+            if (pin != null)
+                CreatePin(phone, pin);
+            else
+            {
+                phone.WaitForPage("CreateTokenView");
+                phone.Tap(StringResources.CreateTokenView_SkipButtonText);
+                phone.WaitForDialog(StringResources.CreateTokenView_SkipGeneratingPromptMessage);
+                phone.Tap(StringResources.Generic_Yes);
+            }
             bool granted;
             lock (DeviceStandIn.GrantedPermissions) granted = DeviceStandIn.GrantedPermissions.Contains("StorageWrite");
             if (!granted) // else the permissions page goes on by itself

@@ -37,45 +37,9 @@ namespace Lorvavan.Tests
         public static bool IsEnabled(this ScreenShot shot, string key) => ((VisualElement)shot.Find(key).Element).IsEnabled;
 
         /// <summary>ActivationLogin, PIN (or skip), permissions, ProfileSettings (North Clinic when asked), ActivationSuccess, Home.</summary>
-        public static void Activate(this Phone phone, string login, string pin)
+        public static void Activate(this Phone phone, ServerFixture server, string login, string pin)
         {
-            phone.WaitOn("ActivationLoginView");
-            phone.Type("Username", login);
-            phone.Type("Password", Seeded.Password);
-            phone.Tap("Sign in");
-            phone.WaitOn("ActivationStepsView", "Start");
-            phone.Tap("Start");
-            phone.WaitOn("CreateTokenView", "entry");
-            if (pin == null)
-            {
-                phone.Tap("Skip");
-                phone.WaitFor(s => s.HasDialog);
-                phone.Tap(StringResources.Generic_Yes);
-            }
-            else
-            {
-                phone.Type("entry", pin);
-                phone.WaitFor(s => s.On("CreateTokenView") && s.Find("Skip") == null);
-                phone.Type("entry", pin);
-            }
-            // The storage permission is the phone's (DeviceStandIn): once granted, the app skips its prompt.
-            if (phone.WaitFor(s => s.On("PermissionRequestsView") || s.On("ProfileSettingsView")).On("PermissionRequestsView"))
-            {
-                phone.WaitOn("PermissionRequestsView", "Grant permissions");
-                phone.Tap("Grant permissions");
-            }
-            var shot = phone.WaitOn("ProfileSettingsView", "Continue");
-            if (shot.Find("Tap to select") != null)
-            {
-                phone.Tap("Tap to select");
-                phone.WaitFor(s => s.Find("North Clinic") != null);
-                phone.Tap("North Clinic");
-            }
-            phone.WaitFor(s => s.On("ProfileSettingsView") && s.IsEnabled("Continue"));
-            phone.Tap("Continue");
-            phone.WaitOn("ActivationSuccessView", "Continue");
-            phone.Tap("Continue");
-            phone.WaitOn("HomeView");
+            Jobs10Steps.Activate(phone, server, login, pin: pin);
         }
 
         /// <summary>The user closes the app (its process ends) and opens it again later.</summary>
@@ -118,7 +82,7 @@ namespace Lorvavan.Tests
         {
             using var server = new ServerFixture();
             using var phone = Jobs11.NewPhone(server);
-            phone.Activate(Seeded.Employee, null);
+            phone.Activate(server, Seeded.Employee, null);
             phone.Reopen();
 
             Assert.Equal(Seeded.Employee, ((Entry)phone.WaitOn("LoginCredentialsView", "Password").Find("Username").Element).Text);
@@ -140,7 +104,7 @@ namespace Lorvavan.Tests
         {
             using var server = new ServerFixture();
             using var phone = Jobs11.NewPhone(server);
-            phone.Activate(Seeded.Employee, null);
+            phone.Activate(server, Seeded.Employee, null);
             phone.Reopen();
 
             phone.WaitOn("LoginCredentialsView", "Password");
@@ -167,7 +131,7 @@ namespace Lorvavan.Tests
             })
             {
                 using var phone = Jobs11.NewPhone(server);
-                phone.Activate(login, "1234");
+                phone.Activate(server, login, "1234");
                 phone.Reopen();
                 phone.WaitOn("LoginTokenView", "entry");
                 var requests = server.Record();
@@ -186,7 +150,7 @@ namespace Lorvavan.Tests
         {
             using var server = new ServerFixture();
             using var phone = Jobs11.NewPhone(server);
-            phone.Activate(Seeded.Employee, "1234");
+            phone.Activate(server, Seeded.Employee, "1234");
             phone.Reopen();
             phone.WaitOn("LoginTokenView", "entry");
             var requests = server.Record();
@@ -209,7 +173,7 @@ namespace Lorvavan.Tests
         {
             using var server = new ServerFixture();
             using var phone = Jobs11.NewPhone(server);
-            phone.Activate(Seeded.Employee, null);
+            phone.Activate(server, Seeded.Employee, null);
             phone.Reopen();
 
             phone.WaitOn("LoginCredentialsView", "Password");

@@ -16,22 +16,8 @@ namespace Lorvavan.Tests
     {
         public static Phone ActivatedEmployee(ServerFixture server)
         {
-            lock (DeviceStandIn.GrantedPermissions) DeviceStandIn.GrantedPermissions.Clear(); // a new phone has granted nothing yet
-            foreach (var left in Acr.UserDialogs.UserDialogs.OpenDialogs) left.Cancel(); // nor shows an earlier phone's dialogs
-            var phone = new Phone(new Dictionary<string, string> { ["Hostname"] = server.BaseUrl });
-            phone.TapOn("ActivationLoginView", "Username");
-            phone.Type("Username", Seeded.Employee);
-            phone.Type("Password", Seeded.Password);
-            phone.TapOn("ActivationLoginView", "Sign in");
-            phone.TapOn("ActivationStepsView", "Start");
-            phone.TapOn("CreateTokenView", "Skip");
-            phone.TapOn("CreateTokenView", "Yes");
-            phone.TapOn("PermissionRequestsView", "Grant permissions");
-            phone.TapOn("ProfileSettingsView", "Tap to select");
-            phone.TapOn("ProfileSettingsView", "North Clinic");
-            phone.TapOn("ProfileSettingsView", "Continue");
-            phone.TapOn("ActivationSuccessView", "Continue");
-            phone.WaitFor(s => s.Page?.GetType().Name == "HomeView");
+            var phone = Jobs10Steps.NewPhone(server);
+            Jobs10Steps.Activate(phone, server, Seeded.Employee, "North Clinic", pin: null);
             return phone;
         }
 

@@ -15,24 +15,8 @@ namespace Lorvavan.Tests
         /// <summary>A freshly installed app, activated through its screens (PIN skipped) for the division; ends on Home.</summary>
         public static Phone ActivateToHome(ServerFixture server, string login, string division)
         {
-            lock (DeviceStandIn.GrantedPermissions) DeviceStandIn.GrantedPermissions.Clear(); // a new install holds none
-            var phone = new Phone(new Dictionary<string, string> { ["Hostname"] = server.BaseUrl });
-            phone.WaitFor(s => s.Find("Username") != null);
-            phone.Type("Username", login);
-            phone.Type("Password", Seeded.Password);
-            foreach (string key in new[] { "Sign in", "Start", "Skip", "Yes", "Grant permissions" })
-                Press(phone, key);
-            for (int attempt = 0; ; attempt++) // the division picker opens once the divisions have come
-            {
-                Press(phone, "Tap to select");
-                try { phone.WaitFor(s => s.Find(division) != null, 2); break; }
-                catch (TimeoutException) when (attempt < 5) { if (phone.Screen.HasDialog) phone.Do(system => Commands.Back(system)); }
-            }
-            Press(phone, division);
-            Press(phone, "Continue");
-            phone.WaitFor(s => s.Page?.GetType().Name == "ActivationSuccessView");
-            Press(phone, "Continue");
-            phone.WaitFor(s => s.Page?.GetType().Name == "HomeView" && s.Text.Contains("Welcome"));
+            var phone = Jobs10Steps.NewPhone(server);
+            Jobs10Steps.Activate(phone, server, login, division, pin: null);
             return phone;
         }
 

@@ -14,30 +14,8 @@ namespace Lorvavan.Tests
     {
         public static Phone ActivatedAtHome(ServerFixture server, string user)
         {
-            var phone = new Phone(new Dictionary<string, string> { ["Hostname"] = server.BaseUrl });
-            phone.WaitFor(s => s.Find("Sign in") != null);
-            phone.Type("Username", user);
-            phone.Type("Password", Seeded.Password);
-            phone.Tap("Sign in");
-            phone.WaitFor(s => s.Find("Start") != null);
-            phone.Tap("Start");
-            phone.WaitFor(s => s.Find("Skip") != null);
-            phone.Tap("Skip");
-            phone.WaitFor(s => s.HasDialog);
-            phone.Tap("Yes");
-            if (phone.WaitFor(s => s.Find("Grant permissions") != null || s.Find("Tap to select") != null).Find("Grant permissions") != null)
-                phone.Tap("Grant permissions"); // asked only while the phone has not granted them yet (earlier tests may have)
-            phone.WaitFor(s => s.Find("Tap to select") != null);
-            while (Still(phone).Find("Tap to select") != null) // the client (when not chosen for the user), then the division
-            {
-                phone.Tap("Tap to select");
-                var dialog = phone.WaitFor(s => s.HasDialog);
-                phone.Tap(dialog.Targets.Any(t => t.Label == "Northwind Care") ? "Northwind Care" : "North Clinic");
-            }
-            phone.Tap("Continue");
-            phone.WaitFor(s => s.Page?.GetType().Name == "ActivationSuccessView");
-            phone.Tap("Continue");
-            phone.WaitFor(s => s.Page?.GetType().Name == "HomeView");
+            var phone = Jobs10Steps.NewPhone(server);
+            Jobs10Steps.Activate(phone, server, user, "North Clinic", pin: null);
             Still(phone);
             return phone;
         }

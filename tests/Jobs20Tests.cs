@@ -33,38 +33,9 @@ namespace Lorvavan.Tests
         }
 
         /// <summary>U1-U4 as the user does them for the employee (PIN or none, North Clinic), up to Home.</summary>
-        public static void Activate(this Phone phone, string pin = null)
+        public static void Activate(this Phone phone, ServerFixture server, string pin = null)
         {
-            phone.WaitForPage("ActivationLoginView");
-            phone.Type(StringResources.Generic_Username, Seeded.Employee);
-            phone.SignIn("ActivationLoginView");
-            phone.TapWhenReady(StringResources.Generic_Start);
-            if (pin == null)
-            {
-                phone.TapWhenReady(StringResources.CreateTokenView_SkipButtonText);
-                phone.TapWhenReady(StringResources.Generic_Yes);
-            }
-            else
-            {
-                phone.WaitForPage("CreateTokenView");
-                phone.Type("entry", pin);
-                phone.WaitFor(s => s.Text.Contains(StringResources.CreateTokenView_ConfirmPinStatus));
-                phone.Type("entry", pin);
-            }
-            if (phone.WaitFor(s => s.Page?.GetType().Name is "PermissionRequestsView" or "ProfileSettingsView").Page.GetType().Name == "PermissionRequestsView")
-                phone.TapWhenReady(StringResources.PermissionRequestsView_PromptLabel); // asked once per device
-            phone.WaitForPage("ProfileSettingsView");
-            for (int i = 0; ; i++) // the division tile answers once the page has loaded its lists
-            {
-                phone.Tap(phone.Screen.Targets.Last(t => t.Kind == TargetKind.Tile).Number.ToString());
-                try { phone.WaitFor(s => s.Find("North Clinic")?.Kind == TargetKind.DialogButton, 2); break; }
-                catch (TimeoutException) when (i < 5) { }
-            }
-            phone.Tap("North Clinic");
-            phone.TapWhenReady(StringResources.Generic_Continue);
-            phone.WaitForPage("ActivationSuccessView");
-            phone.Tap(StringResources.ActivationSuccessView_ContinueButtonText);
-            phone.WaitForPage("HomeView");
+            Jobs10Steps.Activate(phone, server, Seeded.Employee, "North Clinic", pin);
         }
 
         /// <summary>D1: ten quick taps on the logo, then the passcode.</summary>
@@ -121,7 +92,7 @@ namespace Lorvavan.Tests
         {
             using var server = new ServerFixture();
             using var phone = Jobs20Steps.NewPhone(server);
-            phone.Activate("2468");
+            phone.Activate(server, "2468");
             string token = CrossFirebasePushNotification.Current.Token;
             lock (server.State)
                 Assert.Equal(token, Assert.Single(server.State.Devices).NotificationToken);
@@ -146,7 +117,7 @@ namespace Lorvavan.Tests
         {
             using var server = new ServerFixture();
             using var phone = Jobs20Steps.NewPhone(server);
-            phone.Activate();
+            phone.Activate(server);
             int callbacks = Crashes.GetErrorAttachments?.GetInvocationList().Length ?? 0;
             phone.CloseApp(releaseBuild: true);
             phone.Do(s => s.Launch());
@@ -205,7 +176,7 @@ namespace Lorvavan.Tests
             using var server = new ServerFixture();
             using var other = new ServerFixture();
             using var phone = Jobs20Steps.NewPhone(server);
-            phone.Activate("2468");
+            phone.Activate(server, "2468");
             phone.OpenDebugMenu("0260");
             var shot = phone.WaitFor(s => s.Page?.GetType().Name == "DebugView" && s.Text.Contains("FullName: Emma Employee"));
             lock (server.State)
