@@ -78,6 +78,26 @@ namespace Lorvavan.Tests
         static string Welcome(string fullName) => string.Format(StringResources.HomeView_WelcomeText, fullName);
 
         [Fact]
+        public void BackOnTheSignInPageAsksToExit_NoStaysOnThePage_YesEndsTheAppsProcess()
+        {
+            using var server = new ServerFixture();
+            using var phone = Jobs11.NewPhone(server);
+            phone.WaitOn("ActivationLoginView", "Sign in");
+            phone.Do(system => Commands.Back(system));
+            Assert.Contains(StringResources.Generic_ExitPromptMessage, phone.WaitFor(s => s.HasDialog).Text);
+            phone.Tap(StringResources.Generic_No);
+            phone.WaitOn("ActivationLoginView", "Sign in");
+            Assert.True(phone.System.IsProcessRunning);
+
+            phone.Do(system => Commands.Back(system));
+            phone.WaitFor(s => s.HasDialog);
+            phone.Tap(StringResources.Generic_Yes);
+            phone.WaitFor(s => !phone.System.IsProcessRunning && phone.System.Top == null);
+            phone.Do(system => system.Launch());
+            phone.WaitOn("ActivationLoginView", "Sign in");
+        }
+
+        [Fact]
         public void U5_PasswordLoginOnActivatedAppWithoutTokenLeadsToPinScreenThenHome()
         {
             using var server = new ServerFixture();

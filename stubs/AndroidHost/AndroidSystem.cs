@@ -172,6 +172,8 @@ namespace AndroidHost
             pending.Clear();
             application = null;
             IsInForeground = false;
+            Xamarin.Forms.Application.ClearCurrent(); // what the process held in memory goes with it
+            Lorvavan.Mobile.Bcl.Ioc.IocAdapter.ResetIocContainer();
             Console.WriteLine("[system] the app's process was killed");
         }
 

@@ -1,5 +1,6 @@
 using Lorvavan.Mobile.Bcl.Ioc;
 using Lorvavan.Mobile.Bcl.Xamarin.Mvvm.Dialog;
+using Lorvavan.Mobile.Bcl.Xamarin.PlatformServices;
 using Lorvavan.Mobile.Ess.PageTypes;
 using Lorvavan.Mobile.Ess.ViewModelParameters;
 using Lorvavan.Mobile.Ess.ViewModels;
@@ -53,17 +54,15 @@ namespace Lorvavan.Mobile.Ess.Views
 
         protected override bool OnBackButtonPressed()
         {
-            // The dialog is queued to run after this method returns, so the value returned is
-            // whatever stayOpen holds at that moment.
-            bool stayOpen = false;
             Device.BeginInvokeOnMainThread(async () =>
             {
                 var dialogService = IocAdapter.Get<IDialogService>();
                 var response = await dialogService.ShowMessage(Localization.StringResources.Generic_ExitPromptMessage, Localization.StringResources.Generic_Exit, Localization.StringResources.Generic_Yes, Localization.StringResources.Generic_No);
-                stayOpen = !response;
+                if (response)
+                    IocAdapter.Get<IProcessKiller>().Kill();
             });
 
-            return stayOpen ? true : false;
+            return true;
         }
     }
 }

@@ -8,6 +8,7 @@ using Lorvavan.Mobile.Ess.ViewModelParameters;
 using Lorvavan.Mobile.Ess.ViewModels;
 using Lorvavan.Mobile.Bcl.Ioc;
 using Lorvavan.Mobile.Bcl.Xamarin.Mvvm.Dialog;
+using Lorvavan.Mobile.Bcl.Xamarin.PlatformServices;
 using Lorvavan.Mobile.Localization;
 
 namespace Lorvavan.Mobile.Ess.Views
@@ -52,24 +53,16 @@ namespace Lorvavan.Mobile.Ess.Views
 
         protected override bool OnBackButtonPressed()
         {
-            bool stayOpen = false;
-
             Device.BeginInvokeOnMainThread(async () =>
             {
                 var dialogService = IocAdapter.Get<IDialogService>();
                 var response = await dialogService.ShowMessage(StringResources.Generic_ExitPromptMessage, StringResources.Generic_Exit, StringResources.Generic_Yes, StringResources.Generic_No);
 
-                stayOpen = !response;
+                if (response)
+                    IocAdapter.Get<IProcessKiller>().Kill();
             });
 
-            if (stayOpen)
-            {
-                return true;
-            }
-            else
-            {
-                return false;
-            }
+            return true;
         }
 
         protected override void OnDisappearing()

@@ -2,6 +2,7 @@ using System;
 using System.Threading.Tasks;
 using Lorvavan.Mobile.Bcl.Ioc;
 using Lorvavan.Mobile.Bcl.Xamarin.Mvvm.Dialog;
+using Lorvavan.Mobile.Bcl.Xamarin.PlatformServices;
 using Lorvavan.Mobile.Ess.PageTypes;
 using Lorvavan.Mobile.Ess.ViewModelParameters;
 using Lorvavan.Mobile.Ess.ViewModels;
@@ -55,18 +56,15 @@ namespace Lorvavan.Mobile.Ess.Views
 
 		protected override bool OnBackButtonPressed()
 		{
-			bool stayOpen = false;
 			Device.BeginInvokeOnMainThread(async () =>
 			{
 				IDialogService dialogService = IocAdapter.Get<IDialogService>();
 				bool response = await dialogService.ShowMessage(StringResources.Generic_ExitPromptMessage, StringResources.Generic_Exit, StringResources.Generic_Yes, StringResources.Generic_No);
-				stayOpen = !response;
+				if (response)
+					IocAdapter.Get<IProcessKiller>().Kill();
 			});
 
-			if (stayOpen)
-				return true;
-
-			return false;
+			return true;
 		}
 	}
 }

@@ -2,6 +2,7 @@ using GalaSoft.MvvmLight.Command;
 using Lorvavan.Mobile.Bcl.Ioc;
 using Lorvavan.Mobile.Bcl.Xamarin.Extensions;
 using Lorvavan.Mobile.Bcl.Xamarin.Mvvm.Dialog;
+using Lorvavan.Mobile.Bcl.Xamarin.PlatformServices;
 using Lorvavan.Mobile.Ess.PageTypes;
 using Lorvavan.Mobile.Ess.ViewModels;
 using Lorvavan.Mobile.Localization;
@@ -32,8 +33,6 @@ namespace Lorvavan.Mobile.Ess.Views
 
         protected override bool OnBackButtonPressed()
         {
-            var stayOpen = false;
-
             Device.BeginInvokeOnMainThread(async () =>
             {
                 IDialogService dialogService = IocAdapter.Get<IDialogService>();
@@ -41,10 +40,11 @@ namespace Lorvavan.Mobile.Ess.Views
                 var response = await  dialogService.ShowMessage(StringResources.Generic_ExitPromptMessage, StringResources.Generic_Exit, StringResources.Generic_Yes, StringResources.Generic_No);
 
                 // The dialog answers true for Yes, which means leave.
-                stayOpen = !response;
+                if (response)
+                    IocAdapter.Get<IProcessKiller>().Kill();
             });
 
-            return stayOpen ? true : false;
+            return true;
         }
     }
 }
