@@ -84,6 +84,20 @@ namespace Lorvavan.Tests
             Assert.Null(phone.System.Top);
             phone.Do(s => s.OpenLink(ResetLink(server, Seeded.Admin)));
             Assert.Contains("What was the name of your first pet?", OnPage(phone, "ForgotPasswordSecurityQuestionView").Text);
+
+            // Over "Email sent" on screen: the older activity goes to sleep after the new one shows the link's page.
+            phone.Do(s => { s.Pause(); foreach (var a in s.Task.ToList()) a.Finish(); s.RunPending(); s.KillApplicationProcess(); s.Launch(); });
+            phone.Tap(OnPage(phone, "ActivationLoginView").Find("Forgot password?").Number.ToString());
+            OnPage(phone, "ForgotPasswordRequestView");
+            phone.Type("entry", Seeded.Employee);
+            phone.Tap("Send request");
+            OnPage(phone, "ForgotPasswordRequestConfirmationView");
+            phone.Do(s => s.OpenLink(server.State.Emails.Last().Body.Split('\n').Last()));
+            OnPage(phone, "ForgotPasswordSecurityQuestionView");
+            phone.Settle();
+            phone.Type("Answer", Seeded.SecurityAnswer);
+            phone.Tap("Verify");
+            OnPage(phone, "ForgotPasswordNewPasswordView");
         }
 
         [Fact]

@@ -63,7 +63,7 @@ namespace Lorvavan.Mobile.Ess
 		protected override void OnSleep()
 		{
 			logger?.LogEmptyTrace();
-			RuntimeEssBootstrapper.ExecuteSuspendSteps();
+			RuntimeEssBootstrapper.ExecuteSuspendSteps(this);
 		}
 
 		protected override void OnResume()

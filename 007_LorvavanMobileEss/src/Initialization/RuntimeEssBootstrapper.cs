@@ -68,15 +68,15 @@ namespace Lorvavan.Mobile.Ess.Initialization
 			WireUpShakeDetectionForIssueSubmission();
 		}
 
-		public static void ExecuteSuspendSteps()
+		public static void ExecuteSuspendSteps(EssApp essApp)
 		{
 			var isBlocked = CheckIsLifecycleEventBlocked(AppLifecycleEvent.Sleep);
 			if (isBlocked)
 				return;
 
-			// Replaces the visible page with a blank one while the app is suspended. Resume
-			// rebuilds the real root view.
-			EssApp.Instance.MainPage = new ContentPage();
+			// Replaces the visible page of the app that goes to sleep with a blank one while it is
+			// suspended. Resume rebuilds the real root view.
+			essApp.MainPage = new ContentPage();
 		}
 
 		public static void ExecuteResumeStepsAsync()
