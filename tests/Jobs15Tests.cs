@@ -32,7 +32,8 @@ namespace Lorvavan.Tests
             phone.Tap(phone.WaitFor(s => s.Items() == 3).Row(0));
             string checkNo = $"#{statement.CheckNo:0}";
             var deductions = statement.Deductions;
-            phone.WaitFor(s => s.Text.Contains(checkNo) && deductions.All(d => s.Text.Contains(d.DeductionNo)));
+            string net = "$" + statement.Net.ToString("#,0.00", System.Globalization.CultureInfo.InvariantCulture); // in the phone's locale, en-US
+            phone.WaitFor(s => s.Text.Contains(checkNo) && deductions.All(d => s.Text.Contains(d.DeductionNo)) && s.Text.Contains(net));
             phone.TapOn("MyPayStatementDetailsView", StringResources.MyPayStatementDetailsView_DownloadButtonText);
             string pdf = Path.Combine(PayStubs(phone), statement.GlobalIdentification + ".pdf");
             phone.WaitFor(s => s.Page?.GetType().Name == "PdfFileView" && s.Text.Contains("[web view] " + pdf));

@@ -195,6 +195,10 @@ namespace Lorvavan.Tests
             lock (server.State) Assert.True(shift.HasPendingShiftRemovalRequest);
             Jobs16Steps.Press(phone, StringResources.Generic_Ok);
             phone.WaitFor(s => s.Find(StringResources.Tlm_CancelShiftRemovalRequestButtonText) != null);
+            phone.Do(system => Commands.Back(system)); // opened again, the shift comes from the server: none can be asked for while one is pending
+            Jobs16Steps.TapTile(phone, $"| {shift.StartTime:d} | ");
+            ScreenShot pending = phone.WaitFor(s => s.Page?.GetType().Name == "MyScheduleDetailsView" && s.Find(StringResources.Tlm_CancelShiftRemovalRequestButtonText) != null && !s.Text.Contains("(loading"));
+            Assert.Null(pending.Find(StringResources.Tlm_CreateShiftRemovalRequestButtonText));
 
             Jobs16Steps.Press(phone, StringResources.Tlm_CancelShiftRemovalRequestButtonText);
             Jobs16Steps.Press(phone, StringResources.Generic_Yes);

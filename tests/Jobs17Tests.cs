@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using AndroidHost;
 using Lorvavan.Mobile.Localization;
@@ -14,9 +15,27 @@ namespace Lorvavan.Tests
 
         static readonly Guid TechnicianEmployee = Guid.Parse("e1000000-0000-4000-8000-000000000002");
 
-        static Phone OpenMyTimeEntries(ServerFixture server)
+        static Phone OpenMyTimeEntries(ServerFixture server, bool startedAgain = false)
         {
             Phone phone = Jobs16Steps.ActivateToHome(server, Seeded.TimeEntryUser, "Field Services");
+            if (startedAgain) // the phone program ends and starts again on the same data folder: the granted permissions last
+            {
+                phone.Settle();
+                phone.Do(system =>
+                {
+                    system.Pause();
+                    system.KillApplicationProcess();
+                    lock (DeviceStandIn.GrantedPermissions) DeviceStandIn.GrantedPermissions.Clear();
+                    system.Boot(System.IO.Path.GetDirectoryName(system.DataDirectory), new Dictionary<string, string>());
+                    system.Launch();
+                });
+                phone.SignIn("LoginCredentialsView");
+                phone.WaitForPage("ModifyTokenView");
+                phone.Type("entry", "4321");
+                phone.WaitFor(s => s.Text.Contains(StringResources.CreateTokenView_ConfirmPinStatus));
+                phone.Type("entry", "4321");
+                phone.WaitForPage("HomeView");
+            }
             Jobs16Steps.Press(phone, "My time entries");
             phone.WaitFor(s => s.Page?.GetType().Name == "MyTimeEntriesIndexView" && s.Text.Contains("| 8:00 | 16:15"));
             return phone;
@@ -26,7 +45,7 @@ namespace Lorvavan.Tests
         public void ANewTimeEntryIsPunchedInMealAndOutWithThePhonePositionAndAnExistingOneOpens()
         {
             using var server = new ServerFixture();
-            using Phone phone = OpenMyTimeEntries(server);
+            using Phone phone = OpenMyTimeEntries(server, startedAgain: true);
             Jobs16Steps.Press(phone, StringResources.MyTimeEntriesIndexView_AddNewTimeEntryButtonText);
             phone.WaitFor(s => s.Page?.GetType().Name == "MyTimeEntryDetailsView");
             foreach (string tile in new[] { "icon | Start shift", "icon | Start meal", "icon | End meal", "icon | End shift" })

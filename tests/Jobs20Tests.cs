@@ -156,15 +156,24 @@ namespace Lorvavan.Tests
         }
 
         [Fact]
-        public void S7_AnsweringNoSendsNothing()
+        public void S7_TitleDoubleTapAsks_AnsweringNoSendsNothing()
         {
             using var server = new ServerFixture();
             using var phone = Jobs20Steps.NewPhone(server);
-            phone.WaitForPage("ActivationLoginView");
-            Assert.True(phone.System.Shake());
+            phone.Activate(server);
+            phone.TapOn("HomeView", "My notifications");
+            string title = phone.WaitFor(s => s.Page?.GetType().Name == "MyNotificationsIndexView" && !s.Text.Contains("(loading"))
+                .Targets.First(t => t.Element.GetType().Name == "CustomNavigationTitleView").Number.ToString();
+            phone.Tap(title); // one tap is not a double tap
+            phone.Settle();
+            Assert.False(phone.Screen.HasDialog);
+            phone.Tap(title); // two quick taps: one prompt
+            phone.Tap(title);
             phone.WaitFor(s => s.Text.Contains(StringResources.IssueSubmissionPrompter_DialogMessage));
+            phone.Settle();
+            Assert.Single(Acr.UserDialogs.UserDialogs.OpenDialogs);
             phone.Tap(StringResources.Generic_No);
-            var shot = phone.WaitForPage("ActivationLoginView");
+            var shot = phone.WaitForPage("MyNotificationsIndexView");
             Assert.DoesNotContain("---- popup ----", shot.Text);
             lock (server.State)
                 Assert.Empty(server.State.LogUploads);

@@ -7,6 +7,7 @@
 // Everything here runs on the app's UI thread.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -54,6 +55,9 @@ namespace AndroidHost
             DeviceStandIn.PermissionGranted = _ => MountSharedStorage();
             DeviceStandIn.Folder = Path.Combine(dataFolder, "data", "data", PackageName, "shared_prefs");
             DeviceStandIn.PackageName = PackageName;
+            var locale = new CultureInfo(DeviceStandIn.Locale); // the app runs in the phone's language and region
+            CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = locale;
+            CultureInfo.CurrentCulture = CultureInfo.CurrentUICulture = locale;
             DeviceStandIn.CaptureScreen = () => System.Text.Encoding.UTF8.GetBytes(Screen.Capture(this).Text); // the screen is text
             foreach (KeyValuePair<string, string> p in preferences)
                 Preferences.Set(p.Key, p.Value);

@@ -69,6 +69,24 @@ namespace AndroidHost
     {
         static readonly ConditionalWeakTable<ItemsView, Dictionary<object, View>> itemViews =
             new ConditionalWeakTable<ItemsView, Dictionary<object, View>>();
+        static readonly ConditionalWeakTable<TapGestureRecognizer, StrongBox<(int Count, DateTime Last)>> tapCounts =
+            new ConditionalWeakTable<TapGestureRecognizer, StrongBox<(int Count, DateTime Last)>>();
+        static readonly TimeSpan DoubleTapTimeout = TimeSpan.FromMilliseconds(300);
+
+        /// <summary>
+        /// A tap on the view, as Android's gesture detection counts it: the recognizer fires once it has seen its
+        /// NumberOfTapsRequired quick taps (each within the double-tap timeout of the one before); a slower tap counts anew.
+        /// </summary>
+        static void Tapped(TapGestureRecognizer tap, View view)
+        {
+            StrongBox<(int Count, DateTime Last)> taps = tapCounts.GetOrCreateValue(tap);
+            DateTime now = DateTime.UtcNow;
+            taps.Value = (now - taps.Value.Last <= DoubleTapTimeout ? taps.Value.Count + 1 : 1, now);
+            if (taps.Value.Count < tap.NumberOfTapsRequired)
+                return;
+            taps.Value = (0, now);
+            tap.SendTapped(view);
+        }
 
         /// <summary>Reads the screen. Call on the UI thread.</summary>
         public static ScreenShot Capture(AndroidSystem system)
@@ -253,7 +271,7 @@ namespace AndroidHost
             {
                 string texts = Texts(view);
                 w.Target(TargetKind.Tile, texts.Length > 0 ? texts : view.AutomationId ?? view.GetType().Name, view.AutomationId, view,
-                    _ => tap.SendTapped(view), enabled);
+                    _ => Tapped(tap, view), enabled);
                 w.Depth++;
                 RenderChildren(new Writer.OnlyTargets(w), view);
                 w.Depth--;
@@ -280,7 +298,7 @@ namespace AndroidHost
             if (string.IsNullOrWhiteSpace(text))
                 return;
             if (tap != null)
-                w.Target(TargetKind.Tile, Clean(text), label.AutomationId, label, _ => tap.SendTapped(label), enabled);
+                w.Target(TargetKind.Tile, Clean(text), label.AutomationId, label, _ => Tapped(tap, label), enabled);
             else
                 w.Text(Clean(text));
             if (label.FormattedText != null)
@@ -289,7 +307,7 @@ namespace AndroidHost
                     Span s = span;
                     TapGestureRecognizer spanTap = s.GestureRecognizers.OfType<TapGestureRecognizer>().FirstOrDefault();
                     if (spanTap != null && !string.IsNullOrWhiteSpace(s.Text))
-                        w.Target(TargetKind.Link, Clean(s.Text), label.AutomationId, label, _ => spanTap.SendTapped(label), enabled);
+                        w.Target(TargetKind.Link, Clean(s.Text), label.AutomationId, label, _ => Tapped(spanTap, label), enabled);
                 }
         }
 
@@ -375,7 +393,7 @@ namespace AndroidHost
             w.Target(TargetKind.Item, text, content?.AutomationId, content, _ =>
             {
                 if (tap != null)
-                    tap.SendTapped(content);
+                    Tapped(tap, content);
                 else if (items is SelectableItemsView selectable && selectable.SelectionMode == SelectionMode.Single)
                     selectable.SelectedItem = item;
                 else if (items is SelectableItemsView multi && multi.SelectionMode == SelectionMode.Multiple)

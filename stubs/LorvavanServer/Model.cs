@@ -103,7 +103,9 @@ namespace LorvavanServer
     {
         public string AddressLine1, AddressLine2;
         public List<Break> Breaks = new();
-        public bool CanCreateShiftRemovalRequest;
+        private bool canCreateShiftRemovalRequest;
+        /// <summary>As the server decides it: no removal can be requested while one is pending.</summary>
+        public bool CanCreateShiftRemovalRequest { get => canCreateShiftRemovalRequest && !HasPendingShiftRemovalRequest; set => canCreateShiftRemovalRequest = value; }
         public string City;
         public ScheduleState ConfirmationState;
         public DateTime EndTime;

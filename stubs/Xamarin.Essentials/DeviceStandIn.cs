@@ -13,8 +13,27 @@ namespace Xamarin.Essentials
     {
         static readonly object gate = new object();
 
-        /// <summary>Folder of the phone's data (preferences, secure storage).</summary>
-        public static string Folder { get; set; } = Path.Combine(Path.GetTempPath(), "lorvavan-standin-device");
+        static string folder = Path.Combine(Path.GetTempPath(), "lorvavan-standin-device");
+
+        /// <summary>
+        /// Folder of the phone's data (preferences, secure storage, the permissions granted to the app). Set, the
+        /// permissions granted on that install come back, as they last for an install on Android.
+        /// </summary>
+        public static string Folder
+        {
+            get => folder;
+            set
+            {
+                folder = value;
+                lock (GrantedPermissions)
+                {
+                    GrantedPermissions.Clear();
+                    GrantedPermissions.UnionWith(Load(GrantedPermissionsFile).Keys);
+                }
+            }
+        }
+
+        internal const string GrantedPermissionsFile = "granted_permissions";
 
         /// <summary>Where the GPS puts the phone; null means location is switched off.</summary>
         public static Location Position { get; set; } = new Location(45.5019, -73.5674) { Accuracy = 5 };
@@ -27,6 +46,9 @@ namespace Xamarin.Essentials
 
         /// <summary>Told the name of each permission the user grants (the system remounts shared storage for it).</summary>
         public static Action<string> PermissionGranted { get; set; }
+
+        /// <summary>The phone's language and region; the system sets the app's culture to it at boot.</summary>
+        public static string Locale { get; set; } = "en-US";
 
         public static NetworkAccess NetworkAccess { get; set; } = NetworkAccess.Internet;
 

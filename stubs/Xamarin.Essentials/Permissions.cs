@@ -1,4 +1,5 @@
-// Stand-in for Xamarin.Essentials: Permissions, a granted set on the stand-in phone that a request adds to.
+// Stand-in for Xamarin.Essentials: Permissions, a granted set on the stand-in phone that a request adds to (kept with
+// the phone's data, so it lasts for the install).
 using System.Threading.Tasks;
 
 namespace Xamarin.Essentials
@@ -25,6 +26,7 @@ namespace Xamarin.Essentials
                     if (!(refused = DeviceStandIn.RefusedPermissions.Contains(Name)))
                         added = DeviceStandIn.GrantedPermissions.Add(Name);
                 if (refused) DeviceStandIn.Record($"permission {Name} refused");
+                if (added) DeviceStandIn.Change(DeviceStandIn.GrantedPermissionsFile, granted => granted[Name] = nameof(PermissionStatus.Granted));
                 if (added) DeviceStandIn.Record($"permission {Name} granted");
                 if (added) DeviceStandIn.PermissionGranted?.Invoke(Name);
                 return Task.FromResult(refused ? PermissionStatus.Denied : PermissionStatus.Granted);
