@@ -1,5 +1,7 @@
 // Stand-in for the Lorvavan API server: accounts (activation, login, PIN tokens, password reset, forgotten
-// password, self-registration), devices, version check, diagnostics, purchased modules (notes/api.md 3.1-3.5, 3.12-3.14).
+// password, self-registration), devices, version check, diagnostics, purchased modules (what the client's API services in
+// 006_LorvavanMobileDataAccessLayer/src/Api call: Activation, Authentication, MobileAuthenticationToken, MobileDevice, MobileVersion,
+// MobileDiagnostics, PurchasedModules, UAccount, ExceptionTest, UserRegistration and ForgotPassword).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -14,7 +16,7 @@ namespace LorvavanServer
 
         private void MapAccount()
         {
-            // Version, diagnostics, modules, account (3.5)
+            // Version, diagnostics, modules, account (MobileVersionApiService, MobileDiagnosticsApiService, PurchasedModulesApiService, UAccountApiService)
             Get("/MobileVersion/CheckVersion", c => Version.TryParse(c.Q("version"), out var v)
                 ? Ok(Full(v) >= Full(Version.Parse(s.MinimumAppVersion))) : Fail(false, "The version is missing or malformed."), open: true);
             Post("/MobileDiagnostics/UploadLog", c =>
@@ -26,7 +28,7 @@ namespace LorvavanServer
             Get("/PurchasedModules/Get", c => Ok(s.Client(c.Session.ClientGuid)?.PurchasedModules ?? new List<string>()));
             Get("/UAccount/LogOff", c => { c.EndSession(); return Ok(true); }, open: true);
 
-            // Authentication (3.2)
+            // Authentication (AuthenticationApiService)
             Get("/Authentication/IsLoggedIn", c => Ok(c.User != null), open: true);
             Get("/Authentication/GetClientSsoStatus", c => s.Client(c.G("clientGuid")) is Client cl ? Ok(cl.IsSsoClient) : Fail(false, "The client is not known."), open: true);
             Post("/Authentication/AuthenticateCredentials", c =>
@@ -54,7 +56,7 @@ namespace LorvavanServer
                 return Ok(1);
             }, open: true);
 
-            // Activation (3.1)
+            // Activation (ActivationApiService)
             Post("/Activation/ActivateUser", c =>
             {
                 var b = c.Body<LoginBody>();
@@ -93,7 +95,7 @@ namespace LorvavanServer
                 return Ok(true);
             });
 
-            // PIN tokens (3.3): tokens do not expire.
+            // PIN tokens (MobileAuthenticationTokenApiService): tokens do not expire.
             Post("/MobileAuthenticationToken/CreateUserToken", c =>
             {
                 if (c.G("userGuid") != c.User.UserGuid) return Fail(null, "A token can only be made for the signed-in user.");
@@ -102,7 +104,7 @@ namespace LorvavanServer
                 return Ok(token);
             });
 
-            // Devices (3.4)
+            // Devices (MobileDeviceApiService)
             Post("/MobileDeviceMobile/ActiveDeviceWithName", c =>
             {
                 var d = c.Body<MobileDevice>();
@@ -205,7 +207,7 @@ namespace LorvavanServer
             return null;
         }
 
-        // Self-registration (3.12, 4.6)
+        // Self-registration (UserRegistrationApiService)
         private void MapRegistration()
         {
             object Verification(int status, List<Client> clients = null, bool existing = false)
@@ -288,7 +290,7 @@ namespace LorvavanServer
             rc.Used = true;
         }
 
-        // Forgotten password (3.13, 4.5): all GET; the client reads only the payload.
+        // Forgotten password (ForgotPasswordApiService): all GET; the client reads only the payload.
         private void MapForgotPassword()
         {
             PasswordRecovery Recovery(Call c) => s.Recoveries.Find(r => r.Guid == c.G("userPasswordRecoveryGuid"));

@@ -1,5 +1,7 @@
 // Stand-in for the Lorvavan API server: schedules and punches, time entries, shift offers (employee and admin),
-// portal notifications and pay statements (notes/api.md 3.6-3.11, 4.7-4.11).
+// portal notifications and pay statements (what the client's API services in
+// 006_LorvavanMobileDataAccessLayer/src/Api call: MySchedules, MyTimeEntries, MyShiftOffers, AdminShiftOffers, PortalNotifications
+// and PayStatements).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -17,7 +19,7 @@ namespace LorvavanServer
 
         private void MapWork()
         {
-            // Schedules (3.6, 4.7)
+            // Schedules (MySchedulesApiService)
             MySchedule Schedule(Call c) { var g = c.G("scheduleGuid"); return s.Schedules.Find(x => x.GlobalIdentification == g && IsMine(c, x.EmployeeGuid)); }
             Get("/MySchedules/Get", c =>
             {
@@ -46,7 +48,7 @@ namespace LorvavanServer
                 return Ok(true);
             });
 
-            // Time entries (3.7, 4.9)
+            // Time entries (MyTimeEntriesApiService)
             MyTimeEntry Entry(Call c) { var g = c.G("timeEntryGuid"); return s.TimeEntries.Find(x => x.GlobalIdentification == g && IsMine(c, x.EmployeeGuid)); }
             Get("/MyTimeEntries/Get", c =>
             {
@@ -90,7 +92,7 @@ namespace LorvavanServer
                     : x?.MealStartTime == null || x.MealEndTime != null ? PunchStatus.NotMealedIn : null, () => x.MealEndTime = c.Now);
             });
 
-            // Shift offers of the employee (3.8, 4.10)
+            // Shift offers of the employee (MyShiftOffersApiService)
             ShiftOffer MyOffer(Call c) { var g = c.G("postOfferGuid"); return s.ShiftOffers.Find(o => o.GlobalIdentification == g && IsMine(c, o.EmployeeGuid)); }
             Get("/MyPostOffers/GetWithCascadingLocationInfo", c =>
             {
@@ -107,7 +109,7 @@ namespace LorvavanServer
                 return Ok(s.ShiftOffers.Any(o => o.EmployeeGuid == e?.EmployeeGuid && o.Status == OfferStatus.New && !o.ReadByEmployee));
             });
 
-            // Shift offers for the mobile admin (3.9, 4.10)
+            // Shift offers for the mobile admin (AdminShiftOffersApiService)
             bool Administers(Call c, Guid divisionGuid) => c.User.IsMobileAdmin && c.User.Clients.Select(s.Client).Any(cl => cl?.Divisions.Any(d => d.GlobalIdentification == divisionGuid) == true);
             ShiftOffer AdminOffer(Call c, string key)
             {
@@ -131,7 +133,7 @@ namespace LorvavanServer
                 return Ok(Administers(c, g) && s.ShiftOffers.Any(o => o.DivisionGuid == g && o.Status == OfferStatus.Pending && !o.ReadBySupervisor));
             });
 
-            // Portal notifications (3.11), newest first
+            // Portal notifications (PortalNotificationsApiService), newest first
             IEnumerable<PortalNotification> Mine(Call c) => s.Notifications.Where(n => n.UserGuid == c.User.UserGuid).OrderByDescending(n => n.ReceivedDate);
             PortalNotification Notification(Call c) { var g = c.G("notificationGuid"); return Mine(c).FirstOrDefault(n => n.NotificationGlobalId == g); }
             Get("/PortalNotifications/GetNotifications", c => Ok(c.Page(Mine(c))));
@@ -142,7 +144,7 @@ namespace LorvavanServer
             Get("/PortalNotifications/CheckHasUnreadNotifications", c => Ok(Mine(c).Any(n => !n.IsRead)));
             Get("/PortalNotifications/GetTotalNotificationCount", c => Ok((long)Mine(c).Count()));
 
-            // Pay statements (3.10): per user, newest first; the PDF is made from the statement.
+            // Pay statements (PayStatementsApiService): per user, newest first; the PDF is made from the statement.
             PayStatement Statement(Call c) { var g = c.G("payStatementGuid"); return s.PayStatements.Find(p => p.GlobalIdentification == g && p.UserGuid == c.User.UserGuid); }
             Get("/PayStatements/GetStatements", c => Ok(c.Page(s.PayStatements.Where(p => p.UserGuid == c.User.UserGuid).OrderByDescending(p => p.CheckDate))));
             Get("/PayStatements/GetDetails", c => Statement(c) is PayStatement p ? Ok(p) : Fail(null, "The pay statement was not found."));

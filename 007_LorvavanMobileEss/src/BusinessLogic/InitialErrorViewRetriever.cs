@@ -37,7 +37,7 @@ namespace Lorvavan.Mobile.Ess.BusinessLogic
             bool hasInternetAccess = _internetConnectionTester.CheckHasInternetAccess();
 
             // Connectivity is checked first so the API call is never made offline, and offline is
-            // reported as NoInternet, not NoApi.
+            // reported as NoInternetConnection, not ApiDown.
             if (!hasInternetAccess)
                 return new NavigationRequest
                     ("ErrorViewModel", ApiConnectionState.NoInternetConnection);

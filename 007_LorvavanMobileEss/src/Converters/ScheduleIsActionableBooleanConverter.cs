@@ -35,7 +35,7 @@ namespace Lorvavan.Mobile.Ess.Converters
 
 		public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
 		{
-			throw new NotSupportedException("You can't convert a boolean to a MySchedule");
+			throw new NotSupportedException("You can't convert a boolean to an ObservableMySchedule");
 		}
 	}
 }

@@ -212,7 +212,7 @@ namespace Lorvavan.Mobile.Ess.Initialization
         {
             IocAdapter.SafeRegister<IViewInstantiator, ViewInstantiator>();
             IocAdapter.SafeRegister<IPageInstancePostProcessor, EssPageInstancePostProcessor>();
-            // Application scope gives one navigation service for the whole app, so its page maps
+            // Singleton scope gives one navigation service for the whole app, so its page maps
             // are built once. The factory resolves ILogger, so RegisterLogging must have run
             // before first resolution.
             IocAdapter.SafeRegister<INavigationService>(() =>
@@ -220,7 +220,7 @@ namespace Lorvavan.Mobile.Ess.Initialization
                 var viewInstantiator = IocAdapter.Get<IViewInstantiator>();
                 var pageInstancePostProcessor = IocAdapter.Get<IPageInstancePostProcessor>();
                 var logger = IocAdapter.Get<ILogger>();
-                // A new dictionary and set are built on each call. With application scope, that
+                // A new dictionary and set are built on each call. With singleton scope, that
                 // happens only when the single navigation service is created.
                 var navigationTypes = GetNavigationTypes();
                 var hiddenNavigationTypes = GetHiddenNavigationTypes();
@@ -417,7 +417,7 @@ namespace Lorvavan.Mobile.Ess.Initialization
         public static void RegisterSensorServices()
         {
             IocAdapter.Register<IAccelerometerService, AccelerometerService>();
-            // Application scope keeps a single shake detector for the app, so everything resolving
+            // Singleton scope keeps a single shake detector for the app, so everything resolving
             // it shares one instance and its state.
             IocAdapter.Register<IShakeDetector, ShakeDetector>(RegistrationScope.Singleton);
         }

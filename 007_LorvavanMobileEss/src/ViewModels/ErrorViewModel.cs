@@ -55,7 +55,7 @@ namespace Lorvavan.Mobile.Ess.ViewModels
 
         private string GetErrorMessage(ApiConnectionState connectionState)
         {
-            // Only NoInternetConnection and ApiDown have a message; any other value throws
+            // Only NoInternetConnection and ApiDown have a message; Unknown or any new enum value throws
             // instead of showing an empty screen.
             switch (connectionState) {
                 case ApiConnectionState.NoInternetConnection:
@@ -64,6 +64,7 @@ namespace Lorvavan.Mobile.Ess.ViewModels
                 case ApiConnectionState.ApiDown:
                     return StringResources.ErrorView_ApiDownErrorMessage;
 
+                case ApiConnectionState.Unknown:
                 default:
                     throw new NotSupportedException($"Unhandled case {connectionState}");
             }

@@ -53,7 +53,7 @@ namespace Lorvavan.Mobile.Ess.ViewModels
 			set
 			{
 				// Only a real change re-evaluates Next, so Next becomes enabled exactly when the
-				// state leaves Uninitialized.
+				// state leaves Finalizing.
 				var hasBeenSet = Set(nameof(FinalizationState), ref userRegistrationFinalizationState, value);
 
 				if (hasBeenSet)
@@ -122,7 +122,7 @@ namespace Lorvavan.Mobile.Ess.ViewModels
 
 		private void InitializeVariables()
 		{
-			// Uninitialized keeps Next disabled until a finalize call has produced a success or an
+			// Finalizing keeps Next disabled until a finalize call has produced a success or an
 			// error.
 			FinalizationState = UserRegistrationFinalizationState.Finalizing;
 			ErrorMessage = string.Empty;
@@ -280,7 +280,7 @@ namespace Lorvavan.Mobile.Ess.ViewModels
 			_lifecycleEventBlocker.UnblockStartupSteps();
 			_lifecycleEventBlocker.UnblockUnloadingEvent(nameof(RegistrationFinalizeViewModel));
 
-			// Resets to Uninitialized so a later visit starts with Next disabled and no earlier
+			// Resets to Finalizing so a later visit starts with Next disabled and no earlier
 			// error shown.
 			InitializeVariables();
 		}

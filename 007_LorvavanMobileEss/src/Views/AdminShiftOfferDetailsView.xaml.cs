@@ -1,6 +1,6 @@
+using Xamarin.CommunityToolkit.Converters;
 using System;
 using System.Collections.Generic;
-using Lorvavan.Mobile.Bcl.Xamarin.Converters;
 using Lorvavan.Mobile.Ess.Controls;
 using Lorvavan.Mobile.Ess.ViewModels;
 using Lorvavan.Mobile.Localization;
@@ -126,11 +126,11 @@ namespace Lorvavan.Mobile.Ess.Views {
             // The title and value carry the same converter binding, so both hide together when the
             // address is null or empty. The auto-height row then collapses, leaving only row
             // spacing.
-            addressTitleLabel.SetBinding(IsVisibleProperty, "ShiftOffer.FullAddress", converter: new StringLengthToVisibilityConverter());
+            addressTitleLabel.SetBinding(IsVisibleProperty, "ShiftOffer.FullAddress", converter: new IsNotNullOrEmptyConverter());
             grid.Children.Add(addressTitleLabel, 0, 6);
             var addressLabel = new Label();
             addressLabel.SetBinding(Label.TextProperty, "ShiftOffer.FullAddress");
-            addressLabel.SetBinding(IsVisibleProperty, "ShiftOffer.FullAddress", converter: new StringLengthToVisibilityConverter());
+            addressLabel.SetBinding(IsVisibleProperty, "ShiftOffer.FullAddress", converter: new IsNotNullOrEmptyConverter());
             grid.Children.Add(addressLabel, 1, 6);
 
             AddValueRow(grid, 7, "Published", "ShiftOffer.PublishDate", "{0:g}");

@@ -4,6 +4,7 @@ using Lorvavan.Mobile.Ess.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
+using Xamarin.CommunityToolkit.UI.Views;
 
 namespace Lorvavan.Mobile.Ess.Views
 {

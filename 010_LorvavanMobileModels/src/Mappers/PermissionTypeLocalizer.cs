@@ -5,7 +5,7 @@ using Lorvavan.Mobile.Localization;
 namespace Lorvavan.Mobile.Models.Mappers
 {
     /// <summary>
-    /// Only LocationWhenInUse has display text.
+    /// Only LocationWhenInUse and StorageWrite have display text.
     /// </summary>
     public class PermissionTypeLocalizer : IPermissionTypeLocalizer
     {

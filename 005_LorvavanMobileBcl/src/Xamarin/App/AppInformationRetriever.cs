@@ -1,4 +1,5 @@
 using System;
+using Xamarin.Essentials.Interfaces;
 
 namespace Lorvavan.Mobile.Bcl.Xamarin.App {
 

@@ -9,14 +9,14 @@ using Srv = LorvavanServer;
 
 namespace Lorvavan.Tests
 {
-    /// <summary>Steps of issues 16 and 17: activating a fresh phone to Home, and reading punch buttons.</summary>
-    public static class Jobs16Steps
+    /// <summary>Steps of the schedule and time entry tests: activating a fresh phone to Home, and reading punch buttons.</summary>
+    public static class SchedulesSteps
     {
         /// <summary>A freshly installed app, activated through its screens (PIN skipped) for the division; ends on Home.</summary>
         public static Phone ActivateToHome(ServerFixture server, string login, string division)
         {
-            var phone = Jobs10Steps.NewPhone(server);
-            Jobs10Steps.Activate(phone, server, login, division, pin: null);
+            var phone = ActivationSteps.NewPhone(server);
+            ActivationSteps.Activate(phone, server, login, division, pin: null);
             return phone;
         }
 
@@ -60,7 +60,7 @@ namespace Lorvavan.Tests
         }
     }
 
-    public class Jobs16Tests : IDisposable
+    public class SchedulesTests : IDisposable
     {
         public void Dispose() { lock (DeviceStandIn.GrantedPermissions) DeviceStandIn.GrantedPermissions.Clear(); } // the next test's phone is a new install
 
@@ -71,10 +71,10 @@ namespace Lorvavan.Tests
 
         static Phone OpenShift(ServerFixture server, Guid guid)
         {
-            Phone phone = Jobs16Steps.ActivateToHome(server, Seeded.Employee, "North Clinic");
-            Jobs16Steps.Press(phone, "My schedules");
+            Phone phone = SchedulesSteps.ActivateToHome(server, Seeded.Employee, "North Clinic");
+            SchedulesSteps.Press(phone, "My schedules");
             Srv.MySchedule shift = Shift(server, guid);
-            Jobs16Steps.TapTile(phone, $"| {shift.StartTime:d} | ");
+            SchedulesSteps.TapTile(phone, $"| {shift.StartTime:d} | ");
             phone.WaitFor(s => s.Page?.GetType().Name == "MyScheduleDetailsView" && s.Text.Contains($"{shift.StartTime:D}"));
             return phone;
         }
@@ -83,17 +83,17 @@ namespace Lorvavan.Tests
         public void MySchedulesListsTheShiftsAndAPunchInOnTheOpenedShiftIsRecorded()
         {
             using var server = new ServerFixture();
-            using Phone phone = Jobs16Steps.ActivateToHome(server, Seeded.Employee, "North Clinic");
-            Jobs16Steps.Press(phone, "My schedules");
+            using Phone phone = SchedulesSteps.ActivateToHome(server, Seeded.Employee, "North Clinic");
+            SchedulesSteps.Press(phone, "My schedules");
             Srv.MySchedule shift = Shift(server, Seeded.CurrentShift);
             ScreenShot list = phone.WaitFor(s => s.Text.Contains(" | 8:58 | 17:03")); // yesterday's punches
             Assert.Contains($"Action | {shift.StartTime:d} | Nurse | T | 120 Harbour Street | , | Springfield | {shift.StartTime:H:mm} | - | {shift.EndTime:H:mm}\"", list.Text);
             Assert.Contains("VIEW | " + DateTime.Today.AddDays(2).ToString("d") + " | Nurse | P |", list.Text);
 
-            Jobs16Steps.TapTile(phone, $"| {shift.StartTime:d} | ");
+            SchedulesSteps.TapTile(phone, $"| {shift.StartTime:d} | ");
             phone.WaitFor(s => s.Text.Contains("120 Harbour Street Suite 4 Springfield, IL 62701"));
-            Jobs16Steps.Press(phone, "icon | Start shift");
-            ScreenShot details = phone.WaitFor(s => Jobs16Steps.IsDisabled(s, "icon | Start shift"));
+            SchedulesSteps.Press(phone, "icon | Start shift");
+            ScreenShot details = phone.WaitFor(s => SchedulesSteps.IsDisabled(s, "icon | Start shift"));
 
             Srv.PunchRecord punch;
             lock (server.State)
@@ -105,12 +105,12 @@ namespace Lorvavan.Tests
                 Assert.Contains(server.State.Devices, d => d.MobileDeviceGlobalId == punch.MobileDeviceGuid);
             }
             Assert.Contains($"\n{punch.Time:H:mm}\n", details.Text);
-            Jobs16Steps.Press(phone, "icon | Start meal"); // within a minute of the punch-in
+            SchedulesSteps.Press(phone, "icon | Start meal"); // within a minute of the punch-in
             phone.WaitFor(s => s.Text.Contains(StringResources.MyScheduleDetailsView_CooldownAlertMessage));
-            Jobs16Steps.Press(phone, StringResources.Generic_Ok);
+            SchedulesSteps.Press(phone, StringResources.Generic_Ok);
             lock (server.State) Assert.Single(server.State.Punches);
 
-            Jobs16Steps.Press(phone, "Map");
+            SchedulesSteps.Press(phone, "Map");
             phone.WaitFor(s => DeviceStandIn.Requests.Contains("map opened at 120 Harbour Street, Springfield, IL 62701"));
             phone.Do(system => Commands.Back(system));
             phone.WaitFor(s => s.Text.Contains($"{shift.EndTime:H:mm} | In | Out | {punch.Time:H:mm} | -\""));
@@ -126,25 +126,25 @@ namespace Lorvavan.Tests
             Srv.MySchedule shift = Shift(server, Seeded.CurrentShift);
             void Punch(string tile, Srv.ScheduleState state)
             {
-                Jobs16Steps.Press(phone, tile);
+                SchedulesSteps.Press(phone, tile);
                 phone.WaitFor(s => { lock (server.State) return shift.ConfirmationState == state && !s.HasDialog && !s.Text.Contains("(loading"); });
                 clock = clock.AddMinutes(5);
             }
 
             Punch("icon | Start shift", Srv.ScheduleState.SignedIn);
             Punch("icon | Start meal", Srv.ScheduleState.MealStarted);
-            Jobs16Steps.Press(phone, "icon | Start break"); // the meal was never ended: the app asks for its end first
+            SchedulesSteps.Press(phone, "icon | Start break"); // the meal was never ended: the app asks for its end first
             phone.WaitFor(s => s.Text.Contains(StringResources.Tlm_PendingMealEndRequiredMessage));
             DateTime mealEnd = clock.AddMinutes(-2);
-            Jobs16Steps.AnswerPendingTime(phone, mealEnd);
+            SchedulesSteps.AnswerPendingTime(phone, mealEnd);
             phone.WaitFor(s => { lock (server.State) return shift.ConfirmationState == Srv.ScheduleState.BreakStarted; });
             clock = clock.AddMinutes(5);
             Punch("icon | End break", Srv.ScheduleState.SignedIn);
-            Jobs16Steps.Press(phone, "Add break");
+            SchedulesSteps.Press(phone, "Add break");
             phone.WaitFor(s => s.Text.Contains("Breaks: 2"));
             Punch("icon | End shift", Srv.ScheduleState.SignedOut);
 
-            ScreenShot shot = phone.WaitFor(s => Jobs16Steps.IsDisabled(s, "icon | End shift") && Jobs16Steps.IsDisabled(s, "icon | Start meal"));
+            ScreenShot shot = phone.WaitFor(s => SchedulesSteps.IsDisabled(s, "icon | End shift") && SchedulesSteps.IsDisabled(s, "icon | Start meal"));
             lock (server.State)
             {
                 Assert.Equal(new[] { "StartShift", "StartMeal", "EndMeal (pending)", "StartBreak", "EndBreak", "EndShift" },
@@ -162,20 +162,20 @@ namespace Lorvavan.Tests
             using var server = new ServerFixture();
             using Phone phone = OpenShift(server, Guid.Parse("5c000000-0000-4000-8000-000000000002")); // tomorrow's shift
             ScreenShot shot = phone.WaitFor(s => s.Text.Contains("120 Harbour Street Suite 4"));
-            Assert.True(Jobs16Steps.IsDisabled(shot, "icon | Start shift"));
-            Assert.True(Jobs16Steps.IsDisabled(shot, "icon | End shift"));
+            Assert.True(SchedulesSteps.IsDisabled(shot, "icon | Start shift"));
+            Assert.True(SchedulesSteps.IsDisabled(shot, "icon | End shift"));
 
             phone.Do(system => Commands.Back(system));
             Srv.MySchedule current = Shift(server, Seeded.CurrentShift);
-            Jobs16Steps.TapTile(phone, $"| {current.StartTime:d} | ");
-            phone.WaitFor(s => s.Text.Contains($"{current.StartTime:D}") && !Jobs16Steps.IsDisabled(s, "icon | Start shift"));
+            SchedulesSteps.TapTile(phone, $"| {current.StartTime:d} | ");
+            phone.WaitFor(s => s.Text.Contains($"{current.StartTime:D}") && !SchedulesSteps.IsDisabled(s, "icon | Start shift"));
             Location position = DeviceStandIn.Position;
             try
             {
                 DeviceStandIn.Position = null; // the phone loses its location
                 phone.Tap("icon | Start shift");
                 phone.WaitFor(s => s.Text.Contains(StringResources.Tlm_LocationNullDialogMessage) && s.Text.Contains(StringResources.Tlm_GpsError));
-                Jobs16Steps.Press(phone, StringResources.Generic_Ok);
+                SchedulesSteps.Press(phone, StringResources.Generic_Ok);
             }
             finally { DeviceStandIn.Position = position; }
             lock (server.State) Assert.Empty(server.State.Punches);
@@ -189,21 +189,21 @@ namespace Lorvavan.Tests
             using Phone phone = OpenShift(server, tomorrow);
             Srv.MySchedule shift = Shift(server, tomorrow);
 
-            Jobs16Steps.Press(phone, StringResources.Tlm_CreateShiftRemovalRequestButtonText);
-            Jobs16Steps.Press(phone, StringResources.Generic_Yes);
+            SchedulesSteps.Press(phone, StringResources.Tlm_CreateShiftRemovalRequestButtonText);
+            SchedulesSteps.Press(phone, StringResources.Generic_Yes);
             phone.WaitFor(s => s.Text.Contains(StringResources.Tlm_ShiftRemovalRequestConfirmationMessageText));
             lock (server.State) Assert.True(shift.HasPendingShiftRemovalRequest);
-            Jobs16Steps.Press(phone, StringResources.Generic_Ok);
+            SchedulesSteps.Press(phone, StringResources.Generic_Ok);
             phone.WaitFor(s => s.Find(StringResources.Tlm_CancelShiftRemovalRequestButtonText) != null);
             phone.Do(system => Commands.Back(system)); // opened again, the shift comes from the server: none can be asked for while one is pending
-            Jobs16Steps.TapTile(phone, $"| {shift.StartTime:d} | ");
+            SchedulesSteps.TapTile(phone, $"| {shift.StartTime:d} | ");
             ScreenShot pending = phone.WaitFor(s => s.Page?.GetType().Name == "MyScheduleDetailsView" && s.Find(StringResources.Tlm_CancelShiftRemovalRequestButtonText) != null && !s.Text.Contains("(loading"));
             Assert.Null(pending.Find(StringResources.Tlm_CreateShiftRemovalRequestButtonText));
 
-            Jobs16Steps.Press(phone, StringResources.Tlm_CancelShiftRemovalRequestButtonText);
-            Jobs16Steps.Press(phone, StringResources.Generic_Yes);
+            SchedulesSteps.Press(phone, StringResources.Tlm_CancelShiftRemovalRequestButtonText);
+            SchedulesSteps.Press(phone, StringResources.Generic_Yes);
             phone.WaitFor(s => s.Text.Contains(StringResources.Tlm_CancelShiftRemovalRequestConfirmationMessageText));
-            Jobs16Steps.Press(phone, StringResources.Generic_Ok);
+            SchedulesSteps.Press(phone, StringResources.Generic_Ok);
             phone.WaitFor(s => !s.HasDialog && s.Find(StringResources.Tlm_CancelShiftRemovalRequestButtonText) == null);
             lock (server.State) Assert.False(shift.HasPendingShiftRemovalRequest);
         }

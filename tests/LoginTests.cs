@@ -10,8 +10,8 @@ using Xunit;
 
 namespace Lorvavan.Tests
 {
-    /// <summary>Issue 11 steps: activating a device through its screens, and closing and reopening the app.</summary>
-    public static class Jobs11
+    /// <summary>Steps of the login tests: activating a device through its screens, and closing and reopening the app.</summary>
+    public static class LoginSteps
     {
         public static Phone NewPhone(ServerFixture server) => new Phone(new Dictionary<string, string> { ["Hostname"] = server.BaseUrl });
 
@@ -39,7 +39,7 @@ namespace Lorvavan.Tests
         /// <summary>ActivationLogin, PIN (or skip), permissions, ProfileSettings (North Clinic when asked), ActivationSuccess, Home.</summary>
         public static void Activate(this Phone phone, ServerFixture server, string login, string pin)
         {
-            Jobs10Steps.Activate(phone, server, login, pin: pin);
+            ActivationSteps.Activate(phone, server, login, pin: pin);
         }
 
         /// <summary>The user closes the app (its process ends) and opens it again later.</summary>
@@ -73,7 +73,7 @@ namespace Lorvavan.Tests
         }
     }
 
-    public class Jobs11Tests
+    public class LoginTests
     {
         static string Welcome(string fullName) => string.Format(StringResources.HomeView_WelcomeText, fullName);
 
@@ -81,7 +81,7 @@ namespace Lorvavan.Tests
         public void BackOnTheSignInPageAsksToExit_NoStaysOnThePage_YesEndsTheAppsProcess()
         {
             using var server = new ServerFixture();
-            using var phone = Jobs11.NewPhone(server);
+            using var phone = LoginSteps.NewPhone(server);
             phone.WaitOn("ActivationLoginView", "Sign in");
             phone.Do(system => Commands.Back(system));
             Assert.Contains(StringResources.Generic_ExitPromptMessage, phone.WaitFor(s => s.HasDialog).Text);
@@ -101,7 +101,7 @@ namespace Lorvavan.Tests
         public void U5_PasswordLoginOnActivatedAppWithoutTokenLeadsToPinScreenThenHome()
         {
             using var server = new ServerFixture();
-            using var phone = Jobs11.NewPhone(server);
+            using var phone = LoginSteps.NewPhone(server);
             phone.Activate(server, Seeded.Employee, null);
             phone.Reopen();
 
@@ -123,7 +123,7 @@ namespace Lorvavan.Tests
         public void U5_EmptyUsernameKeepsLogInDisabled_LockedOutAccountShowsLockedOutMessage()
         {
             using var server = new ServerFixture();
-            using var phone = Jobs11.NewPhone(server);
+            using var phone = LoginSteps.NewPhone(server);
             phone.Activate(server, Seeded.Employee, null);
             phone.Reopen();
 
@@ -150,7 +150,7 @@ namespace Lorvavan.Tests
                 (Seeded.SsoUser, "Sam Sso", "/Authentication/AuthenticateCredentials"),
             })
             {
-                using var phone = Jobs11.NewPhone(server);
+                using var phone = LoginSteps.NewPhone(server);
                 phone.Activate(server, login, "1234");
                 phone.Reopen();
                 phone.WaitOn("LoginTokenView", "entry");
@@ -169,7 +169,7 @@ namespace Lorvavan.Tests
         public void U6_ShortPinShowsValidationError_WrongPinShowsIncorrectPinWithoutAskingServer()
         {
             using var server = new ServerFixture();
-            using var phone = Jobs11.NewPhone(server);
+            using var phone = LoginSteps.NewPhone(server);
             phone.Activate(server, Seeded.Employee, "1234");
             phone.Reopen();
             phone.WaitOn("LoginTokenView", "entry");
@@ -192,7 +192,7 @@ namespace Lorvavan.Tests
         public void U7_ServerRequiresResetThenNewPasswordSignsInAutomatically()
         {
             using var server = new ServerFixture();
-            using var phone = Jobs11.NewPhone(server);
+            using var phone = LoginSteps.NewPhone(server);
             phone.Activate(server, Seeded.Employee, null);
             phone.Reopen();
 
@@ -227,7 +227,7 @@ namespace Lorvavan.Tests
             using var server = new ServerFixture();
             lock (server.State)
                 server.State.UserByLogin(Seeded.Employee).PasswordExpired = true; // the server says: expired
-            using var phone = Jobs11.NewPhone(server);
+            using var phone = LoginSteps.NewPhone(server);
             phone.WaitOn("ActivationLoginView");
             phone.Type("Username", Seeded.Employee);
             phone.Type("Password", Seeded.Password);

@@ -7,8 +7,8 @@ using Xunit;
 
 namespace Lorvavan.Tests
 {
-    /// <summary>Issue 13: U10 self-registration with an e-mail code (new and existing portal user, resume).</summary>
-    public class Jobs13Tests
+    /// <summary>U10 self-registration with an e-mail code (new and existing portal user, resume).</summary>
+    public class RegistrationTests
     {
         static ScreenShot OnPage(Phone phone, string view) =>
             phone.WaitFor(s => s.Page?.GetType().Name == view && !s.HasDialog && !s.Text.Contains("(loading") && !s.Text.Contains("(working"));
@@ -72,7 +72,7 @@ namespace Lorvavan.Tests
             OnPage(phone, "PermissionRequestsView");
             phone.Tap("Grant permissions");
             OnPage(phone, "ProfileSettingsView");
-            Jobs10Steps.Pick(phone, true, "Field Services");
+            ActivationSteps.Pick(phone, true, "Field Services");
             phone.WaitFor(s => s.Find("Continue")?.Element is VisualElement { IsEnabled: true });
             phone.Tap("Continue");
             OnPage(phone, "ActivationSuccessView");

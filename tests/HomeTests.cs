@@ -10,8 +10,8 @@ using Xunit;
 
 namespace Lorvavan.Tests
 {
-    /// <summary>Issue 14 helpers: a fresh phone driven through activation to Home, as a user does.</summary>
-    public static class Jobs14
+    /// <summary>Steps of the home tests: a fresh phone driven through activation to Home, as a user does.</summary>
+    public static class HomeSteps
     {
         public static Phone ActivatedPhone(ServerFixture server, string login, string client = null, string division = "North Clinic", string pin = null)
         {
@@ -71,7 +71,7 @@ namespace Lorvavan.Tests
         static bool IsEnabled(this Xamarin.Forms.Element e) => ((Xamarin.Forms.VisualElement)e).IsEnabled;
     }
 
-    public class Jobs14Tests
+    public class HomeTests
     {
         static readonly string NewItemColor = "#FFFB9826", PrimaryColor = "#FF00AAC4", AdminColor = "#FFA5A5A5";
 
@@ -84,7 +84,7 @@ namespace Lorvavan.Tests
         public void A0HomeShowsWelcomeTheAllowedTilesWithAlertsAndTheBottomBar()
         {
             using var server = new ServerFixture();
-            using var phone = Jobs14.ActivatedPhone(server, Seeded.Admin, "Northwind Care");
+            using var phone = HomeSteps.ActivatedPhone(server, Seeded.Admin, "Northwind Care");
             ScreenShot home = phone.WaitFor(s => IsHome(s) && s.Find("Shift offers (admin)") != null
                 && TileColor(s, "My notifications") == NewItemColor && TileColor(s, "Shift offers (admin)") == NewItemColor);
             Assert.Contains("Welcome, Alex Admin", home.Text);
@@ -107,7 +107,7 @@ namespace Lorvavan.Tests
         public void A0ClientWithoutMobileSelfServiceShowsNotPurchasedAndNoTiles()
         {
             using var server = new ServerFixture();
-            using var phone = Jobs14.ActivatedPhone(server, Seeded.Admin, "Southwind Retail", "Store 12");
+            using var phone = HomeSteps.ActivatedPhone(server, Seeded.Admin, "Southwind Retail", "Store 12");
             ScreenShot shot = phone.WaitFor(s => s.Page?.GetType().Name == "HomeView" && s.HasDialog);
             Assert.Contains("Mobile self service has not been purchased.", shot.Text);
             phone.Tap("OK");
@@ -120,7 +120,7 @@ namespace Lorvavan.Tests
         public void A11SignOutEndsTheSessionClearsCookiesAndShowsPinLogin()
         {
             using var server = new ServerFixture();
-            using var phone = Jobs14.ActivatedPhone(server, Seeded.Employee, pin: "1234");
+            using var phone = HomeSteps.ActivatedPhone(server, Seeded.Employee, pin: "1234");
             phone.WaitFor(s => IsHome(s) && s.Find("Sign out") != null);
             lock (server.State)
                 Assert.Contains(server.State.Sessions.Values, x => x.UserGuid == Seeded.EmployeeUserGuid);
@@ -160,7 +160,7 @@ namespace Lorvavan.Tests
                 Assert.Same(steps, phone.WaitFor(s => s.Find("Start") != null).Page);
             }
 
-            using var activated = Jobs14.ActivatedPhone(server, Seeded.Employee);
+            using var activated = HomeSteps.ActivatedPhone(server, Seeded.Employee);
             Page home = activated.WaitFor(IsHome).Page;
             activated.Do(system => system.Pause());
             Page asleep = null;
@@ -184,7 +184,7 @@ namespace Lorvavan.Tests
         public void S9AdminPagesGetAdminBarColoursAndUserPagesUserColours()
         {
             using var server = new ServerFixture();
-            using var phone = Jobs14.ActivatedPhone(server, Seeded.Admin, "Northwind Care");
+            using var phone = HomeSteps.ActivatedPhone(server, Seeded.Admin, "Northwind Care");
             phone.WaitFor(s => IsHome(s) && s.Find("Shift offers (admin)") != null);
             Assert.Equal((PrimaryColor, PrimaryColor, "#FF007B93"), Bars(phone));
 

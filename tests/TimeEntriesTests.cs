@@ -9,7 +9,7 @@ using Srv = LorvavanServer;
 
 namespace Lorvavan.Tests
 {
-    public class Jobs17Tests : IDisposable
+    public class TimeEntriesTests : IDisposable
     {
         public void Dispose() { lock (DeviceStandIn.GrantedPermissions) DeviceStandIn.GrantedPermissions.Clear(); } // the next test's phone is a new install
 
@@ -17,7 +17,7 @@ namespace Lorvavan.Tests
 
         static Phone OpenMyTimeEntries(ServerFixture server, bool startedAgain = false)
         {
-            Phone phone = Jobs16Steps.ActivateToHome(server, Seeded.TimeEntryUser, "Field Services");
+            Phone phone = SchedulesSteps.ActivateToHome(server, Seeded.TimeEntryUser, "Field Services");
             if (startedAgain) // the phone program ends and starts again on the same data folder: the granted permissions last
             {
                 phone.Settle();
@@ -36,7 +36,7 @@ namespace Lorvavan.Tests
                 phone.Type("entry", "4321");
                 phone.WaitForPage("HomeView");
             }
-            Jobs16Steps.Press(phone, "My time entries");
+            SchedulesSteps.Press(phone, "My time entries");
             phone.WaitFor(s => s.Page?.GetType().Name == "MyTimeEntriesIndexView" && s.Text.Contains("| 8:00 | 16:15"));
             return phone;
         }
@@ -46,11 +46,11 @@ namespace Lorvavan.Tests
         {
             using var server = new ServerFixture();
             using Phone phone = OpenMyTimeEntries(server, startedAgain: true);
-            Jobs16Steps.Press(phone, StringResources.MyTimeEntriesIndexView_AddNewTimeEntryButtonText);
+            SchedulesSteps.Press(phone, StringResources.MyTimeEntriesIndexView_AddNewTimeEntryButtonText);
             phone.WaitFor(s => s.Page?.GetType().Name == "MyTimeEntryDetailsView");
             foreach (string tile in new[] { "icon | Start shift", "icon | Start meal", "icon | End meal", "icon | End shift" })
-                Jobs16Steps.Press(phone, tile);
-            phone.WaitFor(s => Jobs16Steps.IsDisabled(s, "icon | End shift") && !s.Text.Contains("(loading"));
+                SchedulesSteps.Press(phone, tile);
+            phone.WaitFor(s => SchedulesSteps.IsDisabled(s, "icon | End shift") && !s.Text.Contains("(loading"));
 
             Srv.MyTimeEntry entry;
             lock (server.State)
@@ -64,7 +64,7 @@ namespace Lorvavan.Tests
             Assert.Contains($"\n{entry.PunchOutTime:H:mm}\n", phone.Screen.Text);
 
             phone.Do(system => Commands.Back(system));
-            Jobs16Steps.TapTile(phone, DateTime.Today.AddDays(-2).ToString("d")); // an existing entry
+            SchedulesSteps.TapTile(phone, DateTime.Today.AddDays(-2).ToString("d")); // an existing entry
             phone.WaitFor(s => s.Page?.GetType().Name == "MyTimeEntryDetailsView" && s.Text.Contains("\n8:00\n") && s.Text.Contains("\n16:15\n"));
         }
 
@@ -73,15 +73,15 @@ namespace Lorvavan.Tests
         {
             using var server = new ServerFixture();
             using Phone phone = OpenMyTimeEntries(server);
-            Jobs16Steps.Press(phone, StringResources.MyTimeEntriesIndexView_AddNewTimeEntryButtonText);
-            ScreenShot shot = phone.WaitFor(s => s.Page?.GetType().Name == "MyTimeEntryDetailsView" && !Jobs16Steps.IsDisabled(s, "icon | Start shift"));
-            Assert.True(Jobs16Steps.IsDisabled(shot, "icon | End shift"));
+            SchedulesSteps.Press(phone, StringResources.MyTimeEntriesIndexView_AddNewTimeEntryButtonText);
+            ScreenShot shot = phone.WaitFor(s => s.Page?.GetType().Name == "MyTimeEntryDetailsView" && !SchedulesSteps.IsDisabled(s, "icon | Start shift"));
+            Assert.True(SchedulesSteps.IsDisabled(shot, "icon | End shift"));
 
             phone.Do(system => Commands.Back(system));
             lock (DeviceStandIn.GrantedPermissions) DeviceStandIn.GrantedPermissions.Remove(nameof(Permissions.LocationWhenInUse)); // the user takes it back in the phone's settings
-            Jobs16Steps.Press(phone, StringResources.MyTimeEntriesIndexView_AddNewTimeEntryButtonText);
+            SchedulesSteps.Press(phone, StringResources.MyTimeEntriesIndexView_AddNewTimeEntryButtonText);
             phone.WaitFor(s => s.Text.Contains(StringResources.Generic_PunchActionFailedNoLocationPermissionError));
-            Jobs16Steps.Press(phone, StringResources.Generic_Ok);
+            SchedulesSteps.Press(phone, StringResources.Generic_Ok);
             phone.WaitFor(s => s.Page?.GetType().Name == "MyTimeEntriesIndexView" && !s.HasDialog);
             lock (server.State) Assert.Empty(server.State.Punches);
         }

@@ -7,8 +7,8 @@ using Xunit;
 
 namespace Lorvavan.Tests
 {
-    /// <summary>Issue 12: U8 forgot password, S5 the e-mail link, U9 the security question and the new password.</summary>
-    public class Jobs12Tests
+    /// <summary>U8 forgot password, S5 the e-mail link, U9 the security question and the new password.</summary>
+    public class ForgotPasswordTests
     {
         static Phone Start(ServerFixture server)
         {

@@ -2,15 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using AndroidHost;
 using Lorvavan.Mobile.Bcl.Ioc;
 using Lorvavan.Mobile.Ess.Android;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
-using Xunit;
 
 namespace Lorvavan.Tests
 {
@@ -85,34 +82,6 @@ namespace Lorvavan.Tests
                 Application.ClearCurrent();
                 IocAdapter.ResetIocContainer();
             });
-        }
-    }
-
-    public class HostTests
-    {
-        [Fact]
-        public void StartWithApiDownShowsErrorPageAndRetryRunsTheStartDecisionAgain()
-        {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop(); // nothing listens there now
-
-            using var phone = new Phone(new Dictionary<string, string> { ["Hostname"] = "http://127.0.0.1:" + port });
-            ScreenShot shot = phone.WaitFor(s => s.Page?.GetType().Name == "ErrorView");
-            Assert.IsType<MainActivity>(Assert.Single(phone.System.Task)); // the splash started MainActivity and went
-            Assert.NotNull(shot.Find("RetryButton"));
-
-            // Now something answers on that port (and hangs up): Retry must ask the server again.
-            var server = new TcpListener(IPAddress.Loopback, port);
-            server.Start();
-            var accepted = server.AcceptTcpClientAsync();
-            phone.Tap("RetryButton");
-            bool asked = accepted.Wait(TimeSpan.FromSeconds(15));
-            server.Stop();
-            Assert.True(asked, "Retry made no request to the server");
-            accepted.Result.Close();
-            phone.WaitFor(s => s.Page?.GetType().Name == "ErrorView" && s.Page != shot.Page); // the decision's new error page
         }
     }
 }

@@ -11,7 +11,7 @@ using Xunit;
 namespace Lorvavan.Tests
 {
     /// <summary>Jobs S1, S3, S4: the start decision, the error page with Retry, the old-version page.</summary>
-    public class Jobs09Tests
+    public class StartTests
     {
         static Phone StartPhone(string hostname) =>
             new Phone(new Dictionary<string, string> { ["Hostname"] = hostname });

@@ -13,8 +13,8 @@ using Xunit;
 
 namespace Lorvavan.Tests
 {
-    /// <summary>Steps the job tests of issue 20 share: activation through the screens, the debug menu, a release start.</summary>
-    public static class Jobs20Steps
+    /// <summary>Steps the system job tests share: activation through the screens, the debug menu, a release start.</summary>
+    public static class SystemJobsSteps
     {
         public static Phone NewPhone(ServerFixture server) => new Phone(new Dictionary<string, string> { ["Hostname"] = server.BaseUrl });
 
@@ -35,7 +35,7 @@ namespace Lorvavan.Tests
         /// <summary>U1-U4 as the user does them for the employee (PIN or none, North Clinic), up to Home.</summary>
         public static void Activate(this Phone phone, ServerFixture server, string pin = null)
         {
-            Jobs10Steps.Activate(phone, server, Seeded.Employee, "North Clinic", pin);
+            ActivationSteps.Activate(phone, server, Seeded.Employee, "North Clinic", pin);
         }
 
         /// <summary>D1: ten quick taps on the logo, then the passcode.</summary>
@@ -78,8 +78,8 @@ namespace Lorvavan.Tests
         }
     }
 
-    /// <summary>Jobs S6, S7, S8, D1, D2 (issue 20).</summary>
-    public class Jobs20Tests
+    /// <summary>Jobs S6, S7, S8, D1, D2.</summary>
+    public class SystemJobsTests
     {
         static readonly Dictionary<string, string> OfferPush = new Dictionary<string, string>
         {
@@ -91,7 +91,7 @@ namespace Lorvavan.Tests
         public void S6_TokenReachesTheServerAndNotificationsOpenTheirPages()
         {
             using var server = new ServerFixture();
-            using var phone = Jobs20Steps.NewPhone(server);
+            using var phone = SystemJobsSteps.NewPhone(server);
             phone.Activate(server, "2468");
             string token = CrossFirebasePushNotification.Current.Token;
             lock (server.State)
@@ -116,7 +116,7 @@ namespace Lorvavan.Tests
         public void S7_S8_ReleaseBuildLogsToFilesStartsAppCenterAndAnIssueReportUploadsTheNewestLog()
         {
             using var server = new ServerFixture();
-            using var phone = Jobs20Steps.NewPhone(server);
+            using var phone = SystemJobsSteps.NewPhone(server);
             phone.Activate(server);
             int callbacks = Crashes.GetErrorAttachments?.GetInvocationList().Length ?? 0;
             phone.CloseApp(releaseBuild: true);
@@ -159,7 +159,7 @@ namespace Lorvavan.Tests
         public void S7_TitleDoubleTapAsks_AnsweringNoSendsNothing()
         {
             using var server = new ServerFixture();
-            using var phone = Jobs20Steps.NewPhone(server);
+            using var phone = SystemJobsSteps.NewPhone(server);
             phone.Activate(server);
             phone.TapOn("HomeView", "My notifications");
             string title = phone.WaitFor(s => s.Page?.GetType().Name == "MyNotificationsIndexView" && !s.Text.Contains("(loading"))
@@ -184,7 +184,7 @@ namespace Lorvavan.Tests
         {
             using var server = new ServerFixture();
             using var other = new ServerFixture();
-            using var phone = Jobs20Steps.NewPhone(server);
+            using var phone = SystemJobsSteps.NewPhone(server);
             phone.Activate(server, "2468");
             phone.OpenDebugMenu("0260");
             var shot = phone.WaitFor(s => s.Page?.GetType().Name == "DebugView" && s.Text.Contains("FullName: Emma Employee"));
@@ -222,7 +222,7 @@ namespace Lorvavan.Tests
         public void D1_WrongPasscodeOpensNothing()
         {
             using var server = new ServerFixture();
-            using var phone = Jobs20Steps.NewPhone(server);
+            using var phone = SystemJobsSteps.NewPhone(server);
             phone.WaitForPage("ActivationLoginView");
             phone.OpenDebugMenu("1234");
             phone.WaitForPage("ActivationLoginView");
@@ -234,7 +234,7 @@ namespace Lorvavan.Tests
         public void D2_ReleaseBuildEmailsItsLogFiles()
         {
             using var server = new ServerFixture();
-            using var phone = Jobs20Steps.NewPhone(server);
+            using var phone = SystemJobsSteps.NewPhone(server);
             phone.CloseApp(releaseBuild: true);
             phone.Do(s => s.Launch());
             phone.WaitForPage("ActivationLoginView");

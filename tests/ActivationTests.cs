@@ -10,7 +10,7 @@ using Xunit;
 namespace Lorvavan.Tests
 {
     /// <summary>Steps of the activation (jobs U1-U4) as the user does them, for any job test that needs an activated phone.</summary>
-    public static class Jobs10Steps
+    public static class ActivationSteps
     {
         public static Phone NewPhone(ServerFixture server) =>
             new Phone(new Dictionary<string, string> { ["Hostname"] = server.BaseUrl });
@@ -107,15 +107,15 @@ namespace Lorvavan.Tests
     }
 
     /// <summary>Jobs U1-U4: activating the app on a device.</summary>
-    public class Jobs10Tests
+    public class ActivationTests
     {
         [Fact]
         public void U1_SigningInWithThePortalAccountShowsTheActivationSteps()
         {
             using var server = new ServerFixture();
-            using var phone = Jobs10Steps.NewPhone(server);
+            using var phone = ActivationSteps.NewPhone(server);
 
-            Jobs10Steps.SignIn(phone, Seeded.Employee);
+            ActivationSteps.SignIn(phone, Seeded.Employee);
 
             var shot = phone.WaitForPage("ActivationStepsView");
             Assert.Contains(StringResources.ActivationStepsView_StepsOverviewText, shot.Text);
@@ -128,7 +128,7 @@ namespace Lorvavan.Tests
         public void U1_EmptyPasswordKeepsSignInDisabledAndAWrongOneShowsInvalidPassword()
         {
             using var server = new ServerFixture();
-            using var phone = Jobs10Steps.NewPhone(server);
+            using var phone = ActivationSteps.NewPhone(server);
             phone.WaitForPage("ActivationLoginView");
 
             phone.Type(StringResources.Generic_Username, Seeded.Employee);
@@ -153,12 +153,12 @@ namespace Lorvavan.Tests
         {
             using var server = new ServerFixture();
             lock (DeviceStandIn.GrantedPermissions) DeviceStandIn.GrantedPermissions.Clear(); // a fresh install
-            using var phone = Jobs10Steps.NewPhone(server);
-            Jobs10Steps.SignIn(phone, Seeded.Employee);
+            using var phone = ActivationSteps.NewPhone(server);
+            ActivationSteps.SignIn(phone, Seeded.Employee);
             phone.WaitForPage("ActivationStepsView");
             phone.Tap(StringResources.Generic_Start);
 
-            Jobs10Steps.CreatePin(phone, "2468");
+            ActivationSteps.CreatePin(phone, "2468");
 
             phone.WaitForPage("PermissionRequestsView");
             var token = Assert.Single(server.State.Tokens);
@@ -172,8 +172,8 @@ namespace Lorvavan.Tests
         {
             using var server = new ServerFixture();
             lock (DeviceStandIn.GrantedPermissions) DeviceStandIn.GrantedPermissions.Clear(); // a fresh install
-            using var phone = Jobs10Steps.NewPhone(server);
-            Jobs10Steps.SignIn(phone, Seeded.Employee);
+            using var phone = ActivationSteps.NewPhone(server);
+            ActivationSteps.SignIn(phone, Seeded.Employee);
             phone.WaitForPage("ActivationStepsView");
             phone.Tap(StringResources.Generic_Start);
             phone.WaitForPage("CreateTokenView");
@@ -206,16 +206,16 @@ namespace Lorvavan.Tests
             DeviceStandIn.RefusedPermissions.Add("StorageWrite");
             try
             {
-                using var phone = Jobs10Steps.NewPhone(server);
-                Jobs10Steps.SignIn(phone, Seeded.Employee);
+                using var phone = ActivationSteps.NewPhone(server);
+                ActivationSteps.SignIn(phone, Seeded.Employee);
                 phone.WaitForPage("ActivationStepsView");
                 phone.Tap(StringResources.Generic_Start);
-                Jobs10Steps.CreatePin(phone, "1234");
+                ActivationSteps.CreatePin(phone, "1234");
                 phone.WaitForPage("PermissionRequestsView");
 
                 phone.Tap(StringResources.PermissionRequestsView_PromptLabel);
 
-                Jobs10Steps.Pick(phone, true, "North Clinic"); // the profile settings work on
+                ActivationSteps.Pick(phone, true, "North Clinic"); // the profile settings work on
                 Assert.DoesNotContain("StorageWrite", DeviceStandIn.GrantedPermissions);
             }
             finally
@@ -229,9 +229,9 @@ namespace Lorvavan.Tests
         {
             using var server = new ServerFixture();
             lock (DeviceStandIn.GrantedPermissions) DeviceStandIn.GrantedPermissions.Clear(); // a fresh install
-            using var phone = Jobs10Steps.NewPhone(server);
+            using var phone = ActivationSteps.NewPhone(server);
 
-            var home = Jobs10Steps.Activate(phone, server, Seeded.Employee);
+            var home = ActivationSteps.Activate(phone, server, Seeded.Employee);
 
             Assert.Contains("Emma Employee", home.Text);
             Assert.Contains("StorageWrite", DeviceStandIn.GrantedPermissions);
@@ -256,20 +256,20 @@ namespace Lorvavan.Tests
         {
             using var server = new ServerFixture();
             lock (DeviceStandIn.GrantedPermissions) DeviceStandIn.GrantedPermissions.Clear(); // a fresh install
-            using var phone = Jobs10Steps.NewPhone(server);
-            Jobs10Steps.SignIn(phone, Seeded.Employee);
+            using var phone = ActivationSteps.NewPhone(server);
+            ActivationSteps.SignIn(phone, Seeded.Employee);
             phone.WaitForPage("ActivationStepsView");
             phone.Tap(StringResources.Generic_Start);
-            Jobs10Steps.CreatePin(phone, "1234");
+            ActivationSteps.CreatePin(phone, "1234");
             phone.WaitForPage("PermissionRequestsView");
             phone.Tap(StringResources.PermissionRequestsView_PromptLabel);
             phone.WaitFor(s => s.Page?.GetType().Name == "ProfileSettingsView" && s.Find("Northwind Care") != null && !s.Text.Contains("(loading"));
 
             Assert.Throws<InvalidOperationException>(() => phone.Tap(StringResources.Generic_Continue)); // no division yet
-            Jobs10Steps.Pick(phone, true, "North Clinic");
+            ActivationSteps.Pick(phone, true, "North Clinic");
             phone.WaitFor(s => !s.HasDialog && s.Find(StringResources.Generic_Continue)?.Element is Xamarin.Forms.VisualElement { IsEnabled: true });
 
-            Jobs10Steps.Pick(phone, true, StringResources.Generic_Cancel);
+            ActivationSteps.Pick(phone, true, StringResources.Generic_Cancel);
             var shot = phone.WaitForPage("ProfileSettingsView");
             Assert.NotNull(shot.Find("North Clinic"));
             Assert.True(((Xamarin.Forms.VisualElement)shot.Find(StringResources.Generic_Continue).Element).IsEnabled);

@@ -10,7 +10,7 @@ using User = Lorvavan.Mobile.Models.Preferences.User;
 
 namespace Lorvavan.Tests
 {
-    public class Jobs19Tests
+    public class ProfileTests
     {
         static bool IsProfile(ScreenShot s) => s.Page?.GetType().Name == "ModifyProfileSettingsView" && !s.HasDialog;
 
@@ -41,7 +41,7 @@ namespace Lorvavan.Tests
         public void A10ProfileShowsTheUserAndPermissionsAndChangesDivisionAndClient()
         {
             using var server = new ServerFixture();
-            using var phone = Jobs14.ActivatedPhone(server, Seeded.Admin, "Northwind Care");
+            using var phone = HomeSteps.ActivatedPhone(server, Seeded.Admin, "Northwind Care");
             ScreenShot profile = OpenProfile(phone);
             foreach (string shown in new[] { "alex.admin", "Alex Admin", "Northwind Care", "North Clinic" })
                 Assert.Contains(shown, profile.Text);
@@ -83,7 +83,7 @@ namespace Lorvavan.Tests
         public void A10CancellingAPickerOrChoosingTheCurrentClientChangesNothing()
         {
             using var server = new ServerFixture();
-            using var phone = Jobs14.ActivatedPhone(server, Seeded.Admin, "Northwind Care");
+            using var phone = HomeSteps.ActivatedPhone(server, Seeded.Admin, "Northwind Care");
             ScreenShot profile = OpenProfile(phone);
             var requests = new List<string>();
             server.State.Log = line => { lock (requests) requests.Add(line); };

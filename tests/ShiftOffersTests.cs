@@ -9,13 +9,13 @@ using ApiShiftOffer = Lorvavan.Common.Mobile.Models.Api.ShiftOffer;
 
 namespace Lorvavan.Tests
 {
-    /// <summary>Issue 18 helpers: a device activated through the screens up to Home; finding an offer's row.</summary>
-    static class Jobs18Steps
+    /// <summary>Steps of the shift offer tests: a device activated through the screens up to Home; finding an offer's row.</summary>
+    static class ShiftOffersSteps
     {
         public static Phone ActivatedAtHome(ServerFixture server, string user)
         {
-            var phone = Jobs10Steps.NewPhone(server);
-            Jobs10Steps.Activate(phone, server, user, "North Clinic", pin: null);
+            var phone = ActivationSteps.NewPhone(server);
+            ActivationSteps.Activate(phone, server, user, "North Clinic", pin: null);
             Still(phone);
             return phone;
         }
@@ -42,24 +42,24 @@ namespace Lorvavan.Tests
         }
     }
 
-    public class Jobs18Tests
+    public class ShiftOffersTests
     {
         [Fact]
         public void EmployeeReadsOpensMapsAndAcceptsAShiftOffer()
         {
             using var server = new ServerFixture();
-            using var phone = Jobs18Steps.ActivatedAtHome(server, Seeded.Employee);
+            using var phone = ShiftOffersSteps.ActivatedAtHome(server, Seeded.Employee);
             phone.Tap("My shift offers");
             phone.WaitFor(s => s.Page?.GetType().Name == "MyShiftOffersIndexView" && s.Text.Contains("| New"));
-            var list = Jobs18Steps.Still(phone);
+            var list = ShiftOffersSteps.Still(phone);
 
-            phone.Tap(Jobs18Steps.Row(list, Seeded.NewOffer, "Image"));
+            phone.Tap(ShiftOffersSteps.Row(list, Seeded.NewOffer, "Image"));
             Assert.Contains("Cover for a colleague on the early shift.", phone.WaitFor(s => s.HasDialog).Text);
             phone.Tap("OK");
 
-            phone.Tap(Jobs18Steps.Row(Jobs18Steps.Still(phone), Seeded.NewOffer));
+            phone.Tap(ShiftOffersSteps.Row(ShiftOffersSteps.Still(phone), Seeded.NewOffer));
             phone.WaitFor(s => s.Page?.GetType().Name == "MyShiftOfferDetailsView" && s.Find("Accept") != null);
-            phone.WaitFor(_ => Jobs18Steps.Held(server, Seeded.NewOffer).ReadByEmployee); // marked read once loaded
+            phone.WaitFor(_ => ShiftOffersSteps.Held(server, Seeded.NewOffer).ReadByEmployee); // marked read once loaded
 
             phone.Tap("Map");
             phone.WaitFor(_ => DeviceStandIn.Requests.Contains("map opened at 120 Harbour Street, Springfield, IL 62701"));
@@ -67,26 +67,26 @@ namespace Lorvavan.Tests
             phone.Tap("Accept");
             var details = phone.WaitFor(s => s.Find("Accept") == null && s.Text.Contains("Pending"));
             Assert.Null(details.Find("Decline"));
-            var held = Jobs18Steps.Held(server, Seeded.NewOffer);
+            var held = ShiftOffersSteps.Held(server, Seeded.NewOffer);
             Assert.Equal(OfferStatus.Pending, held.Status);
             Assert.NotNull(held.EmployeeResponseDate);
 
             phone.Do(system => system.Back());
             phone.WaitFor(s => s.Page?.GetType().Name == "MyShiftOffersIndexView");
-            list = Jobs18Steps.Still(phone);
-            Assert.EndsWith("| Pending", list.Targets.First(t => t.Number.ToString() == Jobs18Steps.Row(list, Seeded.NewOffer)).Label);
+            list = ShiftOffersSteps.Still(phone);
+            Assert.EndsWith("| Pending", list.Targets.First(t => t.Number.ToString() == ShiftOffersSteps.Row(list, Seeded.NewOffer)).Label);
         }
 
         [Fact]
         public void AnOfferAlreadyAnsweredShowsNoAcceptOrDecline()
         {
             using var server = new ServerFixture();
-            using var phone = Jobs18Steps.ActivatedAtHome(server, Seeded.Employee);
+            using var phone = ShiftOffersSteps.ActivatedAtHome(server, Seeded.Employee);
             phone.Tap("My shift offers");
             phone.WaitFor(s => s.Text.Contains("| Pending"));
-            phone.Tap(Jobs18Steps.Row(Jobs18Steps.Still(phone), Seeded.AcceptedOffer));
+            phone.Tap(ShiftOffersSteps.Row(ShiftOffersSteps.Still(phone), Seeded.AcceptedOffer));
             phone.WaitFor(s => s.Page?.GetType().Name == "MyShiftOfferDetailsView" && s.Text.Contains("Pending"));
-            Jobs18Steps.Still(phone);
+            ShiftOffersSteps.Still(phone);
             Assert.Null(phone.Screen.Find("Accept"));
             Assert.Null(phone.Screen.Find("Decline"));
         }
@@ -95,17 +95,17 @@ namespace Lorvavan.Tests
         public void MobileAdminApprovesAnOfferTheEmployeeAccepted()
         {
             using var server = new ServerFixture();
-            using var phone = Jobs18Steps.ActivatedAtHome(server, Seeded.Admin);
+            using var phone = ShiftOffersSteps.ActivatedAtHome(server, Seeded.Admin);
             phone.Tap("Shift offers (admin)");
             phone.WaitFor(s => s.Text.Contains("| Pending"));
-            phone.Tap(Jobs18Steps.Row(Jobs18Steps.Still(phone), Seeded.AcceptedOffer));
+            phone.Tap(ShiftOffersSteps.Row(ShiftOffersSteps.Still(phone), Seeded.AcceptedOffer));
             phone.WaitFor(s => s.Page?.GetType().Name == "AdminShiftOfferDetailsView" && s.Find("Approve") != null);
-            phone.WaitFor(_ => Jobs18Steps.Held(server, Seeded.AcceptedOffer).ReadBySupervisor);
+            phone.WaitFor(_ => ShiftOffersSteps.Held(server, Seeded.AcceptedOffer).ReadBySupervisor);
 
             phone.Tap("Approve");
             var details = phone.WaitFor(s => s.Find("Approve") == null && s.Text.Contains("Approved"));
             Assert.Null(details.Find("Decline"));
-            var held = Jobs18Steps.Held(server, Seeded.AcceptedOffer);
+            var held = ShiftOffersSteps.Held(server, Seeded.AcceptedOffer);
             Assert.Equal(OfferStatus.Approved, held.Status);
             Assert.NotNull(held.SupervisorResponseDate);
         }
@@ -114,15 +114,15 @@ namespace Lorvavan.Tests
         public void AnOfferNoEmployeeAnsweredShowsNoApproveOrDecline()
         {
             using var server = new ServerFixture();
-            using var phone = Jobs18Steps.ActivatedAtHome(server, Seeded.Admin);
+            using var phone = ShiftOffersSteps.ActivatedAtHome(server, Seeded.Admin);
             phone.Tap("Shift offers (admin)");
             phone.WaitFor(s => s.Text.Contains("| New"));
-            phone.Tap(Jobs18Steps.Row(Jobs18Steps.Still(phone), Seeded.NewOffer));
+            phone.Tap(ShiftOffersSteps.Row(ShiftOffersSteps.Still(phone), Seeded.NewOffer));
             phone.WaitFor(s => s.Page?.GetType().Name == "AdminShiftOfferDetailsView" && s.Text.Contains("Emma Employee"));
-            Jobs18Steps.Still(phone);
+            ShiftOffersSteps.Still(phone);
             Assert.Null(phone.Screen.Find("Approve"));
             Assert.Null(phone.Screen.Find("Decline"));
-            Assert.Equal(OfferStatus.New, Jobs18Steps.Held(server, Seeded.NewOffer).Status);
+            Assert.Equal(OfferStatus.New, ShiftOffersSteps.Held(server, Seeded.NewOffer).Status);
         }
     }
 }

@@ -11,13 +11,13 @@ using Xunit;
 
 namespace Lorvavan.Tests
 {
-    /// <summary>Steps of issue 15's tests: the user activates the device through its screens and reaches Home.</summary>
-    static class Jobs15Steps
+    /// <summary>Steps of the notification and pay statement tests: the user activates the device through its screens and reaches Home.</summary>
+    static class NotificationsAndPaySteps
     {
         public static Phone ActivatedEmployee(ServerFixture server)
         {
-            var phone = Jobs10Steps.NewPhone(server);
-            Jobs10Steps.Activate(phone, server, Seeded.Employee, "North Clinic", pin: null);
+            var phone = ActivationSteps.NewPhone(server);
+            ActivationSteps.Activate(phone, server, Seeded.Employee, "North Clinic", pin: null);
             return phone;
         }
 
@@ -64,7 +64,7 @@ namespace Lorvavan.Tests
             shot.Targets.SkipWhile(t => t != shot.Targets.Where(i => i.Kind == TargetKind.Item).ElementAt(n)).Skip(1).First().Number.ToString();
     }
 
-    public class Jobs15Tests
+    public class NotificationsAndPayTests
     {
         [Fact]
         public void MyNotificationsShowsUnreadCountFiltersLoadsMoreAndOpeningOneMarksItRead()
@@ -74,7 +74,7 @@ namespace Lorvavan.Tests
             lock (server.State) mine = server.State.Notifications.Where(n => n.UserGuid == Seeded.EmployeeUserGuid)
                 .OrderByDescending(n => n.ReceivedDate).ToList();
             int unread = mine.Count(n => !n.IsRead);
-            using var phone = Jobs15Steps.ActivatedEmployee(server);
+            using var phone = NotificationsAndPaySteps.ActivatedEmployee(server);
             phone.TapOn("HomeView", "My notifications");
             string title = string.Format(StringResources.MyNotificationsIndexView_Title, unread);
             ScreenShot shot = phone.WaitFor(s => s.Page?.Title == title && s.Items() == 20);
@@ -97,7 +97,7 @@ namespace Lorvavan.Tests
         {
             using var server = new ServerFixture();
             lock (server.State) server.State.Notifications.ForEach(n => n.IsRead = true);
-            using var phone = Jobs15Steps.ActivatedEmployee(server);
+            using var phone = NotificationsAndPaySteps.ActivatedEmployee(server);
             phone.TapOn("HomeView", "My notifications");
             phone.WaitFor(s => s.Page?.Title == string.Format(StringResources.MyNotificationsIndexView_Title, 0) && s.Items() == 20);
 
@@ -109,9 +109,9 @@ namespace Lorvavan.Tests
         public void PayStatementDetailsAndItsPdfDownloadedWithOldOnesPurged()
         {
             using var server = new ServerFixture();
-            using var phone = Jobs15Steps.OpenedLatestPayStatementPdf(server, out PayStatement statement, p =>
+            using var phone = NotificationsAndPaySteps.OpenedLatestPayStatementPdf(server, out PayStatement statement, p =>
             {
-                string folder = Directory.CreateDirectory(Jobs15Steps.PayStubs(p)).FullName;
+                string folder = Directory.CreateDirectory(NotificationsAndPaySteps.PayStubs(p)).FullName;
                 for (int i = 1; i <= 5; i++) // statements downloaded on earlier days
                 {
                     File.WriteAllBytes(Path.Combine(folder, $"old{i}.pdf"), new byte[1]);
@@ -121,22 +121,22 @@ namespace Lorvavan.Tests
             string pdf = statement.GlobalIdentification + ".pdf";
             UserAccount user;
             lock (server.State) user = server.State.User(Seeded.EmployeeUserGuid);
-            Assert.Equal(Pdf.ForStatement(statement, user), File.ReadAllBytes(Path.Combine(Jobs15Steps.PayStubs(phone), pdf))); // earnings, taxes, deductions, payments
+            Assert.Equal(Pdf.ForStatement(statement, user), File.ReadAllBytes(Path.Combine(NotificationsAndPaySteps.PayStubs(phone), pdf))); // earnings, taxes, deductions, payments
             Assert.Equal(new[] { "old1.pdf", "old2.pdf", "old3.pdf", "old4.pdf", pdf }.OrderBy(n => n),
-                Directory.GetFiles(Jobs15Steps.PayStubs(phone)).Select(Path.GetFileName).OrderBy(n => n)); // the oldest went: 5 are kept
+                Directory.GetFiles(NotificationsAndPaySteps.PayStubs(phone)).Select(Path.GetFileName).OrderBy(n => n)); // the oldest went: 5 are kept
         }
 
         [Fact]
         public void SavePdfWritesThePayStubToThePhonesStorage()
         {
             using var server = new ServerFixture();
-            using var phone = Jobs15Steps.OpenedLatestPayStatementPdf(server, out PayStatement statement);
+            using var phone = NotificationsAndPaySteps.OpenedLatestPayStatementPdf(server, out PayStatement statement);
             lock (DeviceStandIn.GrantedPermissions) Assert.Contains(nameof(Permissions.StorageWrite), DeviceStandIn.GrantedPermissions); // asked at activation
             phone.TapOn("PdfFileView", StringResources.PdfFileView_SavePdfButtonText);
 
-            string saved = Jobs15Steps.SavedPayStub(phone, statement);
+            string saved = NotificationsAndPaySteps.SavedPayStub(phone, statement);
             phone.WaitFor(s => s.Text.Contains(string.Format(StringResources.PdfFileView_AndroidSavePdfSuccessDialogMessageFormat, Path.GetFileName(saved))));
-            Assert.Equal(File.ReadAllBytes(Path.Combine(Jobs15Steps.PayStubs(phone), statement.GlobalIdentification + ".pdf")), File.ReadAllBytes(saved));
+            Assert.Equal(File.ReadAllBytes(Path.Combine(NotificationsAndPaySteps.PayStubs(phone), statement.GlobalIdentification + ".pdf")), File.ReadAllBytes(saved));
             phone.Tap(StringResources.Generic_Ok);
         }
 
@@ -147,12 +147,12 @@ namespace Lorvavan.Tests
             DeviceStandIn.RefusedPermissions.Add(nameof(Permissions.StorageWrite));
             try
             {
-                using var phone = Jobs15Steps.OpenedLatestPayStatementPdf(server, out PayStatement statement);
+                using var phone = NotificationsAndPaySteps.OpenedLatestPayStatementPdf(server, out PayStatement statement);
                 phone.TapOn("PdfFileView", StringResources.PdfFileView_SavePdfButtonText);
                 phone.WaitFor(s => s.Text.Contains(StringResources.PdfFileView_WriteStoragePermissionRequestDialogMessage));
                 phone.Tap(StringResources.Generic_Ok);
                 phone.WaitFor(s => s.Text.Contains(StringResources.PdfFileView_SavePdfFailedDialogMessage));
-                Assert.False(File.Exists(Jobs15Steps.SavedPayStub(phone, statement)));
+                Assert.False(File.Exists(NotificationsAndPaySteps.SavedPayStub(phone, statement)));
                 phone.Tap(StringResources.Generic_Ok);
             }
             finally
