@@ -47,18 +47,7 @@ namespace Lorvavan.Common.Mobile.Models.Api
         ErrorDataSecurity = 35006,
         ClientLogIdNotExists = 35007,
         EmployeeNotAssigned = 35008,
-        LoginAttemptsExceeded = 35052,
-
-        // The members below keep the ordering of AuthenticationStatus (without SsoIdpFailure).
-        Success = 0,
-        InvalidUserName = 1,
-        AccountLockedOut = 3,
-        AccountTimedOut = 4,
-        UserLoginDisabled = 5,
-        RequireResetPwd = 6,
-        ExpiredPwd = 7,
-        TokenExpired = 9,
-        UnknownError = 10
+        LoginAttemptsExceeded = 35052
     }
 
     public static class LogOnMessageExtensions

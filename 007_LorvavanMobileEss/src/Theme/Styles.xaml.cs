@@ -8,13 +8,7 @@ namespace Lorvavan.Mobile.Ess.Theme
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class Styles : ResourceDictionary
     {
-        /// <summary>
-        /// Lazy&lt;T&gt; defaults to thread-safe creation, so concurrent first access builds one
-        /// instance.
-        /// </summary>
         // Lazy implementation of singleton.
-        private static readonly Lazy<Styles> lazyStyles = new Lazy<Styles>(() => new Styles());
-
         /// <summary>
         /// Created on first access; Lazy's default mode is thread-safe, so concurrent first calls
         /// still build one dictionary.
@@ -28,12 +22,6 @@ namespace Lorvavan.Mobile.Ess.Theme
         public Styles()
         {
             InitializeComponent();
-        }
-
-        private void __InitComponentRuntime()
-        {
-            // Reads the markup tied to the Styles type at runtime.
-            this.LoadFromXaml(typeof(Styles));
         }
     }
 }
