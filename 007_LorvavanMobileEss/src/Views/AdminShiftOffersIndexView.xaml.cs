@@ -43,6 +43,6 @@ namespace Lorvavan.Mobile.Ess.Views {
 
         #endregion
 
-		private object LoadItemTemplate() => CreateShiftOfferItemView();
+        private object LoadItemTemplate() => CreateShiftOfferItemView();
     }
 }

@@ -1,6 +1,7 @@
 using Lorvavan.Mobile.Ess.Controls;
 using Lorvavan.Mobile.Ess.PageTypes;
 using Lorvavan.Mobile.Ess.ViewModels;
+using Xamarin.CommunityToolkit.Extensions;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -18,7 +18,7 @@ namespace Lorvavan.Mobile.Ess.Views
 
             var titleView = new CustomNavigationTitleView();
             titleView.SetBinding(CustomNavigationTitleView.TitleProperty, new Binding("Title", source: this));
-            titleView.SetValue(CustomNavigationTitleView.ImageProperty, "profile.png");
+            titleView.SetBinding(CustomNavigationTitleView.ImageProperty, new Binding("IconImageSource", source: this));
             NavigationPage.SetTitleView(this, titleView);
 
             var propertyValueLabelStyle = new Style(typeof(Label))
