@@ -25,6 +25,12 @@ namespace Lorvavan.Tests
         {
             using var http = new HttpClient();
             http.GetStringAsync(server.BaseUrl + "/ForgotPassword/SendForgotPasswordEmail?loginName=" + login).Wait();
+            return LastLink(server);
+        }
+
+        /// <summary>The link at the end of the newest e-mail the server sent.</summary>
+        static string LastLink(ServerFixture server)
+        {
             lock (server.State)
                 return server.State.Emails.Last().Body.Split('\n').Last();
         }
@@ -86,13 +92,14 @@ namespace Lorvavan.Tests
             Assert.Contains("What was the name of your first pet?", OnPage(phone, "ForgotPasswordSecurityQuestionView").Text);
 
             // Over "Email sent" on screen: the older activity goes to sleep after the new one shows the link's page.
-            phone.Do(s => { s.Pause(); foreach (var a in s.Task.ToList()) a.Finish(); s.RunPending(); s.KillApplicationProcess(); s.Launch(); });
+            phone.CloseApp();
+            phone.Do(s => s.Launch());
             phone.Tap(OnPage(phone, "ActivationLoginView").Find("Forgot password?").Number.ToString());
             OnPage(phone, "ForgotPasswordRequestView");
             phone.Type("entry", Seeded.Employee);
             phone.Tap("Send request");
             OnPage(phone, "ForgotPasswordRequestConfirmationView");
-            phone.Do(s => s.OpenLink(server.State.Emails.Last().Body.Split('\n').Last()));
+            phone.Do(s => s.OpenLink(LastLink(server)));
             OnPage(phone, "ForgotPasswordSecurityQuestionView");
             phone.Settle();
             phone.Type("Answer", Seeded.SecurityAnswer);

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using AndroidHost;
-using Lorvavan.Mobile.Bcl.Ioc;
 using Xamarin.Forms;
 using Xunit;
 
@@ -22,18 +21,8 @@ namespace Lorvavan.Tests
         /// <summary>The user closes the app and the system ends its process; then the user opens it again.</summary>
         static void CloseAndReopen(Phone phone)
         {
-            phone.Settle();
-            phone.Do(s =>
-            {
-                s.Pause();
-                foreach (var a in s.Task.Reverse().ToList())
-                    a.Finish();
-                s.RunPending();
-                s.KillApplicationProcess();
-                Application.ClearCurrent();
-                IocAdapter.ResetIocContainer();
-                s.Launch();
-            });
+            phone.CloseApp();
+            phone.Do(s => s.Launch());
         }
 
         /// <summary>From a sign-in screen: Register, the e-mail address, the employer, the code from the e-mail.</summary>

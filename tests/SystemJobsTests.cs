@@ -57,9 +57,7 @@ namespace Lorvavan.Tests
                 foreach (var activity in system.Task.Reverse().ToList())
                     activity.Finish();
                 system.RunPending();
-                system.KillApplicationProcess();
-                Xamarin.Forms.Application.ClearCurrent();
-                IocAdapter.ResetIocContainer();
+                system.KillApplicationProcess(); // the app's memory goes with its process
                 if (releaseBuild)
                     IocAdapter.Register<IBuildConfigurationDetector>(new ProductionBuild(), RegistrationScope.Singleton);
             });

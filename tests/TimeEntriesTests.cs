@@ -20,11 +20,9 @@ namespace Lorvavan.Tests
             Phone phone = SchedulesSteps.ActivateToHome(server, Seeded.TimeEntryUser, "Field Services");
             if (startedAgain) // the phone program ends and starts again on the same data folder: the granted permissions last
             {
-                phone.Settle();
+                phone.CloseApp();
                 phone.Do(system =>
                 {
-                    system.Pause();
-                    system.KillApplicationProcess();
                     lock (DeviceStandIn.GrantedPermissions) DeviceStandIn.GrantedPermissions.Clear();
                     system.Boot(System.IO.Path.GetDirectoryName(system.DataDirectory), new Dictionary<string, string>());
                     system.Launch();
