@@ -105,6 +105,15 @@ namespace Lorvavan.Tests
             phone.Type("Answer", Seeded.SecurityAnswer);
             phone.Tap("Verify");
             OnPage(phone, "ForgotPasswordNewPasswordView");
+
+            // Back -> Yes on the sign-in page ends the app's process: the link starts the app in a new one.
+            phone.Tap("Cancel");
+            OnPage(phone, "ActivationLoginView");
+            phone.Do(s => Commands.Back(s));
+            phone.WaitFor(s => s.HasDialog);
+            phone.Tap("Yes");
+            phone.WaitFor(s => phone.System.IsProcessKilled);
+            Assert.Contains("== Security question ==", phone.InNewProcess("What was the name of your first pet?", "link " + ResetLink(server, Seeded.Employee)));
         }
 
         [Fact]

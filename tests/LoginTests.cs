@@ -92,9 +92,8 @@ namespace Lorvavan.Tests
             phone.Do(system => Commands.Back(system));
             phone.WaitFor(s => s.HasDialog);
             phone.Tap(StringResources.Generic_Yes);
-            phone.WaitFor(s => !phone.System.IsProcessRunning && phone.System.Top == null);
-            phone.Do(system => system.Launch());
-            phone.WaitOn("ActivationLoginView", "Sign in");
+            phone.WaitFor(s => phone.System.IsProcessKilled && phone.System.Top == null);
+            Assert.Contains("[5] button \"Sign in\"", phone.InNewProcess("== Activate ==", "launch"));
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -55,6 +56,45 @@ namespace Lorvavan.Tests
         public void Type(string key, string text) => ui.Invoke(() => Commands.Type(AndroidHost.Screen.Capture(System), key, text));
 
         public void Do(Action<AndroidSystem> action) => ui.Invoke(() => action(System));
+
+        /// <summary>
+        /// After the app's process was killed: the phone goes on as the phone program does, in a new AppProcess on this
+        /// phone's data folder; it takes the program's commands and returns what it printed once the screen shows the text.
+        /// </summary>
+        public string InNewProcess(string shows, params string[] commands)
+        {
+            var input = new BlockingCollection<string>();
+            foreach (string command in commands)
+                input.Add(command);
+            var printed = new StringWriter();
+            TextWriter output = TextWriter.Synchronized(printed);
+            string data = Path.GetDirectoryName(System.DataDirectory);
+            var phone = new Thread(() => AppProcess.Run(data, new Dictionary<string, string>(), new List<string>(), false, input, output));
+            phone.Start(); // its own thread: the new process makes it its UI thread
+            try
+            {
+                DateTime end = DateTime.UtcNow.AddSeconds(15);
+                string text;
+                while (!(text = Read()).Contains(shows))
+                {
+                    if (DateTime.UtcNow > end)
+                        throw new TimeoutException("The screen never showed what was waited for; it printed:\n" + text);
+                    Thread.Sleep(50);
+                }
+                return text;
+            }
+            finally
+            {
+                input.Add("quit");
+                phone.Join();
+            }
+
+            string Read()
+            {
+                lock (output)
+                    return printed.ToString();
+            }
+        }
 
         /// <summary>Lets the calls the app still has on their way end (while the test's server is up) before the app closes.</summary>
         public void Settle()

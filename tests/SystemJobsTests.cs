@@ -57,7 +57,10 @@ namespace Lorvavan.Tests
                 foreach (var activity in system.Task.Reverse().ToList())
                     activity.Finish();
                 system.RunPending();
-                system.KillApplicationProcess(); // the app's memory goes with its process
+                system.KillApplicationProcess();
+                // The test goes on with the app in its own memory (a new AppProcess is out of its typed reach): what the process held goes.
+                Xamarin.Forms.Application.ClearCurrent();
+                IocAdapter.ResetIocContainer();
                 if (releaseBuild)
                     IocAdapter.Register<IBuildConfigurationDetector>(new ProductionBuild(), RegistrationScope.Singleton);
             });

@@ -45,6 +45,9 @@ namespace AndroidHost
 
         public bool IsProcessRunning => application != null;
 
+        /// <summary>True once the app's process was killed (Process.KillProcess) and until it is started again.</summary>
+        public bool IsProcessKilled { get; private set; }
+
         /// <summary>Turns the phone on: its storage in dataFolder, then the preferences set before launch.</summary>
         public void Boot(string dataFolder, IDictionary<string, string> preferences)
         {
@@ -176,8 +179,7 @@ namespace AndroidHost
             pending.Clear();
             application = null;
             IsInForeground = false;
-            Xamarin.Forms.Application.ClearCurrent(); // what the process held in memory goes with it
-            Lorvavan.Mobile.Bcl.Ioc.IocAdapter.ResetIocContainer();
+            IsProcessKilled = true; // the phone program starts the next one as a new AppProcess
             Console.WriteLine("[system] the app's process was killed");
         }
 
@@ -200,6 +202,7 @@ namespace AndroidHost
                 return application;
             Type appType = appAssembly.GetTypes().Single(t => t.GetCustomAttribute<ApplicationAttribute>() != null
                 && typeof(Android.App.Application).IsAssignableFrom(t));
+            IsProcessKilled = false;
             application = (Android.App.Application)Activator.CreateInstance(appType, IntPtr.Zero, JniHandleOwnership.DoNotTransfer);
             Environment.SetEnvironmentVariable("HOME", application.FilesDir.AbsolutePath); // as Xamarin.Android's runtime sets it
             DeviceStandIn.NewProcess();

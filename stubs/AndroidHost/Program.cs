@@ -2,6 +2,7 @@
 // (its storage folder and the preferences set before launch), launches the app as Android does
 // (MainApplication, then SplashActivity, which starts MainActivity), and then is the phone's screen and keys:
 // after each change it prints what the screen shows, and it reads the user's actions from standard input.
+// The app runs in an AppProcess; when its process is killed, the phone goes on in a new one.
 // Usage: see README.md.
 using System;
 using System.Collections.Concurrent;
@@ -38,6 +39,7 @@ namespace AndroidHost
         {
             string data = Path.Combine(Path.GetTempPath(), "lorvavan-phone");
             var preferences = new Dictionary<string, string>();
+            var refused = new List<string>();
             for (int i = 0; i < args.Length; i++)
             {
                 switch (args[i])
@@ -46,7 +48,7 @@ namespace AndroidHost
                         data = args[++i];
                         break;
                     case "--refuse" when i + 1 < args.Length:
-                        Xamarin.Essentials.DeviceStandIn.RefusedPermissions.Add(args[++i]);
+                        refused.Add(args[++i]);
                         break;
                     case "--preference" when i + 1 < args.Length && args[i + 1].Contains('='):
                         string p = args[++i];
@@ -58,62 +60,83 @@ namespace AndroidHost
                 }
             }
 
-            var system = new AndroidSystem(typeof(MainActivity).Assembly, "com.lorvavan.mobile.ess");
-            system.Boot(data, preferences);
             Console.WriteLine($"[system] phone data in {Path.GetFullPath(data)}; type \"help\" for commands");
-            system.Launch();
-            new Console_(system).Run();
+            var input = new BlockingCollection<string>();
+            new Thread(() =>
+            {
+                string line;
+                while ((line = Console.ReadLine()) != null)
+                    input.Add(line);
+                input.CompleteAdding();
+            }) { IsBackground = true }.Start();
+            // The app's process is killed: the phone goes on in a new one (the preferences were set before the first launch).
+            for (bool first = true; AppProcess.Run(data, first ? preferences : new Dictionary<string, string>(), refused, first, input, Console.Out); first = false)
+            {
+            }
             return 0;
         }
 
-        /// <summary>The loop: pump the UI thread, print the screen when it changes, take the next command when it is still.</summary>
+        /// <summary>The phone in an app's process (AppProcess): boots the device, launches the app when asked, then takes the user's commands.</summary>
+        public static bool RunPhone(string data, Dictionary<string, string> preferences, List<string> refused, bool launch,
+            BlockingCollection<string> input, TextWriter output)
+        {
+            SynchronizationContext.SetSynchronizationContext(null); // the UI queue of the process before went with it
+            Xamarin.Essentials.DeviceStandIn.RefusedPermissions.UnionWith(refused);
+            var system = new AndroidSystem(typeof(MainActivity).Assembly, "com.lorvavan.mobile.ess");
+            system.Boot(data, preferences);
+            if (launch)
+                system.Launch();
+            return new Console_(system, input, output).Run();
+        }
+
+        /// <summary>The loop: pump the UI thread, print the screen when it changes, take the next command when it is still; true when the app's process was killed.</summary>
         class Console_
         {
             static readonly TimeSpan Settle = TimeSpan.FromMilliseconds(400);
             readonly AndroidSystem system;
-            readonly BlockingCollection<string> input = new BlockingCollection<string>();
+            readonly BlockingCollection<string> input;
+            readonly TextWriter output;
             ScreenShot shot;
             string printed;
             bool acted;
             Stopwatch still = Stopwatch.StartNew();
 
-            public Console_(AndroidSystem system) { this.system = system; }
-
-            public void Run()
+            public Console_(AndroidSystem system, BlockingCollection<string> input, TextWriter output)
             {
-                new Thread(() =>
-                {
-                    string line;
-                    while ((line = Console.ReadLine()) != null)
-                        input.Add(line);
-                    input.CompleteAdding();
-                }) { IsBackground = true }.Start();
+                this.system = system;
+                this.input = input;
+                this.output = output;
+            }
 
+            public bool Run()
+            {
                 while (true)
                 {
                     Pump();
+                    if (system.IsProcessKilled)
+                        return true;
                     if (still.Elapsed < Settle)
                         continue;
                     if (acted)
                     {
                         acted = false;
-                        Console.WriteLine("(screen unchanged)");
-                        Console.WriteLine("> ");
+                        output.WriteLine("(screen unchanged)");
+                        output.WriteLine("> ");
                     }
                     if (input.IsCompleted)
-                        return;
+                        return false;
                     if (!input.TryTake(out string line, 50))
                         continue;
                     if (line.Trim() == "quit")
-                        return;
+                        return false;
                     try
                     {
                         if (!Handle(line.Trim()))
-                            Console.WriteLine(Help);
+                            output.WriteLine(Help);
                     }
                     catch (Exception e)
                     {
-                        Console.WriteLine("[system] " + e.GetBaseException().Message);
+                        output.WriteLine("[system] " + e.GetBaseException().Message);
                     }
                     still.Restart();
                     acted = true;
@@ -127,15 +150,17 @@ namespace AndroidHost
                 else
                     Thread.Sleep(50);
                 system.RunPending();
+                if (system.IsProcessKilled)
+                    return;
                 shot = Screen.Capture(system);
                 if (shot.Text != printed)
                 {
                     acted = false;
                     printed = shot.Text;
                     still.Restart();
-                    Console.WriteLine();
-                    Console.Write(shot.Text);
-                    Console.WriteLine("> ");
+                    output.WriteLine();
+                    output.Write(shot.Text);
+                    output.WriteLine("> ");
                 }
             }
 
@@ -187,7 +212,7 @@ namespace AndroidHost
                             .ToDictionary(w => w.Substring(0, w.IndexOf('=')), w => w.Substring(w.IndexOf('=') + 1)));
                         return true;
                     case "shake":
-                        Console.WriteLine(system.Shake() ? "[system] shaken" : "[system] shaken (the app is not listening)");
+                        output.WriteLine(system.Shake() ? "[system] shaken" : "[system] shaken (the app is not listening)");
                         return true;
                     case "screen":
                         printed = null;
