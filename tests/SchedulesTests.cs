@@ -27,11 +27,11 @@ namespace Lorvavan.Tests
             phone.Tap(key);
         }
 
-        /// <summary>Taps the tile (not the list item) whose text contains the given text.</summary>
-        public static void TapTile(Phone phone, string text)
+        /// <summary>Taps the tile (not the list item) whose text contains each of the given texts.</summary>
+        public static void TapTile(Phone phone, params string[] texts)
         {
-            Target tile = phone.WaitFor(s => s.Targets.Any(t => t.Kind == TargetKind.Tile && t.Label.Contains(text)))
-                .Targets.First(t => t.Kind == TargetKind.Tile && t.Label.Contains(text));
+            bool Shows(Target t) => t.Kind == TargetKind.Tile && texts.All(t.Label.Contains);
+            Target tile = phone.WaitFor(s => s.Targets.Any(Shows)).Targets.First(Shows);
             phone.Tap(tile.Number.ToString());
         }
 
@@ -69,12 +69,16 @@ namespace Lorvavan.Tests
             lock (server.State) return server.State.Schedules.Single(x => x.GlobalIdentification == guid);
         }
 
+        /// <summary>Taps the shift's row by its date with its start and end times (the seed's running shift starts on yesterday's date after midnight).</summary>
+        static void TapShift(Phone phone, Srv.MySchedule shift) =>
+            SchedulesSteps.TapTile(phone, $"| {shift.StartTime:d} | ", $"| {shift.StartTime:H:mm} | - | {shift.EndTime:H:mm}");
+
         static Phone OpenShift(ServerFixture server, Guid guid)
         {
             Phone phone = SchedulesSteps.ActivateToHome(server, Seeded.Employee, "North Clinic");
             SchedulesSteps.Press(phone, "My schedules");
             Srv.MySchedule shift = Shift(server, guid);
-            SchedulesSteps.TapTile(phone, $"| {shift.StartTime:d} | ");
+            TapShift(phone, shift);
             phone.WaitFor(s => s.Page?.GetType().Name == "MyScheduleDetailsView" && s.Text.Contains($"{shift.StartTime:D}"));
             return phone;
         }
@@ -90,7 +94,7 @@ namespace Lorvavan.Tests
             Assert.Contains($"Action | {shift.StartTime:d} | Nurse | T | 120 Harbour Street | , | Springfield | {shift.StartTime:H:mm} | - | {shift.EndTime:H:mm}\"", list.Text);
             Assert.Contains("VIEW | " + DateTime.Today.AddDays(2).ToString("d") + " | Nurse | P |", list.Text);
 
-            SchedulesSteps.TapTile(phone, $"| {shift.StartTime:d} | ");
+            TapShift(phone, shift);
             phone.WaitFor(s => s.Text.Contains("120 Harbour Street Suite 4 Springfield, IL 62701"));
             SchedulesSteps.Press(phone, "icon | Start shift");
             ScreenShot details = phone.WaitFor(s => SchedulesSteps.IsDisabled(s, "icon | Start shift"));
@@ -167,7 +171,7 @@ namespace Lorvavan.Tests
 
             phone.Do(system => Commands.Back(system));
             Srv.MySchedule current = Shift(server, Seeded.CurrentShift);
-            SchedulesSteps.TapTile(phone, $"| {current.StartTime:d} | ");
+            TapShift(phone, current);
             phone.WaitFor(s => s.Text.Contains($"{current.StartTime:D}") && !SchedulesSteps.IsDisabled(s, "icon | Start shift"));
             Location position = DeviceStandIn.Position;
             try
@@ -196,7 +200,7 @@ namespace Lorvavan.Tests
             SchedulesSteps.Press(phone, StringResources.Generic_Ok);
             phone.WaitFor(s => s.Find(StringResources.Tlm_CancelShiftRemovalRequestButtonText) != null);
             phone.Do(system => Commands.Back(system)); // opened again, the shift comes from the server: none can be asked for while one is pending
-            SchedulesSteps.TapTile(phone, $"| {shift.StartTime:d} | ");
+            TapShift(phone, shift);
             ScreenShot pending = phone.WaitFor(s => s.Page?.GetType().Name == "MyScheduleDetailsView" && s.Find(StringResources.Tlm_CancelShiftRemovalRequestButtonText) != null && !s.Text.Contains("(loading"));
             Assert.Null(pending.Find(StringResources.Tlm_CreateShiftRemovalRequestButtonText));
 
