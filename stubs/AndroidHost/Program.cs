@@ -69,10 +69,9 @@ namespace AndroidHost
                     input.Add(line);
                 input.CompleteAdding();
             }) { IsBackground = true }.Start();
-            // The app's process is killed: the phone goes on in a new one (the preferences were set before the first launch).
-            for (bool first = true; AppProcess.Run(data, first ? preferences : new Dictionary<string, string>(), refused, first, input, Console.Out); first = false)
-            {
-            }
+            bool killed = AppProcess.Run(data, preferences, refused, true, input, Console.Out);
+            while (killed) // the app's process was killed: the phone goes on in a new one (the preferences were set before the first launch)
+                killed = AppProcess.Run(data, new Dictionary<string, string>(), refused, false, input, Console.Out);
             return 0;
         }
 
