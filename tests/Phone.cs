@@ -38,17 +38,20 @@ namespace Lorvavan.Tests
 
         public ScreenShot Screen => ui.Invoke(() => { System.RunPending(); return AndroidHost.Screen.Capture(System); });
 
-        public ScreenShot WaitFor(Func<ScreenShot, bool> condition, int seconds = 15)
+        public ScreenShot WaitFor(Func<ScreenShot, bool> condition, int seconds = 15) => Poll(() => Screen, condition, shot => shot.Text, seconds);
+
+        /// <summary>Reads until what is read meets the condition; after the seconds, fails with what it last showed.</summary>
+        static T Poll<T>(Func<T> read, Func<T, bool> condition, Func<T, string> shows, int seconds = 15)
         {
             DateTime end = DateTime.UtcNow.AddSeconds(seconds);
-            ScreenShot shot;
-            while (!condition(shot = Screen))
+            T seen;
+            while (!condition(seen = read()))
             {
                 if (DateTime.UtcNow > end)
-                    throw new TimeoutException("The screen never showed what was waited for; it shows:\n" + shot.Text);
+                    throw new TimeoutException("The screen never showed what was waited for; it shows:\n" + shows(seen));
                 Thread.Sleep(50);
             }
-            return shot;
+            return seen;
         }
 
         public void Tap(string key) => ui.Invoke(() => Commands.Tap(AndroidHost.Screen.Capture(System), key));
@@ -73,26 +76,12 @@ namespace Lorvavan.Tests
             phone.Start(); // its own thread: the new process makes it its UI thread
             try
             {
-                DateTime end = DateTime.UtcNow.AddSeconds(15);
-                string text;
-                while (!(text = Read()).Contains(shows))
-                {
-                    if (DateTime.UtcNow > end)
-                        throw new TimeoutException("The screen never showed what was waited for; it printed:\n" + text);
-                    Thread.Sleep(50);
-                }
-                return text;
+                return Poll(() => { lock (output) return printed.ToString(); }, text => text.Contains(shows), text => text);
             }
             finally
             {
                 input.Add("quit");
                 phone.Join();
-            }
-
-            string Read()
-            {
-                lock (output)
-                    return printed.ToString();
             }
         }
 
