@@ -46,16 +46,8 @@ namespace Lorvavan.Tests
         public static void Reopen(this Phone phone)
         {
             phone.Settle();
-            phone.Do(system =>
-            {
-                system.Pause();
-                foreach (var activity in system.Task.Reverse().ToList())
-                    activity.Finish();
-                system.RunPending();
-                Application.ClearCurrent();
-                IocAdapter.ResetIocContainer();
-                system.Launch();
-            });
+            phone.Close();
+            phone.Do(system => system.Launch());
         }
 
         /// <summary>The requests the server gets from now on ("POST /Authentication/AuthenticateUserToken -> 200"...).</summary>

@@ -96,7 +96,10 @@ namespace Lorvavan.Tests
         }
 
         /// <summary>The user leaves and closes the app: every activity pauses, stops and is destroyed; the app's registrations go.</summary>
-        public void Dispose()
+        public void Dispose() => Close();
+
+        /// <summary>The same as Dispose, for a test that goes on with the phone: the app then starts again in this memory, cleared of what the app held.</summary>
+        public void Close()
         {
             ui.Invoke(() =>
             {

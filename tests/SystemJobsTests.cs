@@ -51,16 +51,10 @@ namespace Lorvavan.Tests
         public static void CloseApp(this Phone phone, bool releaseBuild = false)
         {
             phone.Settle();
+            phone.Close(); // the test goes on with the app in its own memory (a new AppProcess is out of its typed reach)
             phone.Do(system =>
             {
-                system.Pause();
-                foreach (var activity in system.Task.Reverse().ToList())
-                    activity.Finish();
-                system.RunPending();
                 system.KillApplicationProcess();
-                // The test goes on with the app in its own memory (a new AppProcess is out of its typed reach): what the process held goes.
-                Xamarin.Forms.Application.ClearCurrent();
-                IocAdapter.ResetIocContainer();
                 if (releaseBuild)
                     IocAdapter.Register<IBuildConfigurationDetector>(new ProductionBuild(), RegistrationScope.Singleton);
             });
