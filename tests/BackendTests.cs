@@ -71,24 +71,31 @@ namespace Lorvavan.Tests
         [Fact]
         public void MealEndsOnceUntilSignedOut()
         {
+            var started = Shift(ScheduleConfirmationState.MealStarted);
+            started.MealStartTime = DateTime.Now;
             var ended = Shift(ScheduleConfirmationState.SignedIn);
-            ended.MealEndTime = DateTime.Now;
+            ended.MealStartTime = ended.MealEndTime = DateTime.Now;
 
-            Assert.True(schedules.CanEndMeal(Shift(ScheduleConfirmationState.MealStarted)));
+            Assert.True(schedules.CanEndMeal(started));
+            Assert.False(schedules.CanStartMeal(started));
+            Assert.False(schedules.CanEndMeal(Shift(ScheduleConfirmationState.SignedIn)));
             Assert.False(schedules.CanEndMeal(Shift(ScheduleConfirmationState.SignedOut)));
             Assert.False(schedules.CanEndMeal(ended));
         }
 
         [Fact]
-        public void BreakRowAddedOnlyWhenEveryBreakStartedAndUnderTen()
+        public void BreakRowAddedOnlyWhenEveryBreakEndedAndUnderTen()
         {
-            var started = Shift(ScheduleConfirmationState.SignedIn);
-            started.Breaks[0].StartTime = DateTime.Now;
+            var ended = Shift(ScheduleConfirmationState.SignedIn);
+            ended.Breaks[0].StartTime = ended.Breaks[0].EndTime = DateTime.Now;
+            var running = Shift(ScheduleConfirmationState.SignedIn);
+            running.Breaks[0].StartTime = DateTime.Now;
             var full = Shift(ScheduleConfirmationState.SignedIn);
             full.Breaks = new System.Collections.ObjectModel.ObservableCollection<ObservableBreak>(
                 Enumerable.Range(0, 10).Select(i => new ObservableBreak { StartTime = DateTime.Now, EndTime = DateTime.Now }));
 
-            Assert.True(schedules.CanAddBreak(started));
+            Assert.True(schedules.CanAddBreak(ended));
+            Assert.False(schedules.CanAddBreak(running));
             Assert.False(schedules.CanAddBreak(Shift(ScheduleConfirmationState.SignedIn)));
             Assert.False(schedules.CanAddBreak(full));
         }
@@ -104,6 +111,7 @@ namespace Lorvavan.Tests
             Assert.True(schedules.CanStartBreak(shift, fresh));
             Assert.False(schedules.CanStartBreak(shift, running));
             Assert.True(schedules.CanEndBreak(shift, running));
+            Assert.False(schedules.CanEndBreak(shift, fresh));
             Assert.False(schedules.CanEndBreak(shift, done));
             Assert.False(schedules.CanStartBreak(Shift(ScheduleConfirmationState.SignedOut), fresh));
         }

@@ -69,7 +69,7 @@ namespace Lorvavan.Mobile.Backend.Validators
 
             Boolean isConfirmedOut = schedule.ConfirmationState == ScheduleConfirmationState.SignedOut;
             Boolean isFinished = schedule.ConfirmationState == ScheduleConfirmationState.Confirmed;
-            Boolean isMealInProgress = schedule.MealEndTime.HasValue;
+            Boolean isMealInProgress = schedule.MealStartTime.HasValue;
             Boolean isMealEnabled = schedule.IsMealEnabled;
 
             // Meal and break checks use the shift's own start and end as the window.
@@ -84,12 +84,12 @@ namespace Lorvavan.Mobile.Backend.Validators
                 return false;
 
             Boolean isConfirmedOut = schedule.ConfirmationState == ScheduleConfirmationState.SignedOut;
-            Boolean isMealInProgress = schedule.MealEndTime.HasValue;
+            Boolean isMealInProgress = schedule.MealStartTime.HasValue && !schedule.MealEndTime.HasValue;
             Boolean isMealEnabled = schedule.IsMealEnabled;
 
             Boolean isWithinTimeFrame = IsWithinTimeframe(schedule.StartTime, schedule.EndTime);
 
-            return !isConfirmedOut && !isMealInProgress && isMealEnabled && isWithinTimeFrame;
+            return !isConfirmedOut && isMealInProgress && isMealEnabled && isWithinTimeFrame;
         }
 
         public Boolean CanAddBreak(ObservableMySchedule schedule)
@@ -106,7 +106,7 @@ namespace Lorvavan.Mobile.Backend.Validators
             Boolean hasUnderMaxBreaks = schedule.Breaks.Count < MAX_BREAK_COUNT;
             // Throws NullReferenceException if the list holds a null break. All() is true for an
             // empty list.
-            Boolean areAllBreaksFinished = schedule.Breaks.All(b => b.StartTime.HasValue);
+            Boolean areAllBreaksFinished = schedule.Breaks.All(b => b.EndTime.HasValue);
             Boolean isWithinTimeFrame = IsWithinTimeframe(schedule.StartTime, schedule.EndTime);
 
             return !isConfirmedOut && isBreakEnabled && hasUnderMaxBreaks && areAllBreaksFinished && isWithinTimeFrame;
@@ -146,11 +146,12 @@ namespace Lorvavan.Mobile.Backend.Validators
 
             Boolean isConfirmedOut = schedule.ConfirmationState == ScheduleConfirmationState.SignedOut;
             Boolean isBreakEnabled = schedule.IsBreakEnabled;
+            Boolean isBreakStarted = @break.StartTime.HasValue;
             Boolean isBreakEnded = @break.EndTime.HasValue;
 
             Boolean isWithinTimeFrame = IsWithinTimeframe(schedule.StartTime, schedule.EndTime);
 
-            return !isConfirmedOut && isBreakEnabled && !isBreakEnded && isWithinTimeFrame;
+            return !isConfirmedOut && isBreakEnabled && isBreakStarted && !isBreakEnded && isWithinTimeFrame;
         }
     }
 }
