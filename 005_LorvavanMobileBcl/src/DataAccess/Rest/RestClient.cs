@@ -253,11 +253,10 @@ namespace Lorvavan.Mobile.Bcl.DataAccess.Rest
 			var task = httpClient.SendAsync(request)
 				.ContinueWith(response => 
 				{
-					// ContinueWith runs on faulted or cancelled sends too; response.Result then
-					// rethrows wrapped in an AggregateException, so callers see that rather than
-					// the original HttpRequestException.
+					// ContinueWith runs on faulted or cancelled sends too; GetAwaiter().GetResult()
+					// then rethrows the original exception, so awaiting callers see it unwrapped.
 					stopwatch.Stop();
-					var timedHttpResponseMessage = new TimedHttpResponseMessage(response.Result, stopwatch.ElapsedMilliseconds);
+					var timedHttpResponseMessage = new TimedHttpResponseMessage(response.GetAwaiter().GetResult(), stopwatch.ElapsedMilliseconds);
 					return timedHttpResponseMessage;
 				});
 
@@ -434,8 +433,7 @@ namespace Lorvavan.Mobile.Bcl.DataAccess.Rest
 			var path3 = passwordObfuscator.ObfuscatePassword($"Path: \"{path2}\", Content: \"{contentJson}\", Headers: {headersString}");
 			logger.LogTrace(path3);
 
-			// Post sends UTF-8 with a Content-Type of application/json; Put below uses the
-			// StringContent default instead.
+			// Post sends UTF-8 with a Content-Type of application/json; Put below does the same.
 			var content = new StringContent(contentJson, Encoding.UTF8, "application/json");
 			content.AddContentHeaders(headers);
 
@@ -513,9 +511,8 @@ namespace Lorvavan.Mobile.Bcl.DataAccess.Rest
 
 			logger.LogTrace(path3);
 
-			// No encoding or media type given, so the body goes out with StringContent's default
-			// text/plain type rather than application/json as in Post.
-			var content = new StringContent(contentJson);
+			// The body goes out as UTF-8 application/json, as in Post.
+			var content = new StringContent(contentJson, Encoding.UTF8, "application/json");
 			content.AddContentHeaders(headers);
 
 			var result = SendAsync(HttpMethod.Put, path2, content);
@@ -547,7 +544,7 @@ namespace Lorvavan.Mobile.Bcl.DataAccess.Rest
 
 			logger.LogTrace(path3);
 
-			var content = new StringContent(contentJson);
+			var content = new StringContent(contentJson, Encoding.UTF8, "application/json");
 			content.AddContentHeaders(headers);
 
 			TimedHttpResponseMessage responseMessage = SendAsync(HttpMethod.Put, path2, content).Result;
