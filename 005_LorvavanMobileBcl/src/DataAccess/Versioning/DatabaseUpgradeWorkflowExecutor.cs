@@ -12,15 +12,15 @@ namespace Lorvavan.Mobile.Bcl.DataAccess.Versioning
         }
 
         /// <summary>
-        /// A version is saved only if the processor returns a higher one; a null current version,
-        /// on a fresh table, reaches the comparison operators, which dereference it.
+        /// A version is saved if the processor returns a higher one, or if there is no current
+        /// version yet, as on a fresh table.
         /// </summary>
         public void ProcessUpgrade()
         {
             var currentVersion = databaseVersionDataService.GetCurrentVersion();
             var newVersion = upgradeProcessor.HandleUpgrade(currentVersion);
 
-            if (newVersion > currentVersion)
+            if (ReferenceEquals(currentVersion, null) || newVersion > currentVersion)
                 databaseVersionDataService.SaveVersion(newVersion);
         }
     }
