@@ -27,9 +27,9 @@ namespace Lorvavan.Mobile.Bcl.Xamarin.Behaviors {
                 return;
             }
 
-            // NewTextValue may be null, for example when Text is cleared to null, and then this
-            // line throws.
-            var updatedTextLength = e.NewTextValue.Length;
+            // NewTextValue may be null, for example when Text is cleared to null, and then it
+            // counts as empty.
+            var updatedTextLength = e.NewTextValue?.Length ?? 0;
 
             // Fires once the text reaches MaxLength: with MaxLength 6, typing the sixth character
             // runs the command.
