@@ -60,17 +60,20 @@ namespace Lorvavan.Mobile.Bcl.Xamarin.Collections {
 
         /// <summary>
         /// The pair is read before removal because the value is gone afterwards; a missing key
-        /// therefore throws instead of returning false.
+        /// returns false without raising notifications.
         /// </summary>
         public virtual bool Remove(TKey key) {
             //  Construct the kvp before it is removed
-            KeyValuePair<TKey, TValue> kvp = BuildKvp(key);
+            if (!TryGetValue(key, out TValue value)) {
+                return false;
+            }
+            KeyValuePair<TKey, TValue> kvp = BuildKvp(key, value);
             bool result = base.Remove(key);
 
             //  Raise the collection changed event with a remove action
             //  & the removed Kvp
             OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Remove, kvp));
-            // Notifications fire even when nothing was removed.
+            //  Raise the property changed event for the count
             OnPropertyChanged(new PropertyChangedEventArgs("Count"));
             return result;
         }
