@@ -18,8 +18,7 @@ namespace Lorvavan.Mobile.Bcl.Xamarin.Converters
 
             // The stream wraps rawData without copying it, so later changes to the array show
             // through.
-            var memoryStream = new MemoryStream(rawData);
-            var imageSource = ImageSource.FromStream(() => memoryStream);
+            var imageSource = ImageSource.FromStream(() => new MemoryStream(rawData));
             return imageSource;
         }
 
