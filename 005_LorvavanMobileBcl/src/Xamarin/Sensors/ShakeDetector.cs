@@ -55,6 +55,8 @@ namespace Lorvavan.Mobile.Bcl.Xamarin.Sensors
             {
                 _logger.LogInfo("Shake detection callback is already set");
 
+                _accelerometerService.StartMonitoring(SensorSpeed.UI);
+
                 return;
             }
 
@@ -97,12 +99,21 @@ namespace Lorvavan.Mobile.Bcl.Xamarin.Sensors
 
             _logger.LogTrace("Invoking callback");
 
-            // If the callback throws, the flag is never reset and later shakes are all dropped.
-            await _shakeDetectionCallback?.Invoke();
+            // The flag is reset even if the callback throws, so later shakes are still handled.
+            try
+            {
+                await (_shakeDetectionCallback?.Invoke() ?? Task.CompletedTask);
 
-            _logger.LogTrace("After callback");
-
-            isInShakeDetectionCallback = false;
+                _logger.LogTrace("After callback");
+            }
+            catch (Exception ex)
+            {
+                _logger.LogWarning($"Shake detection callback failed: {ex}");
+            }
+            finally
+            {
+                isInShakeDetectionCallback = false;
+            }
         }
     }
 }
