@@ -297,7 +297,7 @@ namespace LorvavanServer
 
             Get("/ForgotPassword/SendForgotPasswordEmail", c =>
             {
-                var login = c.Q("loginName")?.Replace(' ', '+'); // sent without URL-encoding: a '+' arrives as a space
+                var login = c.Q("loginName");
                 var u = s.UserByLogin(login);
                 if (u?.Password == null) return Fail(0, "No account has this login name.");
                 if (string.IsNullOrEmpty(u.Email)) return Fail(2, "The account has no e-mail address.");

@@ -23,9 +23,9 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
 
         public async Task<CommonResponse<ForgotPasswordRequestResponse>> SendForgotPasswordEmailAsync(string loginName)
         {
-            // Unlike the answer and password below, the login name is inserted without URL
-            // encoding, so any reserved character in it reaches the server as part of the query
-            // syntax.
+            // Like the answer and password below, the login name is URL encoded so reserved
+            // characters in it stay part of the value.
+            loginName = HttpUtility.UrlEncode(loginName);
             var url = $"/{CONTROLLER_NAME}/SendForgotPasswordEmail?loginName={loginName}";
 
             var responseWithObject = await restClient.GetAsync(url);
