@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Threading.Tasks;
 using Lorvavan.Common.Api.Transport.Responses;
 using Lorvavan.Common.Mobile.Models.Api;
@@ -46,12 +47,12 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
         }
 
         /// <summary>
-        /// Coordinates are formatted with the current culture, so a locale using a comma decimal
-        /// separator sends 45,5 instead of 45.5.
+        /// Coordinates are formatted with the invariant culture, so a locale using a comma decimal
+        /// separator still sends 45.5.
         /// </summary>
         public async Task<CommonResponse<MySchedulePunchActionResponse>> StartShiftAsync(Guid scheduleGuid, Guid mobileDeviceGuid, double latitude, double longitude)
         {
-            var path = $"/{CONTROLLER_NAME}/StartShift?scheduleGuid={scheduleGuid}&mobileDeviceGuid={mobileDeviceGuid}&latitude={latitude}&longitude={longitude}";
+            var path = $"/{CONTROLLER_NAME}/StartShift?scheduleGuid={scheduleGuid}&mobileDeviceGuid={mobileDeviceGuid}&latitude={latitude.ToString(CultureInfo.InvariantCulture)}&longitude={longitude.ToString(CultureInfo.InvariantCulture)}";
 
             var responseWithObject = await restClient.PostAsync(path);
             var response = responseWithObject.ConvertFromObject<MySchedulePunchActionResponse>();
@@ -61,7 +62,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
 
         public async Task<CommonResponse<MySchedulePunchActionResponse>> EndShiftAsync(Guid scheduleGuid, Guid mobileDeviceGuid, double latitude, double longitude)
         {
-            var path = $"/{CONTROLLER_NAME}/EndShift?scheduleGuid={scheduleGuid}&mobileDeviceGuid={mobileDeviceGuid}&latitude={latitude}&longitude={longitude}";
+            var path = $"/{CONTROLLER_NAME}/EndShift?scheduleGuid={scheduleGuid}&mobileDeviceGuid={mobileDeviceGuid}&latitude={latitude.ToString(CultureInfo.InvariantCulture)}&longitude={longitude.ToString(CultureInfo.InvariantCulture)}";
 
             var responseWithObject = await restClient.PostAsync(path);
             var response = responseWithObject.ConvertFromObject<MySchedulePunchActionResponse>();
@@ -75,7 +76,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
         /// </summary>
         public async Task<CommonResponse<MySchedulePunchActionResponse>> StartPendingShiftAsync(Guid scheduleGuid, Guid mobileDeviceGuid, DateTime pendingStartTime, double latitude, double longitude)
         {
-            var path = $"/{CONTROLLER_NAME}/StartPendingShift?scheduleGuid={scheduleGuid}&mobileDeviceGuid={mobileDeviceGuid}&pendingStartTime={pendingStartTime}&latitude={latitude}&longitude={longitude}";
+            var path = $"/{CONTROLLER_NAME}/StartPendingShift?scheduleGuid={scheduleGuid}&mobileDeviceGuid={mobileDeviceGuid}&pendingStartTime={pendingStartTime}&latitude={latitude.ToString(CultureInfo.InvariantCulture)}&longitude={longitude.ToString(CultureInfo.InvariantCulture)}";
 
             var responseWithObject = await restClient.PostAsync(path);
             var response = responseWithObject.ConvertFromObject<MySchedulePunchActionResponse>();
@@ -85,7 +86,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
 
         public async Task<CommonResponse<MySchedulePunchActionResponse>> EndPendingShiftAsync(Guid scheduleGuid, Guid mobileDeviceGuid, DateTime pendingEndTime, double latitude, double longitude)
         {
-            var path = $"/{CONTROLLER_NAME}/EndPendingShift?scheduleGuid={scheduleGuid}&mobileDeviceGuid={mobileDeviceGuid}&pendingEndTime={pendingEndTime}&latitude={latitude}&longitude={longitude}";
+            var path = $"/{CONTROLLER_NAME}/EndPendingShift?scheduleGuid={scheduleGuid}&mobileDeviceGuid={mobileDeviceGuid}&pendingEndTime={pendingEndTime}&latitude={latitude.ToString(CultureInfo.InvariantCulture)}&longitude={longitude.ToString(CultureInfo.InvariantCulture)}";
 
             var responseWithObject = await restClient.PostAsync(path);
             var response = responseWithObject.ConvertFromObject<MySchedulePunchActionResponse>();
@@ -99,7 +100,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
         /// </summary>
         public async Task<CommonResponse<MySchedulePunchActionResponse>> StartMealAsync(Guid scheduleGuid, Guid mobileDeviceGuid, double latitude, double longitude)
         {
-            var path = $"/{CONTROLLER_NAME}/StartMeal?scheduleGuid={scheduleGuid}&mobileDeviceGuid={mobileDeviceGuid}&latitude={latitude}&longitude={longitude}";
+            var path = $"/{CONTROLLER_NAME}/StartMeal?scheduleGuid={scheduleGuid}&mobileDeviceGuid={mobileDeviceGuid}&latitude={latitude.ToString(CultureInfo.InvariantCulture)}&longitude={longitude.ToString(CultureInfo.InvariantCulture)}";
 
             var responseWithObject = await restClient.PostAsync(path);
             var response = responseWithObject.ConvertFromObject<MySchedulePunchActionResponse>();
@@ -109,7 +110,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
 
         public async Task<CommonResponse<MySchedulePunchActionResponse>> EndMealAsync(Guid scheduleGuid, Guid mobileDeviceGuid, double latitude, double longitude)
         {
-            var path = $"/{CONTROLLER_NAME}/EndMeal?scheduleGuid={scheduleGuid}&mobileDeviceGuid={mobileDeviceGuid}&latitude={latitude}&longitude={longitude}";
+            var path = $"/{CONTROLLER_NAME}/EndMeal?scheduleGuid={scheduleGuid}&mobileDeviceGuid={mobileDeviceGuid}&latitude={latitude.ToString(CultureInfo.InvariantCulture)}&longitude={longitude.ToString(CultureInfo.InvariantCulture)}";
 
             var responseWithObject = await restClient.PostAsync(path);
             var response = responseWithObject.ConvertFromObject<MySchedulePunchActionResponse>();
@@ -119,7 +120,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
 
         public async Task<CommonResponse<MySchedulePunchActionResponse>> StartPendingMealAsync(Guid scheduleGuid, Guid mobileDeviceGuid, DateTime pendingStartTime, double latitude, double longitude)
         {
-            var path = $"/{CONTROLLER_NAME}/StartPendingMeal?scheduleGuid={scheduleGuid}&mobileDeviceGuid={mobileDeviceGuid}&pendingStartTime={pendingStartTime}&latitude={latitude}&longitude={longitude}";
+            var path = $"/{CONTROLLER_NAME}/StartPendingMeal?scheduleGuid={scheduleGuid}&mobileDeviceGuid={mobileDeviceGuid}&pendingStartTime={pendingStartTime}&latitude={latitude.ToString(CultureInfo.InvariantCulture)}&longitude={longitude.ToString(CultureInfo.InvariantCulture)}";
 
             var responseWithObject = await restClient.PostAsync(path);
             var response = responseWithObject.ConvertFromObject<MySchedulePunchActionResponse>();
@@ -129,7 +130,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
 
         public async Task<CommonResponse<MySchedulePunchActionResponse>> EndPendingMealAsync(Guid scheduleGuid, Guid mobileDeviceGuid, DateTime pendingEndTime, double latitude, double longitude)
         {
-            var path = $"/{CONTROLLER_NAME}/EndPendingMeal?scheduleGuid={scheduleGuid}&mobileDeviceGuid={mobileDeviceGuid}&pendingEndTime={pendingEndTime}&latitude={latitude}&longitude={longitude}";
+            var path = $"/{CONTROLLER_NAME}/EndPendingMeal?scheduleGuid={scheduleGuid}&mobileDeviceGuid={mobileDeviceGuid}&pendingEndTime={pendingEndTime}&latitude={latitude.ToString(CultureInfo.InvariantCulture)}&longitude={longitude.ToString(CultureInfo.InvariantCulture)}";
 
             var responseWithObject = await restClient.PostAsync(path);
             var response = responseWithObject.ConvertFromObject<MySchedulePunchActionResponse>();
@@ -139,11 +140,11 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
 
         /// <summary>
         /// Break punches repeat the shift and meal pattern, with the same culture-dependent
-        /// formatting of coordinates and times.
+        /// formatting of times.
         /// </summary>
         public async Task<CommonResponse<MySchedulePunchActionResponse>> StartBreakAsync(Guid scheduleGuid, Guid mobileDeviceGuid, double latitude, double longitude)
         {
-            var path = $"/{CONTROLLER_NAME}/StartBreak?scheduleGuid={scheduleGuid}&mobileDeviceGuid={mobileDeviceGuid}&latitude={latitude}&longitude={longitude}";
+            var path = $"/{CONTROLLER_NAME}/StartBreak?scheduleGuid={scheduleGuid}&mobileDeviceGuid={mobileDeviceGuid}&latitude={latitude.ToString(CultureInfo.InvariantCulture)}&longitude={longitude.ToString(CultureInfo.InvariantCulture)}";
 
             var responseWithObject = await restClient.PostAsync(path);
             var response = responseWithObject.ConvertFromObject<MySchedulePunchActionResponse>();
@@ -153,7 +154,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
 
         public async Task<CommonResponse<MySchedulePunchActionResponse>> EndBreakAsync(Guid scheduleGuid, Guid mobileDeviceGuid, double latitude, double longitude)
         {
-            var path = $"/{CONTROLLER_NAME}/EndBreak?scheduleGuid={scheduleGuid}&mobileDeviceGuid={mobileDeviceGuid}&latitude={latitude}&longitude={longitude}";
+            var path = $"/{CONTROLLER_NAME}/EndBreak?scheduleGuid={scheduleGuid}&mobileDeviceGuid={mobileDeviceGuid}&latitude={latitude.ToString(CultureInfo.InvariantCulture)}&longitude={longitude.ToString(CultureInfo.InvariantCulture)}";
 
             var responseWithObject = await restClient.PostAsync(path);
             var response = responseWithObject.ConvertFromObject<MySchedulePunchActionResponse>();
@@ -163,7 +164,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
 
         public async Task<CommonResponse<MySchedulePunchActionResponse>> StartPendingBreakAsync(Guid scheduleGuid, Guid mobileDeviceGuid, DateTime pendingStartTime, double latitude, double longitude)
         {
-            var path = $"/{CONTROLLER_NAME}/StartPendingBreak?scheduleGuid={scheduleGuid}&mobileDeviceGuid={mobileDeviceGuid}&pendingStartTime={pendingStartTime}&latitude={latitude}&longitude={longitude}";
+            var path = $"/{CONTROLLER_NAME}/StartPendingBreak?scheduleGuid={scheduleGuid}&mobileDeviceGuid={mobileDeviceGuid}&pendingStartTime={pendingStartTime}&latitude={latitude.ToString(CultureInfo.InvariantCulture)}&longitude={longitude.ToString(CultureInfo.InvariantCulture)}";
 
             var responseWithObject = await restClient.PostAsync(path);
             var response = responseWithObject.ConvertFromObject<MySchedulePunchActionResponse>();
@@ -173,7 +174,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
 
         public async Task<CommonResponse<MySchedulePunchActionResponse>> EndPendingBreakAsync(Guid scheduleGuid, Guid mobileDeviceGuid, DateTime pendingEndTime, double latitude, double longitude)
         {
-            var path = $"/{CONTROLLER_NAME}/EndPendingBreak?scheduleGuid={scheduleGuid}&mobileDeviceGuid={mobileDeviceGuid}&pendingEndTime={pendingEndTime}&latitude={latitude}&longitude={longitude}";
+            var path = $"/{CONTROLLER_NAME}/EndPendingBreak?scheduleGuid={scheduleGuid}&mobileDeviceGuid={mobileDeviceGuid}&pendingEndTime={pendingEndTime}&latitude={latitude.ToString(CultureInfo.InvariantCulture)}&longitude={longitude.ToString(CultureInfo.InvariantCulture)}";
 
             var responseWithObject = await restClient.PostAsync(path);
             var response = responseWithObject.ConvertFromObject<MySchedulePunchActionResponse>();
