@@ -78,8 +78,8 @@ namespace Lorvavan.Mobile.DataAccessLayer.Preferences
         }
 
         /// <summary>
-        /// The secure writers return tasks that are not awaited here, so Set can return before the
-        /// password and the answer are stored.
+        /// The secure writers return tasks, but Set is synchronous, so .Wait() blocks the calling
+        /// thread until the password and the answer are stored.
         /// </summary>
         public void Set(RegistrationProgress value)
         {
@@ -90,11 +90,11 @@ namespace Lorvavan.Mobile.DataAccessLayer.Preferences
             _preferencesWriter.SetIsTermsAndConditionsAccepted(value.IsTermsAndConditionsAccepted);
             // A null password is stored as an empty string, which the reader's CheckHas methods
             // treat as absent.
-            _preferencesWriter.SetPasswordAsync(value.Password);
+            _preferencesWriter.SetPasswordAsync(value.Password).Wait();
             _preferencesWriter.SetSelectedClientGuid(value.SelectedClientGuid);
             _preferencesWriter.SetSelectedClientName(value.SelectedClientName);
             _preferencesWriter.SetSelectedSecurityQuestion(value.SelectedSecurityQuestion);
-            _preferencesWriter.SetSelectedSecurityQuestionAnswerAsync(value.SelectedSecurityQuestionAnswer);
+            _preferencesWriter.SetSelectedSecurityQuestionAnswerAsync(value.SelectedSecurityQuestionAnswer).Wait();
             _preferencesWriter.SetSelfServiceRegistrationGuid(value.SelfServiceRegistrationGuid);
         }
     }
