@@ -1,4 +1,5 @@
 using System;
+using System.Threading.Tasks;
 
 using Lorvavan.Mobile.Models.Preferences;
 
@@ -26,9 +27,9 @@ namespace Lorvavan.Mobile.DataAccessLayer.Preferences
 			Guid userGuid = preferencesReader.GetUserGuid();
 			string loginName = preferencesReader.GetLoginName();
 			string username = preferencesReader.GetUsername();
-			// Blocks on the secure read with .Result; calling Get from a thread that the awaited
-			// read needs to resume on can deadlock.
-			string password = preferencesReader.GetPasswordAsync().Result;
+			// The secure read runs on the thread pool, so its continuations do not need the
+			// calling thread while Get waits for the result.
+			string password = Task.Run(() => preferencesReader.GetPasswordAsync()).GetAwaiter().GetResult();
 			int userPin = preferencesReader.GetUserPin();
 			bool isMobileAdmin = preferencesReader.GetIsMobileAdmin();
 			string firstName = preferencesReader.GetFirstName();
@@ -85,9 +86,9 @@ namespace Lorvavan.Mobile.DataAccessLayer.Preferences
 			preferencesWriter.SetUserGuid(value.UsersGlobalId);
 			preferencesWriter.SetLoginName(value.LoginName);
 			preferencesWriter.SetUsername(value.Username);
-			// The returned task is not awaited, so the password may not be stored yet when Set
-			// returns, and a failure here is not observed by the caller.
-			preferencesWriter.SetPasswordAsync(value.Password);
+			// The secure write runs on the thread pool and is waited for, so the password is stored
+			// when Set returns, and a failure here reaches the caller.
+			Task.Run(() => preferencesWriter.SetPasswordAsync(value.Password)).GetAwaiter().GetResult();
 			preferencesWriter.SetUserPin(value.UserPin);
 			preferencesWriter.SetIsMobileAdmin(value.IsMobileAdmin);
 			preferencesWriter.SetFirstName(value.FirstName);

@@ -173,8 +173,9 @@ namespace Lorvavan.Mobile.Ess.ViewModels
             if (alvmp is null || !alvmp.UseAutomaticLogin) return;
 
             Username = userPreferencesReaderService.GetLoginName();
-            // .Result blocks the calling thread until the stored password has been read.
-            Password = userPreferencesReaderService.GetPasswordAsync().Result;
+            // The secure read runs on the thread pool, so its continuations do not need this
+            // thread while it waits for the stored password.
+            Password = Task.Run(() => userPreferencesReaderService.GetPasswordAsync()).GetAwaiter().GetResult();
 
             // The command is started without awaiting it, so LoadedExecuted returns before sign-in
             // completes.
