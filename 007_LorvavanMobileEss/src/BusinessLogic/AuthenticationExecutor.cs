@@ -184,7 +184,7 @@ namespace Lorvavan.Mobile.Ess.BusinessLogic
                 // The authenticated user is mapped and saved together with the password, which the
                 // parameterless credentials login reads back later.
                 var user = userPreferencesMapper.Map(authenticationResponse.Payload.AuthenticatedUser);
-                UpdateUserPreferencesModelAsync(user, password);
+                await UpdateUserPreferencesModelAsync(user, password);
                 appCenterAnalyticsLogger.LogEventAsync("Login success", analyticsDictionary);
             }
             else
@@ -251,7 +251,7 @@ namespace Lorvavan.Mobile.Ess.BusinessLogic
             if (authenticationStatus.IsSuccessful())
             {
                 var user = userPreferencesMapper.Map(authenticationResponse.Payload.AuthenticatedUser);
-                UpdateUserPreferencesModelAsync(user, password);
+                await UpdateUserPreferencesModelAsync(user, password);
                 appCenterAnalyticsLogger.LogEventAsync("Login success", analyticsDictionary);
                 // Only the credentials and token paths refresh the push notification token after
                 // success; activation login does not.
@@ -314,7 +314,7 @@ namespace Lorvavan.Mobile.Ess.BusinessLogic
             {
                 var user = userPreferencesMapper.Map(authenticationResponse.Payload.AuthenticatedUser);
                 // There is no password in this path, so the saved password is left as it was.
-                UpdateUserPreferencesModelAsync(user);
+                await UpdateUserPreferencesModelAsync(user);
                 appCenterAnalyticsLogger.LogEventAsync("Login success", analyticsDictionary);
                 await notificationTokenUpdater.UpdateNotificationTokenAsync();
             }
