@@ -40,7 +40,10 @@ namespace Lorvavan.Mobile.Ess.Styling
             }
 
             var customView = (contentView as CustomNavigationTitleView);
-            customView.TextColor = textColor;
+            if (customView != null)
+            {
+                customView.TextColor = textColor;
+            }
         }
 
         public void SetColors(NavigationPage navigationPage, Color backgroundColor, Color textColor)
