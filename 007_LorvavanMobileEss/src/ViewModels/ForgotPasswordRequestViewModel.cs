@@ -113,8 +113,8 @@ namespace Lorvavan.Mobile.Ess.ViewModels
         {
             logger.LogEmptyTrace();
 
-            // The entered address is sent to App Center with the event.
-            appCenterAnalyticsLogger.LogEventAsync("Request submitted", nameof(EmailAddress), EmailAddress);
+            // Only the event is sent to App Center; the entered address is not included.
+            appCenterAnalyticsLogger.LogEventAsync("Request submitted");
 
             CommonResponse<ForgotPasswordRequestResponse> forgotPasswordRequestResponse = null;
 
