@@ -122,8 +122,15 @@ namespace Lorvavan.Mobile.Ess.ViewModels
             this.IsRefreshing = true;
             // The list is emptied at once, so the UI shows no items while the first page loads.
             this.Collection.Clear();
-            var localCollection = await this.PopulateCollectionAsync(this.currentPageIndex);
-            this.IsRefreshing = false;
+            List<T> localCollection;
+            try
+            {
+                localCollection = await this.PopulateCollectionAsync(this.currentPageIndex);
+            }
+            finally
+            {
+                this.IsRefreshing = false;
+            }
 
             // An empty first page keeps the cleared collection rather than replacing it.
             if (localCollection.IsNullOrEmpty())
@@ -147,8 +154,15 @@ namespace Lorvavan.Mobile.Ess.ViewModels
             this.IsLoading = true;
             // The index moves forward even when the page comes back empty, so each later load more
             // asks for a page further on.
-            var localCollection = await this.PopulateCollectionAsync(++this.currentPageIndex);
-            this.IsLoading = false;
+            List<T> localCollection;
+            try
+            {
+                localCollection = await this.PopulateCollectionAsync(++this.currentPageIndex);
+            }
+            finally
+            {
+                this.IsLoading = false;
+            }
 
             if (localCollection.IsNullOrEmpty())
             {
