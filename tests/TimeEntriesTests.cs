@@ -67,13 +67,22 @@ namespace Lorvavan.Tests
         }
 
         [Fact]
-        public void PunchOutIsDisabledOnANewEntryAndWithoutLocationPermissionThePageCloses()
+        public void PunchOutIsDisabledOnANewEntryAPunchWithoutALocationFailsAndWithoutLocationPermissionThePageCloses()
         {
             using var server = new ServerFixture();
             using Phone phone = OpenMyTimeEntries(server);
             SchedulesSteps.Press(phone, StringResources.MyTimeEntriesIndexView_AddNewTimeEntryButtonText);
             ScreenShot shot = phone.WaitFor(s => s.Page?.GetType().Name == "MyTimeEntryDetailsView" && !SchedulesSteps.IsDisabled(s, "icon | Start shift"));
             Assert.True(SchedulesSteps.IsDisabled(shot, "icon | End shift"));
+            Location position = DeviceStandIn.Position;
+            try
+            {
+                DeviceStandIn.Position = null; // the phone loses its location
+                phone.Tap("icon | Start shift");
+                phone.WaitFor(s => s.HasDialog && s.Text.Contains(StringResources.SchedulePunchResponse_Title_PunchActionFailed));
+                SchedulesSteps.Press(phone, StringResources.Generic_Ok);
+            }
+            finally { DeviceStandIn.Position = position; }
 
             phone.Do(system => Commands.Back(system));
             lock (DeviceStandIn.GrantedPermissions) DeviceStandIn.GrantedPermissions.Remove(nameof(Permissions.LocationWhenInUse)); // the user takes it back in the phone's settings

@@ -164,12 +164,23 @@ namespace Lorvavan.Mobile.Ess.ViewModels
 
             // Task.Run keeps the location lookup and API call off the UI thread while the loading
             // dialog is shown.
-            await dialogService.ShowLoading(StringResources.Generic_Loading, Task.Run(async () =>
+            try
             {
-                var location = await GetDeviceLocationAsync();
+                await dialogService.ShowLoading(StringResources.Generic_Loading, Task.Run(async () =>
+                {
+                    var location = await GetDeviceLocationAsync();
 
-                punchActionResponse = await punchActionFunc(location);
-            }));
+                    punchActionResponse = await punchActionFunc(location);
+                }));
+            }
+            catch (Exception ex)
+            {
+                logger.LogTrace(ex.ToString());
+
+                await dialogService.ShowMessage(ex.Message, StringResources.SchedulePunchResponse_Title_PunchActionFailed, StringResources.Generic_Ok);
+
+                return;
+            }
 
             if (!punchActionResponse.IsSuccess())
             {
