@@ -275,5 +275,26 @@ namespace Lorvavan.Tests
             Assert.True(((Xamarin.Forms.VisualElement)shot.Find(StringResources.Generic_Continue).Element).IsEnabled);
             Assert.Empty(server.State.Devices);
         }
+
+        [Fact]
+        public void U4_ChoosingAnotherClientWaitsForADivisionOfThatClient()
+        {
+            using var server = new ServerFixture();
+            lock (DeviceStandIn.GrantedPermissions) DeviceStandIn.GrantedPermissions.Clear(); // a fresh install
+            using var phone = ActivationSteps.NewPhone(server);
+            ActivationSteps.SignIn(phone, Seeded.Admin);
+            phone.WaitForPage("ActivationStepsView");
+            phone.Tap(StringResources.Generic_Start);
+            ActivationSteps.CreatePin(phone, "1234");
+            phone.WaitForPage("PermissionRequestsView");
+            phone.Tap(StringResources.PermissionRequestsView_PromptLabel);
+            bool ContinueEnabled(ScreenShot s) => s.Find(StringResources.Generic_Continue)?.Element is Xamarin.Forms.VisualElement { IsEnabled: true };
+
+            ActivationSteps.Pick(phone, false, "Southwind Retail"); // its only domain and division are chosen by themselves
+            phone.WaitFor(s => !s.HasDialog && s.Find("Store 12") != null && ContinueEnabled(s));
+            ActivationSteps.Pick(phone, false, "Northwind Care");
+            phone.WaitFor(s => !s.HasDialog && !s.Text.Contains("(loading") && s.Find("Store 12") == null && !ContinueEnabled(s));
+            Assert.Empty(server.State.Devices);
+        }
     }
 }

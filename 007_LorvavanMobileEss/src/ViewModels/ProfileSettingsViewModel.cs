@@ -379,12 +379,13 @@ namespace Lorvavan.Mobile.Ess.ViewModels
             // or division that belonged to the previous client.
             SelectedDomain = null;
             SelectedDivision = null;
+            commandCanExecuteEventRaiser.RaiseCanExecuteChanged(SaveCommand);
 
             CommonResponse<bool> selectClientResponse = null;
             await dialogService.ShowLoading(StringResources.Generic_Loading, Task.Run(async () =>
             {
                 // The server is told about the chosen client before domains are requested. If this
-                // fails, the domain list keeps its previous contents.
+                // fails, the domain list is cleared.
                 selectClientResponse = await activationApiService.SetSelectedClientAsync(SelectedClient.GlobalIdentification);
             }));
 
@@ -392,6 +393,9 @@ namespace Lorvavan.Mobile.Ess.ViewModels
             {
                 string errorMessage = selectClientResponse.GetErrorMessages();
                 await dialogService.ShowMessage(errorMessage, StringResources.ProfileSettingsView_SetClientFailed, StringResources.Generic_Ok);
+                Domains = null;
+                ShouldDisplayDomainsSelection = false;
+                commandCanExecuteEventRaiser.RaiseCanExecuteChanged(ChangeDomainCommand);
                 return;
             }
 
@@ -411,6 +415,7 @@ namespace Lorvavan.Mobile.Ess.ViewModels
             // The division is cleared first, so a division from the previous domain never reaches
             // Save.
             SelectedDivision = null;
+            commandCanExecuteEventRaiser.RaiseCanExecuteChanged(SaveCommand);
 
             // The portal host must be switched before divisions are fetched, because the division
             // request takes no domain argument and depends on the current connection.
