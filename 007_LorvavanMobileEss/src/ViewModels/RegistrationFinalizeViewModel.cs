@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
@@ -177,9 +178,11 @@ namespace Lorvavan.Mobile.Ess.ViewModels
 				// is also a failure.
 				if (!existingUserRegistrationResponse.IsSuccess() || existingUserRegistrationResponse.Payload == false)
 				{
-					// The first message is taken as the error text, so a failed response is
-					// expected to carry at least one message.
-					var errorMessage = existingUserRegistrationResponse.Messages[0];
+					// The first message is taken as the error text; a failed response without
+					// messages falls back to the exception text, if any.
+					var errorMessage = existingUserRegistrationResponse.Messages?.FirstOrDefault()
+						?? existingUserRegistrationResponse.Exception?.Message
+						?? string.Empty;
 					OnRegistrationFailure(registrationProgress.IsExistingPortalUser, errorMessage, existingUserRegistrationResponse.Exception);
 					return;
 				}
