@@ -1,6 +1,6 @@
 // Stand-in for the Lorvavan API server: accounts (activation, login, PIN tokens, password reset, forgotten
 // password, self-registration), devices, version check, diagnostics, purchased modules (what the client's API services in
-// 006_LorvavanMobileDataAccessLayer/src/Api call: Activation, Authentication, MobileAuthenticationToken, MobileDevice, MobileVersion,
+// Lorvavan.Mobile.DataAccessLayer/src/Api call: Activation, Authentication, MobileAuthenticationToken, MobileDevice, MobileVersion,
 // MobileDiagnostics, PurchasedModules, UAccount, ExceptionTest, UserRegistration and ForgotPassword).
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,6 @@
 // Stand-in for the Lorvavan API server: schedules and punches, time entries, shift offers (employee and admin),
 // portal notifications and pay statements (what the client's API services in
-// 006_LorvavanMobileDataAccessLayer/src/Api call: MySchedules, MyTimeEntries, MyShiftOffers, AdminShiftOffers, PortalNotifications
+// Lorvavan.Mobile.DataAccessLayer/src/Api call: MySchedules, MyTimeEntries, MyShiftOffers, AdminShiftOffers, PortalNotifications
 // and PayStatements).
 using System;
 using System.Collections.Generic;
