@@ -34,7 +34,7 @@ namespace Lorvavan.Mobile.Ess.Converters
 			if (parameter != null && !(parameter is string))
 				return false;
 
-			var s = (value as string);
+			var s = value as string;
 			var isEmpty = string.IsNullOrEmpty(s);
 			
 			var isNegated = GetIsNegatedParameter(parameter);

@@ -28,8 +28,7 @@ namespace Lorvavan.Mobile.Ess.Styling
 
             // Only Button children are recoloured; other child views keep their own text colour.
             var buttons = (bottomBar as Grid).Children
-                            .Where(v => v is Button)
-                            .Select(v => v as Button);
+                            .OfType<Button>();
 
             foreach (var b in buttons)
             {

@@ -39,7 +39,7 @@ namespace Lorvavan.Mobile.Ess.Styling
                 return;
             }
 
-            var customView = (contentView as CustomNavigationTitleView);
+            var customView = contentView as CustomNavigationTitleView;
             if (customView != null)
             {
                 customView.TextColor = textColor;

@@ -127,10 +127,9 @@ namespace Lorvavan.Mobile.Bcl.Xamarin.Mvvm.Navigation
                 StoreNavigationRequest(pageKey, parameter);
 
                 // Checking for and closing Flyout
-                if (Application.Current?.MainPage != null && Application.Current.MainPage is FlyoutPage)
+                if (Application.Current?.MainPage is FlyoutPage flyoutPage)
                 {
-                    var test = Application.Current.MainPage as FlyoutPage;
-                    test.IsPresented = false;
+                    flyoutPage.IsPresented = false;
                 }
             }
         }
