@@ -85,11 +85,11 @@ namespace AndroidHost
             system.Boot(data, preferences);
             if (launch)
                 system.Launch();
-            return new Console_(system, input, output).Run();
+            return new CommandLoop(system, input, output).Run();
         }
 
         /// <summary>The loop: pump the UI thread, print the screen when it changes, take the next command when it is still; true when the app's process was killed.</summary>
-        class Console_
+        class CommandLoop
         {
             static readonly TimeSpan Settle = TimeSpan.FromMilliseconds(400);
             readonly AndroidSystem system;
@@ -100,7 +100,7 @@ namespace AndroidHost
             bool acted;
             Stopwatch still = Stopwatch.StartNew();
 
-            public Console_(AndroidSystem system, BlockingCollection<string> input, TextWriter output)
+            public CommandLoop(AndroidSystem system, BlockingCollection<string> input, TextWriter output)
             {
                 this.system = system;
                 this.input = input;

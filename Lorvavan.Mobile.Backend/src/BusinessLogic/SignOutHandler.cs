@@ -13,11 +13,11 @@ namespace Lorvavan.Mobile.Backend.BusinessLogic
         readonly ILogger logger;
 
 
-        public SignOutHandler(IUAccountApiService aas,
+        public SignOutHandler(IUAccountApiService uaas,
                               ILorvavanRestClient rc,
                               ILogger            l)
         {
-            this.accountApiService = aas;
+            this.accountApiService = uaas;
             this.restClient        = rc;
             this.logger            = l;
         }

@@ -38,7 +38,7 @@ namespace Lorvavan.Mobile.Ess.Notifications
             INavigationRequestRepository nrr,
             INavigationService ns,
             INotificationTokenUpdater ntu,
-            ILorvavanNotificationMapper vnm)
+            ILorvavanNotificationMapper lnm)
         {
             this.authenticationApiService = aas;
             this.dialogService = ds;
@@ -47,7 +47,7 @@ namespace Lorvavan.Mobile.Ess.Notifications
             this.navigationRequestRepository = nrr;
             this.navigationService = ns;
             this.notificationTokenUpdater = ntu;
-            this.lorvavanNotificationMapper = vnm;
+            this.lorvavanNotificationMapper = lnm;
         }
         #endregion
 

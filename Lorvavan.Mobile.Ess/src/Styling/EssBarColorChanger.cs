@@ -9,23 +9,23 @@ namespace Lorvavan.Mobile.Ess.Styling
 	public class EssBarColorChanger : IEssBarColorChanger
     {
         private readonly INavigationPageRetriever navigationPageRetriever;
-        private readonly IBottomBarRetriever tabbedPageRetriever;
+        private readonly IBottomBarRetriever bottomBarRetriever;
         private readonly INavigationBarColorChanger navigationBarColorChanger;
-        private readonly IBottomBarColorChanger tabbarColorChanger;
+        private readonly IBottomBarColorChanger bottomBarColorChanger;
         private readonly IStatusBarColorChanger statusBarColorChanger;
         private readonly IOsThemeRetriever osThemeRetriever;
 
         public EssBarColorChanger(INavigationPageRetriever npr,
-            IBottomBarRetriever tpr,
+            IBottomBarRetriever bbr,
             INavigationBarColorChanger nbcc,
-            IBottomBarColorChanger tcc,
+            IBottomBarColorChanger bbcc,
             IStatusBarColorChanger sbcc,
             IOsThemeRetriever otr)
         {
             this.navigationPageRetriever = npr;
-            this.tabbedPageRetriever = tpr;
+            this.bottomBarRetriever = bbr;
             this.navigationBarColorChanger = nbcc;
-            this.tabbarColorChanger = tcc;
+            this.bottomBarColorChanger = bbcc;
             this.statusBarColorChanger = sbcc;
             this.osThemeRetriever = otr;
         }
@@ -64,8 +64,8 @@ namespace Lorvavan.Mobile.Ess.Styling
             var navigationPage = navigationPageRetriever.GetNavigationPage();
             this.navigationBarColorChanger.SetColors(navigationPage, adminPrimaryColor, adminPrimaryTextColor);
 
-            var bottomBar = tabbedPageRetriever.GetBottomBar();
-            this.tabbarColorChanger.SetColors(bottomBar, adminPrimaryColor, adminPrimaryTextColor);
+            var bottomBar = bottomBarRetriever.GetBottomBar();
+            this.bottomBarColorChanger.SetColors(bottomBar, adminPrimaryColor, adminPrimaryTextColor);
 
             
             // The status bar is set last and uses the background shade, not the primary colour
@@ -100,8 +100,8 @@ namespace Lorvavan.Mobile.Ess.Styling
             var navigationPage = navigationPageRetriever.GetNavigationPage();
             this.navigationBarColorChanger.SetColors(navigationPage, userPrimaryColor, userPrimaryTextColor);
 
-            var bottomBar = tabbedPageRetriever.GetBottomBar();
-            this.tabbarColorChanger.SetColors(bottomBar, userPrimaryColor, userPrimaryTextColor);
+            var bottomBar = bottomBarRetriever.GetBottomBar();
+            this.bottomBarColorChanger.SetColors(bottomBar, userPrimaryColor, userPrimaryTextColor);
            
 
             this.statusBarColorChanger.SetColor(userBackgroundColor);

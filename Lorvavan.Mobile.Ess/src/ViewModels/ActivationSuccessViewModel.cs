@@ -23,11 +23,11 @@ namespace Lorvavan.Mobile.Ess.ViewModels
 
         public RelayCommand NextCommand { get; private set; }
 
-        public ActivationSuccessViewModel(ILifecycleEventBlocker leb, ILogger l, INavigationService rvi)
+        public ActivationSuccessViewModel(ILifecycleEventBlocker leb, ILogger l, INavigationService ns)
         {
             lifecycleEventBlocker = leb;
             logger = l;
-            navigationService = rvi;
+            navigationService = ns;
 
             LoadedCommand = new RelayCommand(LoadedExecuted);
 

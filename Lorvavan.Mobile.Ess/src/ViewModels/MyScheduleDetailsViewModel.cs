@@ -507,14 +507,14 @@ namespace Lorvavan.Mobile.Ess.ViewModels
             logger.LogEmptyTrace();
             appCenterAnalyticsLogger.LogEmptyEventAsync();
 
-            var isPunchedIn = await HandlePendingPunchActions(new PendingPunchActionTuple(schedule => pendingPunchActionService.IsPendingPunchInRequired(schedule),
+            var arePendingPunchesDone = await HandlePendingPunchActions(new PendingPunchActionTuple(schedule => pendingPunchActionService.IsPendingPunchInRequired(schedule),
                                                                                           (schedule, location) => pendingPunchActionService.PerformPendingPunchInActionAsync(schedule, deviceGuid, location)),
                                                               new PendingPunchActionTuple(schedule => pendingPunchActionService.IsPendingMealEndRequired(schedule),
                                                                                           (schedule, location) => pendingPunchActionService.PerformPendingMealEndActionAsync(schedule, deviceGuid, location)),
                                                               new PendingPunchActionTuple(schedule => pendingPunchActionService.IsPendingBreakEndRequired(schedule, schedule.Breaks?.LastOrDefault()),
                                                                                           (schedule, location) => pendingPunchActionService.PerformPendingBreakEndActionAsync(schedule, deviceGuid, location)));
 
-            if (!isPunchedIn)
+            if (!arePendingPunchesDone)
                 return;
 
             await HandlePunchAction(location => mySchedulesApiService.EndShiftAsync(Schedule.GlobalIdentification,
@@ -532,12 +532,12 @@ namespace Lorvavan.Mobile.Ess.ViewModels
             logger.LogEmptyTrace();
             appCenterAnalyticsLogger.LogEmptyEventAsync();
 
-            var isPunchedIn = await HandlePendingPunchActions(new PendingPunchActionTuple(schedule => pendingPunchActionService.IsPendingPunchInRequired(schedule),
+            var arePendingPunchesDone = await HandlePendingPunchActions(new PendingPunchActionTuple(schedule => pendingPunchActionService.IsPendingPunchInRequired(schedule),
                                                                                           (schedule, location) => pendingPunchActionService.PerformPendingPunchInActionAsync(schedule, deviceGuid, location)),
                                                               new PendingPunchActionTuple(schedule => pendingPunchActionService.IsPendingBreakEndRequired(schedule, schedule.Breaks?.LastOrDefault()),
                                                                                           (schedule, location) => pendingPunchActionService.PerformPendingBreakEndActionAsync(schedule, deviceGuid, location)));
 
-            if (!isPunchedIn)
+            if (!arePendingPunchesDone)
                 return;
 
             await HandlePunchAction(location => mySchedulesApiService.StartMealAsync(Schedule.GlobalIdentification,
@@ -555,14 +555,14 @@ namespace Lorvavan.Mobile.Ess.ViewModels
             logger.LogEmptyTrace();
             appCenterAnalyticsLogger.LogEmptyEventAsync();
 
-            var isPunchedIn = await HandlePendingPunchActions(new PendingPunchActionTuple(schedule => pendingPunchActionService.IsPendingPunchInRequired(schedule),
+            var arePendingPunchesDone = await HandlePendingPunchActions(new PendingPunchActionTuple(schedule => pendingPunchActionService.IsPendingPunchInRequired(schedule),
                                                                                           (schedule, location) => pendingPunchActionService.PerformPendingPunchInActionAsync(schedule, deviceGuid, location)),
                                                               new PendingPunchActionTuple(schedule => pendingPunchActionService.IsPendingBreakEndRequired(schedule, schedule.Breaks?.LastOrDefault()),
                                                                                           (schedule, location) => pendingPunchActionService.PerformPendingBreakEndActionAsync(schedule, deviceGuid, location)),
                                                               new PendingPunchActionTuple(schedule => pendingPunchActionService.IsPendingMealStartRequired(schedule),
                                                                                           (schedule, location) => pendingPunchActionService.PerformPendingMealStartActionAsync(schedule, deviceGuid, location)));
 
-            if (!isPunchedIn)
+            if (!arePendingPunchesDone)
                 return;
 
             await HandlePunchAction(location => mySchedulesApiService.EndMealAsync(Schedule.GlobalIdentification,
@@ -594,7 +594,7 @@ namespace Lorvavan.Mobile.Ess.ViewModels
             logger.LogEmptyTrace();
             appCenterAnalyticsLogger.LogEmptyEventAsync();
 
-            var isPunchedIn = await HandlePendingPunchActions(new PendingPunchActionTuple(schedule => pendingPunchActionService.IsPendingPunchInRequired(schedule),
+            var arePendingPunchesDone = await HandlePendingPunchActions(new PendingPunchActionTuple(schedule => pendingPunchActionService.IsPendingPunchInRequired(schedule),
                                                                                           (schedule, location) => pendingPunchActionService.PerformPendingPunchInActionAsync(schedule, deviceGuid, location)),
                                                               new PendingPunchActionTuple(schedule => pendingPunchActionService.IsPendingMealEndRequired(schedule),
                                                                                           (schedule, location) => pendingPunchActionService.PerformPendingMealEndActionAsync(schedule, deviceGuid, location)),
@@ -612,7 +612,7 @@ namespace Lorvavan.Mobile.Ess.ViewModels
                                                               },
                                                                                           (schedule, location) => pendingPunchActionService.PerformPendingBreakEndActionAsync(schedule, deviceGuid, location)));
 
-            if (!isPunchedIn)
+            if (!arePendingPunchesDone)
                 return;
 
             await HandlePunchAction(location => mySchedulesApiService.StartBreakAsync(Schedule.GlobalIdentification,
@@ -630,7 +630,7 @@ namespace Lorvavan.Mobile.Ess.ViewModels
             logger.LogEmptyTrace();
             appCenterAnalyticsLogger.LogEmptyEventAsync();
 
-            var isPunchedIn = await HandlePendingPunchActions(new PendingPunchActionTuple(schedule => pendingPunchActionService.IsPendingPunchInRequired(schedule),
+            var arePendingPunchesDone = await HandlePendingPunchActions(new PendingPunchActionTuple(schedule => pendingPunchActionService.IsPendingPunchInRequired(schedule),
                                                                                        (schedule, location) => pendingPunchActionService.PerformPendingPunchInActionAsync(schedule, deviceGuid, location)),
                                                           new PendingPunchActionTuple(schedule => pendingPunchActionService.IsPendingMealEndRequired(schedule),
                                                                                        (schedule, location) => pendingPunchActionService.PerformPendingMealEndActionAsync(schedule, deviceGuid, location)),
@@ -657,7 +657,7 @@ namespace Lorvavan.Mobile.Ess.ViewModels
                                                           },
                                                                                        (schedule, location) => pendingPunchActionService.PerformPendingBreakStartActionAsync(schedule, deviceGuid, location)));
 
-            if (!isPunchedIn)
+            if (!arePendingPunchesDone)
                 return;
 
             await HandlePunchAction(location => mySchedulesApiService.EndBreakAsync(Schedule.GlobalIdentification,

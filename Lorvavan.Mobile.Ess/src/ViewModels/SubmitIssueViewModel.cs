@@ -156,10 +156,10 @@ namespace Lorvavan.Mobile.Ess.ViewModels
 
             // The result is only logged; the dialog closes the same way whether the upload reports
             // success or not.
-            CommonResponse<bool> isUploadSuccessful = 
+            CommonResponse<bool> uploadResponse = 
                 await _mobileDiagnosticsApiService.UploadLogAsync(LogFileUploadParameters);
 
-            _logger.LogDebug($"{nameof(isUploadSuccessful)}: {isUploadSuccessful.Payload}");
+            _logger.LogDebug($"{nameof(uploadResponse)}: {uploadResponse.Payload}");
 
             // Dismisses after the awaited upload completes; if the upload throws, this line is not
             // reached and the dialog stays open.

@@ -271,14 +271,14 @@ namespace Lorvavan.Mobile.Bcl.DataAccess.Rest
 		/// <param name="path">Path.</param>
 		public Task<string> GetStringAsync(string path)
 		{
-			var path2 = BaseUrl + path;
+			var url = BaseUrl + path;
 			// Only the relative path is masked and logged, not BaseUrl; the request uses the full
-			// path2.
-			var path3 = passwordObfuscator.ObfuscatePassword(path);
+			// url.
+			var logText = passwordObfuscator.ObfuscatePassword(path);
 
-			logger.LogTrace(path3);
+			logger.LogTrace(logText);
 
-			return httpClient.GetStringAsync(path2);
+			return httpClient.GetStringAsync(url);
 		}
 
 		/// <summary>
@@ -288,12 +288,12 @@ namespace Lorvavan.Mobile.Bcl.DataAccess.Rest
 		/// <param name="path">Path.</param>
 		public Task<byte[]> GetByteArrayAsync(string path)
 		{
-			string path2 = BaseUrl + path;
-			var path3    = passwordObfuscator.ObfuscatePassword(path);
+			string url = BaseUrl + path;
+			var logText    = passwordObfuscator.ObfuscatePassword(path);
 			
-			logger.LogTrace(path3);
+			logger.LogTrace(logText);
 
-			return httpClient.GetByteArrayAsync(path2);
+			return httpClient.GetByteArrayAsync(url);
 		}
 
 		/// <summary>
@@ -303,12 +303,12 @@ namespace Lorvavan.Mobile.Bcl.DataAccess.Rest
 		/// <param name="path">Path.</param>
 		public Task<Stream> GetStreamAsync(string path)
 		{
-			string path2 = BaseUrl + path;
-			var path3 = passwordObfuscator.ObfuscatePassword(path);
+			string url = BaseUrl + path;
+			var logText = passwordObfuscator.ObfuscatePassword(path);
 
-			logger.LogTrace(path3);
+			logger.LogTrace(logText);
 
-			return httpClient.GetStreamAsync(path2);
+			return httpClient.GetStreamAsync(url);
 		}
 
 		/// <summary>
@@ -318,12 +318,12 @@ namespace Lorvavan.Mobile.Bcl.DataAccess.Rest
 		/// <param name="path">Path.</param>
 		public Task<TimedHttpResponseMessage> GetAsync(string path)
 		{
-			string path2 = BaseUrl + path;
-			var path3 = passwordObfuscator.ObfuscatePassword(path);
+			string url = BaseUrl + path;
+			var logText = passwordObfuscator.ObfuscatePassword(path);
 
-			logger.LogTrace(path3);
+			logger.LogTrace(logText);
 
-			return SendAsync(HttpMethod.Get, path2);
+			return SendAsync(HttpMethod.Get, url);
 		}
 
 		/// <summary>
@@ -333,14 +333,14 @@ namespace Lorvavan.Mobile.Bcl.DataAccess.Rest
 		/// <param name="path">Path.</param>
 		public string GetString(string path)
 		{
-			string path2 = BaseUrl + path;
-			var path3 = passwordObfuscator.ObfuscatePassword(path);
+			string url = BaseUrl + path;
+			var logText = passwordObfuscator.ObfuscatePassword(path);
 
-			logger.LogTrace(path3);
+			logger.LogTrace(logText);
 
 			// .Result blocks the calling thread until the response arrives, and failures surface
 			// as AggregateException.
-			string content = httpClient.GetStringAsync(path2).Result;
+			string content = httpClient.GetStringAsync(url).Result;
 			return content;
 		}
 
@@ -351,12 +351,12 @@ namespace Lorvavan.Mobile.Bcl.DataAccess.Rest
 		/// <param name="path">Path.</param>
 		public byte[] GetByteArray(string path)
 		{
-			string path2 = BaseUrl + path;
-			var path3 = passwordObfuscator.ObfuscatePassword(path);
+			string url = BaseUrl + path;
+			var logText = passwordObfuscator.ObfuscatePassword(path);
 
-			logger.LogTrace(path3);
+			logger.LogTrace(logText);
 
-			byte[] content = httpClient.GetByteArrayAsync(path2).Result;
+			byte[] content = httpClient.GetByteArrayAsync(url).Result;
 			return content;
 		}
 
@@ -367,12 +367,12 @@ namespace Lorvavan.Mobile.Bcl.DataAccess.Rest
 		/// <param name="path">Path.</param>
 		public Stream GetStream(string path)
 		{
-			string path2 = BaseUrl + path;
-			var path3 = passwordObfuscator.ObfuscatePassword(path);
+			string url = BaseUrl + path;
+			var logText = passwordObfuscator.ObfuscatePassword(path);
 
-			logger.LogTrace(path3);
+			logger.LogTrace(logText);
 
-			Stream content = httpClient.GetStreamAsync(path2).Result;
+			Stream content = httpClient.GetStreamAsync(url).Result;
 			return content;
 		}
 
@@ -383,14 +383,14 @@ namespace Lorvavan.Mobile.Bcl.DataAccess.Rest
 		/// <param name="path">Path.</param>
 		public TimedHttpResponseMessage Get(string path)
 		{
-			string path2 = BaseUrl + path;
-			var path3 = passwordObfuscator.ObfuscatePassword(path);
+			string url = BaseUrl + path;
+			var logText = passwordObfuscator.ObfuscatePassword(path);
 
-			logger.LogTrace(path3);
+			logger.LogTrace(logText);
 			
 			// Blocks on the timed send; the returned message must be disposed by the caller to
 			// release the response.
-			TimedHttpResponseMessage responseMessage = SendAsync(HttpMethod.Get, path2).Result;
+			TimedHttpResponseMessage responseMessage = SendAsync(HttpMethod.Get, url).Result;
 			return responseMessage;
 		}
 		#endregion
@@ -426,18 +426,18 @@ namespace Lorvavan.Mobile.Bcl.DataAccess.Rest
 		/// <param name="headers">Headers.</param>
 		public Task<TimedHttpResponseMessage> PostAsync(string path, string contentJson, ContentHeaderCollection headers)
 		{
-			string path2 = BaseUrl + path;
+			string url = BaseUrl + path;
 
 			// Null headers are shown as "NULL" in the trace line rather than omitted.
 			string headersString = headers?.ToString() ?? "NULL";
-			var path3 = passwordObfuscator.ObfuscatePassword($"Path: \"{path2}\", Content: \"{contentJson}\", Headers: {headersString}");
-			logger.LogTrace(path3);
+			var logText = passwordObfuscator.ObfuscatePassword($"Path: \"{url}\", Content: \"{contentJson}\", Headers: {headersString}");
+			logger.LogTrace(logText);
 
 			// Post sends UTF-8 with a Content-Type of application/json; Put below does the same.
 			var content = new StringContent(contentJson, Encoding.UTF8, "application/json");
 			content.AddContentHeaders(headers);
 
-			var result = SendAsync(HttpMethod.Post, path2, content);
+			var result = SendAsync(HttpMethod.Post, url, content);
 			return result;
 		}
 
@@ -471,16 +471,16 @@ namespace Lorvavan.Mobile.Bcl.DataAccess.Rest
 		/// <param name="headers">Headers.</param>
 		public TimedHttpResponseMessage Post(string path, string contentJson, ContentHeaderCollection headers)
 		{
-			string path2 = BaseUrl + path;
+			string url = BaseUrl + path;
 
 			string headersString = headers?.ToString() ?? "NULL";
-			var path3 = passwordObfuscator.ObfuscatePassword($"Path: \"{path2}\", Content: \"{contentJson}\", Headers: {headersString}");
-			logger.LogTrace(path3);
+			var logText = passwordObfuscator.ObfuscatePassword($"Path: \"{url}\", Content: \"{contentJson}\", Headers: {headersString}");
+			logger.LogTrace(logText);
 
 			var content = new StringContent(contentJson, Encoding.UTF8, "application/json");
 			content.AddContentHeaders(headers);
 
-			TimedHttpResponseMessage responseMessage = SendAsync(HttpMethod.Post, path2, content).Result;
+			TimedHttpResponseMessage responseMessage = SendAsync(HttpMethod.Post, url, content).Result;
 			return responseMessage;
 		}
 		#endregion
@@ -506,16 +506,16 @@ namespace Lorvavan.Mobile.Bcl.DataAccess.Rest
 		/// <param name="headers">Headers.</param>
 		public Task<TimedHttpResponseMessage> PutAsync(string path, string contentJson, ContentHeaderCollection headers)
 		{
-			string path2 = BaseUrl + path;
-			var path3 = passwordObfuscator.ObfuscatePassword("Path: \"" + path2 + "\", Content: \"" + contentJson + "\", Headers: " + (headers?.ToString() ?? "NULL"));
+			string url = BaseUrl + path;
+			var logText = passwordObfuscator.ObfuscatePassword("Path: \"" + url + "\", Content: \"" + contentJson + "\", Headers: " + (headers?.ToString() ?? "NULL"));
 
-			logger.LogTrace(path3);
+			logger.LogTrace(logText);
 
 			// The body goes out as UTF-8 application/json, as in Post.
 			var content = new StringContent(contentJson, Encoding.UTF8, "application/json");
 			content.AddContentHeaders(headers);
 
-			var result = SendAsync(HttpMethod.Put, path2, content);
+			var result = SendAsync(HttpMethod.Put, url, content);
 			return result;
 		}
 
@@ -539,15 +539,15 @@ namespace Lorvavan.Mobile.Bcl.DataAccess.Rest
 		/// <param name="headers">Headers.</param>
 		public TimedHttpResponseMessage Put(string path, string contentJson, ContentHeaderCollection headers)
 		{
-			string path2 = BaseUrl + path;
-			var path3 = passwordObfuscator.ObfuscatePassword("Path: \"" + path2 + "\", Content: \"" + contentJson + "\", Headers: " + (headers?.ToString() ?? "NULL"));
+			string url = BaseUrl + path;
+			var logText = passwordObfuscator.ObfuscatePassword("Path: \"" + url + "\", Content: \"" + contentJson + "\", Headers: " + (headers?.ToString() ?? "NULL"));
 
-			logger.LogTrace(path3);
+			logger.LogTrace(logText);
 
 			var content = new StringContent(contentJson, Encoding.UTF8, "application/json");
 			content.AddContentHeaders(headers);
 
-			TimedHttpResponseMessage responseMessage = SendAsync(HttpMethod.Put, path2, content).Result;
+			TimedHttpResponseMessage responseMessage = SendAsync(HttpMethod.Put, url, content).Result;
 			return responseMessage;
 		}
 		#endregion
@@ -560,13 +560,13 @@ namespace Lorvavan.Mobile.Bcl.DataAccess.Rest
 		/// <param name="path">Path.</param>
 		public Task<TimedHttpResponseMessage> DeleteAsync(string path)
 		{
-			string path2 = BaseUrl + path;
+			string url = BaseUrl + path;
 			// Delete masks and logs the full URL including BaseUrl, where the Get methods log only
 			// the relative path.
-			var        path3 = passwordObfuscator.ObfuscatePassword(path2);
-			logger.LogTrace(path3);
+			var        logText = passwordObfuscator.ObfuscatePassword(url);
+			logger.LogTrace(logText);
 
-			var result = SendAsync(HttpMethod.Delete, path2);
+			var result = SendAsync(HttpMethod.Delete, url);
 			return result;
 		}
 
@@ -577,11 +577,11 @@ namespace Lorvavan.Mobile.Bcl.DataAccess.Rest
 		/// <param name="path">Path.</param>
 		public TimedHttpResponseMessage Delete(string path)
 		{
-			string path2 = BaseUrl + path;
-			var        path3 = passwordObfuscator.ObfuscatePassword(path2);
-			logger.LogTrace(path3);
+			string url = BaseUrl + path;
+			var        logText = passwordObfuscator.ObfuscatePassword(url);
+			logger.LogTrace(logText);
 
-			TimedHttpResponseMessage response = SendAsync(HttpMethod.Delete, path2).Result;
+			TimedHttpResponseMessage response = SendAsync(HttpMethod.Delete, url).Result;
 			return response;
 		}
 		#endregion
