@@ -6,13 +6,11 @@ using Lorvavan.Mobile.Bcl.Ioc;
 
 namespace Lorvavan.Mobile.Ess.Converters
 {
-	using XamarinConvert = Xamarin.Forms.IValueConverter;
-
 	/// <summary>
 	/// Binds a shift offer to whether an admin can respond to it. Anything other than a ShiftOffer,
 	/// including null, yields false.
 	/// </summary>
-	public class AdminShiftOfferActionableBooleanConverter : XamarinConvert
+	public class AdminShiftOfferActionableBooleanConverter : Xamarin.Forms.IValueConverter
 	{
 		private IShiftOfferActionableValidator GetShiftOfferActionableValidator()
 		{

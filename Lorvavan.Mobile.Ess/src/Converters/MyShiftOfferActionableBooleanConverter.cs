@@ -6,13 +6,11 @@ using Lorvavan.Mobile.Bcl.Ioc;
 
 namespace Lorvavan.Mobile.Ess.Converters
 {
-	using XamarinConvert = Xamarin.Forms.IValueConverter;
-
 	/// <summary>
 	/// Binds a shift offer to whether the current user can respond to it. Non-offers, including
 	/// null, give false.
 	/// </summary>
-	public class MyShiftOfferActionableBooleanConverter : XamarinConvert
+	public class MyShiftOfferActionableBooleanConverter : Xamarin.Forms.IValueConverter
 	{
 		private IShiftOfferActionableValidator GetShiftOfferActionableValidator()
 		{

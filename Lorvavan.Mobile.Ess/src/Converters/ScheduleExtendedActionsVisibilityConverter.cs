@@ -4,13 +4,11 @@ using Lorvavan.Mobile.Models.Ui;
 
 namespace Lorvavan.Mobile.Ess.Converters
 {
-	using XamarinConvert = Xamarin.Forms.IValueConverter;
-
 	/// <summary>
 	/// Shows the extended schedule actions when either a removal request can be created or one is
 	/// already pending.
 	/// </summary>
-	public class ScheduleExtendedActionsVisibilityConverter : XamarinConvert
+	public class ScheduleExtendedActionsVisibilityConverter : Xamarin.Forms.IValueConverter
 	{
 		public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
 		{

@@ -5,13 +5,11 @@ using Lorvavan.Mobile.Models.Ui;
 
 namespace Lorvavan.Mobile.Ess.Converters
 {
-	using XamarinConvert = Xamarin.Forms.IValueConverter;
-
 	/// <summary>
 	/// A schedule is actionable only while the local time lies inside its punch window, inclusive
 	/// at both ends, and only if it was not rejected.
 	/// </summary>
-	public class ScheduleIsActionableBooleanConverter : XamarinConvert
+	public class ScheduleIsActionableBooleanConverter : Xamarin.Forms.IValueConverter
 	{
 		public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
 		{

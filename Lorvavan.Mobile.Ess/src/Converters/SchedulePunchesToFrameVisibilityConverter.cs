@@ -4,12 +4,10 @@ using Lorvavan.Mobile.Models.Ui;
 
 namespace Lorvavan.Mobile.Ess.Converters
 {
-	using XamarinConvert = Xamarin.Forms.IValueConverter;
-
 	/// <summary>
 	/// Shows the punch frame when at least one punch time exists.
 	/// </summary>
-	public class SchedulePunchesToFrameVisibilityConverter : XamarinConvert
+	public class SchedulePunchesToFrameVisibilityConverter : Xamarin.Forms.IValueConverter
 	{
 		public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
 		{
