@@ -92,7 +92,7 @@ namespace Lorvavan.Tests
             running.Breaks[0].StartTime = DateTime.Now;
             var full = Shift(ScheduleConfirmationState.SignedIn);
             full.Breaks = new System.Collections.ObjectModel.ObservableCollection<ObservableBreak>(
-                Enumerable.Range(0, 10).Select(i => new ObservableBreak { StartTime = DateTime.Now, EndTime = DateTime.Now }));
+                Enumerable.Range(0, SchedulePunchValidator.MAX_BREAK_COUNT).Select(i => new ObservableBreak { StartTime = DateTime.Now, EndTime = DateTime.Now }));
 
             Assert.True(schedules.CanAddBreak(ended));
             Assert.False(schedules.CanAddBreak(running));

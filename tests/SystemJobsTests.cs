@@ -41,7 +41,7 @@ namespace Lorvavan.Tests
         /// <summary>D1: ten quick taps on the logo, then the passcode.</summary>
         public static void OpenDebugMenu(this Phone phone, string passcode)
         {
-            for (int i = 0; i < 10; i++)
+            for (int i = 0; i < Lorvavan.Mobile.Ess.Constants.DebugMenuAuthentication.NUM_TAPS_REQUIRED; i++)
                 phone.Tap("LorvavanMobileLogo");
             phone.WaitFor(s => s.Text.Contains("Enter Passcode:"));
             phone.Type("1", passcode);

@@ -35,7 +35,7 @@ namespace Plugin.FirebasePushNotification
         {
             if (context == null)
                 throw new ArgumentNullException(nameof(context));
-            if (createDefaultNotificationChannel && (int)Build.VERSION.SdkInt >= 26)
+            if (createDefaultNotificationChannel && Build.VERSION.SdkInt >= BuildVersionCodes.O)
                 NotificationChannels[DefaultNotificationChannelId] = DefaultNotificationChannelName;
             if (autoRegistration && (resetToken || CrossFirebasePushNotification.Current.Token == null))
                 CrossFirebasePushNotification.Manager.RaiseTokenRefresh(Guid.NewGuid().ToString("N")); // registered: the service issues a token

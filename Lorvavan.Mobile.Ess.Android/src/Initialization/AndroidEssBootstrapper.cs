@@ -66,7 +66,7 @@ namespace Lorvavan.Mobile.Ess.Android.Initialization
         {
             // Notification channels exist only from API 26, so older versions leave the channel
             // defaults unset.
-            if ((int)Build.VERSION.SdkInt >= 26) //26 = Build.VERSION_CODES.O
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.O)
             {
                 FirebasePushNotificationManager.DefaultNotificationChannelId = "DefaultChannel";
                 FirebasePushNotificationManager.DefaultNotificationChannelName = "General";

@@ -51,7 +51,7 @@ namespace Lorvavan.Mobile.Ess.ViewModels
 
             var divisionGuid = userPreferencesReaderService.GetDivisionGuid();
 
-            var response = await adminShiftOffersApiService.GetWithCascadingLocationInfoAsync(divisionGuid, pageIndex, 20);
+            var response = await adminShiftOffersApiService.GetWithCascadingLocationInfoAsync(divisionGuid, pageIndex, ITEMS_BATCH_SIZE);
 
             if (!response.IsSuccess())
             {

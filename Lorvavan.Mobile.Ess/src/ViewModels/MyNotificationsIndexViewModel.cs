@@ -107,9 +107,9 @@ namespace Lorvavan.Mobile.Ess.ViewModels
 
             CommonResponse<List<PortalNotification>> notificationsResponse;
             if (ShowNewOnly)
-                notificationsResponse = await notificationApiService.GetUnreadNotificationsAsync(pageIndex, 20);
+                notificationsResponse = await notificationApiService.GetUnreadNotificationsAsync(pageIndex, ITEMS_BATCH_SIZE);
             else
-                notificationsResponse = await notificationApiService.GetNotificationsAsync(pageIndex, 20);
+                notificationsResponse = await notificationApiService.GetNotificationsAsync(pageIndex, ITEMS_BATCH_SIZE);
 
             if (!notificationsResponse.IsSuccess())
             {

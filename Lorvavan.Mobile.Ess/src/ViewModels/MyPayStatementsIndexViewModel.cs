@@ -44,7 +44,7 @@ namespace Lorvavan.Mobile.Ess.ViewModels
             logger.LogTrace($"{nameof(pageIndex)}: {pageIndex:N0}");
 
             CommonResponse<List<PayStatement>> payStatementsResponse
-                = await payStatementsApiService.GetStatementsAsync(pageIndex, 20);
+                = await payStatementsApiService.GetStatementsAsync(pageIndex, ITEMS_BATCH_SIZE);
 
             // On failure the error is shown and an empty page is returned, so the base class
             // receives no items rather than an exception.

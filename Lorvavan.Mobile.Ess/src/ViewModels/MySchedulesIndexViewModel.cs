@@ -74,7 +74,7 @@ namespace Lorvavan.Mobile.Ess.ViewModels
 		{
 			logger.LogEmptyTrace();
 			
-			var response = await mySchedulesApiService.GetAsync(divisionGuid, pageIndex, 20);
+			var response = await mySchedulesApiService.GetAsync(divisionGuid, pageIndex, ITEMS_BATCH_SIZE);
 			if (!response.IsSuccess())
 			{
 				var errorMessage = response.GetErrorMessages();

@@ -57,7 +57,7 @@ namespace Lorvavan.Mobile.Ess.ViewModels
 			var divisionGuid = userPreferencesReaderService.GetDivisionGuid();
 
 			var myShiftOffersResponse =
-				await myShiftOffersApiService.GetWithCascadingLocationInfoAsync(divisionGuid, pageIndex, 20);
+				await myShiftOffersApiService.GetWithCascadingLocationInfoAsync(divisionGuid, pageIndex, ITEMS_BATCH_SIZE);
 			IsLoading = false;
 			if (!myShiftOffersResponse.IsSuccess())
 			{

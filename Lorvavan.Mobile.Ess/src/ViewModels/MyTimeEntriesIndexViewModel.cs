@@ -65,7 +65,7 @@ namespace Lorvavan.Mobile.Ess.ViewModels
             logger.LogEmptyTrace();
 
             // Pages are a fixed 20 entries; pageIndex comes from the base class paging.
-            var response = await myTimeEntriesApiService.GetAsync(divisionGuid, pageIndex, 20);
+            var response = await myTimeEntriesApiService.GetAsync(divisionGuid, pageIndex, ITEMS_BATCH_SIZE);
 
             if (!response.IsSuccess())
             {
