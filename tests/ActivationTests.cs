@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Lorvavan.Tests
 {
-    /// <summary>Steps of the activation (jobs U1-U4) as the user does them, for any job test that needs an activated phone.</summary>
+    /// <summary>Steps of the activation as the user does them, for any test that needs an activated phone.</summary>
     public static class ActivationSteps
     {
         public static Phone NewPhone(ServerFixture server) =>
@@ -21,7 +21,7 @@ namespace Lorvavan.Tests
         public static ScreenShot WaitForDialog(this Phone phone, string text) =>
             phone.WaitFor(s => s.HasDialog && s.Text.Contains(text));
 
-        /// <summary>U1: types the login and password on the activation screen and taps Sign in.</summary>
+        /// <summary>Types the login and password on the activation screen and taps Sign in.</summary>
         public static void SignIn(Phone phone, string login, string password = Seeded.Password)
         {
             phone.WaitForPage("ActivationLoginView");
@@ -30,7 +30,7 @@ namespace Lorvavan.Tests
             phone.Tap(StringResources.Generic_SignIn);
         }
 
-        /// <summary>U2: types the PIN, then again to confirm.</summary>
+        /// <summary>Types the PIN, then again to confirm.</summary>
         public static void CreatePin(Phone phone, string pin)
         {
             phone.WaitForPage("CreateTokenView");
@@ -39,7 +39,7 @@ namespace Lorvavan.Tests
             phone.Type("entry", pin);
         }
 
-        /// <summary>U4: opens the picker of a tile (0 = client, last = division) until it offers the option, and picks it.</summary>
+        /// <summary>Opens the picker of a tile (0 = client, last = division) until it offers the option, and picks it.</summary>
         public static void Pick(Phone phone, bool division, string option)
         {
             phone.WaitFor(s =>
@@ -55,7 +55,7 @@ namespace Lorvavan.Tests
         }
 
         /// <summary>
-        /// U1-U4: activates this fresh phone for the login (the PIN given, or skipped when null; permissions granted)
+        /// Activates this fresh phone for the login (the PIN given, or skipped when null; permissions granted)
         /// in the division given, by default that of the login's first employment on the server; ends on Home.
         /// </summary>
         public static ScreenShot Activate(Phone phone, ServerFixture server, string login, string division = null, string pin = "1234")
@@ -106,11 +106,11 @@ namespace Lorvavan.Tests
         }
     }
 
-    /// <summary>Jobs U1-U4: activating the app on a device.</summary>
+    /// <summary>Activating the app on a device.</summary>
     public class ActivationTests
     {
         [Fact]
-        public void U1_SigningInWithThePortalAccountShowsTheActivationSteps()
+        public void SigningInWithThePortalAccountShowsTheActivationSteps()
         {
             using var server = new ServerFixture();
             using var phone = ActivationSteps.NewPhone(server);
@@ -125,7 +125,7 @@ namespace Lorvavan.Tests
         }
 
         [Fact]
-        public void U1_EmptyPasswordKeepsSignInDisabledAndAWrongOneShowsInvalidPassword()
+        public void EmptyPasswordKeepsSignInDisabledAndAWrongOneShowsInvalidPassword()
         {
             using var server = new ServerFixture();
             using var phone = ActivationSteps.NewPhone(server);
@@ -149,7 +149,7 @@ namespace Lorvavan.Tests
         }
 
         [Fact]
-        public void U2_ConfirmedPinGetsATokenFromTheServerThatTheAppKeeps()
+        public void ConfirmedPinGetsATokenFromTheServerThatTheAppKeeps()
         {
             using var server = new ServerFixture();
             lock (DeviceStandIn.GrantedPermissions) DeviceStandIn.GrantedPermissions.Clear(); // a fresh install
@@ -168,7 +168,7 @@ namespace Lorvavan.Tests
         }
 
         [Fact]
-        public void U2_BadPinIsClearedDifferentPinsStartOverAndSkipGoesOnWithoutToken()
+        public void BadPinIsClearedDifferentPinsStartOverAndSkipGoesOnWithoutToken()
         {
             using var server = new ServerFixture();
             lock (DeviceStandIn.GrantedPermissions) DeviceStandIn.GrantedPermissions.Clear(); // a fresh install
@@ -199,7 +199,7 @@ namespace Lorvavan.Tests
         }
 
         [Fact]
-        public void U3_DenyingThePermissionsStillContinuesToTheProfileSettings()
+        public void DenyingThePermissionsStillContinuesToTheProfileSettings()
         {
             using var server = new ServerFixture();
             lock (DeviceStandIn.GrantedPermissions) DeviceStandIn.GrantedPermissions.Clear(); // a fresh install
@@ -225,7 +225,7 @@ namespace Lorvavan.Tests
         }
 
         [Fact]
-        public void U3U4_GrantingAndChoosingTheDivisionRegistersTheDeviceSendsTheTokenAndOpensHome()
+        public void GrantingAndChoosingTheDivisionRegistersTheDeviceSendsTheTokenAndOpensHome()
         {
             using var server = new ServerFixture();
             lock (DeviceStandIn.GrantedPermissions) DeviceStandIn.GrantedPermissions.Clear(); // a fresh install
@@ -252,7 +252,7 @@ namespace Lorvavan.Tests
         }
 
         [Fact]
-        public void U4_SaveWaitsForAllThreeChoicesAndACancelledPickerKeepsTheChoice()
+        public void SaveWaitsForAllThreeChoicesAndACancelledPickerKeepsTheChoice()
         {
             using var server = new ServerFixture();
             lock (DeviceStandIn.GrantedPermissions) DeviceStandIn.GrantedPermissions.Clear(); // a fresh install
@@ -277,7 +277,7 @@ namespace Lorvavan.Tests
         }
 
         [Fact]
-        public void U4_ChoosingAnotherClientWaitsForADivisionOfThatClient()
+        public void ChoosingAnotherClientWaitsForADivisionOfThatClient()
         {
             using var server = new ServerFixture();
             lock (DeviceStandIn.GrantedPermissions) DeviceStandIn.GrantedPermissions.Clear(); // a fresh install

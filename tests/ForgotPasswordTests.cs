@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Lorvavan.Tests
 {
-    /// <summary>U8 forgot password, S5 the e-mail link, U9 the security question and the new password.</summary>
+    /// <summary>Forgot password, the e-mail link, the security question and the new password.</summary>
     public class ForgotPasswordTests
     {
         static Phone Start(ServerFixture server)
@@ -41,7 +41,7 @@ namespace Lorvavan.Tests
         static bool IsEnabled(ScreenShot shot, string key) => ((VisualElement)shot.Find(key).Element).IsEnabled;
 
         [Fact]
-        public void U8ForgotPasswordSendsTheResetEmailAndShowsTheAddress()
+        public void ForgotPasswordSendsTheResetEmailAndShowsTheAddress()
         {
             using var server = new ServerFixture();
             using var phone = Start(server);
@@ -60,7 +60,7 @@ namespace Lorvavan.Tests
         }
 
         [Fact]
-        public void U8AddressWithoutDotKeepsRequestDisabledAndUnknownAddressShowsNotFound()
+        public void AddressWithoutDotKeepsRequestDisabledAndUnknownAddressShowsNotFound()
         {
             using var server = new ServerFixture();
             using var phone = Start(server);
@@ -78,7 +78,7 @@ namespace Lorvavan.Tests
         }
 
         [Fact]
-        public void S5LinkOpensTheSecurityQuestionWhileTheAppRunsAndWhenItStarts()
+        public void LinkOpensTheSecurityQuestionWhileTheAppRunsAndWhenItStarts()
         {
             using var server = new ServerFixture();
             using var phone = Start(server); // the activation sign-in page blocks the app's startup steps
@@ -117,7 +117,7 @@ namespace Lorvavan.Tests
         }
 
         [Fact]
-        public void U9AnswerAndNewPasswordThenSignInWithIt()
+        public void AnswerAndNewPasswordThenSignInWithIt()
         {
             using var server = new ServerFixture();
             using var phone = Start(server);
@@ -142,7 +142,7 @@ namespace Lorvavan.Tests
         }
 
         [Fact]
-        public void U9WrongAnswerShowsIncorrectAnswerAndDifferentPasswordsKeepChangeDisabled()
+        public void WrongAnswerShowsIncorrectAnswerAndDifferentPasswordsKeepChangeDisabled()
         {
             using var server = new ServerFixture();
             using var phone = Start(server);

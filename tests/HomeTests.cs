@@ -81,7 +81,7 @@ namespace Lorvavan.Tests
             ((Button)s.Targets[s.Find(tile).Number].Element).BackgroundColor.ToHex(); // the tile's icon button, listed after it
 
         [Fact]
-        public void A0HomeShowsWelcomeTheAllowedTilesWithAlertsAndTheBottomBar()
+        public void HomeShowsWelcomeTheAllowedTilesWithAlertsAndTheBottomBar()
         {
             using var server = new ServerFixture();
             using var phone = HomeSteps.ActivatedPhone(server, Seeded.Admin, "Northwind Care");
@@ -104,7 +104,7 @@ namespace Lorvavan.Tests
         }
 
         [Fact]
-        public void A0ClientWithoutMobileSelfServiceShowsNotPurchasedAndNoTiles()
+        public void ClientWithoutMobileSelfServiceShowsNotPurchasedAndNoTiles()
         {
             using var server = new ServerFixture();
             using var phone = HomeSteps.ActivatedPhone(server, Seeded.Admin, "Southwind Retail", "Store 12");
@@ -117,7 +117,7 @@ namespace Lorvavan.Tests
         }
 
         [Fact]
-        public void A11SignOutEndsTheSessionClearsCookiesAndShowsPinLogin()
+        public void SignOutEndsTheSessionClearsCookiesAndShowsPinLogin()
         {
             using var server = new ServerFixture();
             using var phone = HomeSteps.ActivatedPhone(server, Seeded.Employee, pin: "1234");
@@ -141,7 +141,7 @@ namespace Lorvavan.Tests
         }
 
         [Fact]
-        public void S2SleepShowsABlankPageResumeDecidesAgainAndSetupFlowsStay()
+        public void SleepShowsABlankPageResumeDecidesAgainAndSetupFlowsStay()
         {
             using var server = new ServerFixture();
             var requests = new List<string>();
@@ -181,7 +181,7 @@ namespace Lorvavan.Tests
         }
 
         [Fact]
-        public void S9AdminPagesGetAdminBarColoursAndUserPagesUserColours()
+        public void AdminPagesGetAdminBarColoursAndUserPagesUserColours()
         {
             using var server = new ServerFixture();
             using var phone = HomeSteps.ActivatedPhone(server, Seeded.Admin, "Northwind Care");

@@ -89,7 +89,7 @@ namespace Lorvavan.Tests
         }
 
         [Fact]
-        public void U5_PasswordLoginOnActivatedAppWithoutTokenLeadsToPinScreenThenHome()
+        public void PasswordLoginOnActivatedAppWithoutTokenLeadsToPinScreenThenHome()
         {
             using var server = new ServerFixture();
             using var phone = LoginSteps.NewPhone(server);
@@ -111,7 +111,7 @@ namespace Lorvavan.Tests
         }
 
         [Fact]
-        public void U5_EmptyUsernameKeepsLogInDisabled_LockedOutAccountShowsLockedOutMessage()
+        public void EmptyUsernameKeepsLogInDisabled_LockedOutAccountShowsLockedOutMessage()
         {
             using var server = new ServerFixture();
             using var phone = LoginSteps.NewPhone(server);
@@ -132,7 +132,7 @@ namespace Lorvavan.Tests
         }
 
         [Fact]
-        public void U6_PinLoginGoesHome_TokenForAUserAndStoredPasswordForAnSsoClient()
+        public void PinLoginGoesHome_TokenForAUserAndStoredPasswordForAnSsoClient()
         {
             using var server = new ServerFixture();
             foreach (var (login, name, endpoint) in new[]
@@ -157,7 +157,7 @@ namespace Lorvavan.Tests
         }
 
         [Fact]
-        public void U6_ShortPinShowsValidationError_WrongPinShowsIncorrectPinWithoutAskingServer()
+        public void ShortPinShowsValidationError_WrongPinShowsIncorrectPinWithoutAskingServer()
         {
             using var server = new ServerFixture();
             using var phone = LoginSteps.NewPhone(server);
@@ -180,7 +180,7 @@ namespace Lorvavan.Tests
         }
 
         [Fact]
-        public void U7_ServerRequiresResetThenNewPasswordSignsInAutomatically()
+        public void ServerRequiresResetThenNewPasswordSignsInAutomatically()
         {
             using var server = new ServerFixture();
             using var phone = LoginSteps.NewPhone(server);
@@ -213,7 +213,7 @@ namespace Lorvavan.Tests
         }
 
         [Fact]
-        public void U7_ExpiredPassword_NewEqualToOldKeepsSubmitDisabled_WrongOldPasswordShowsItsMessage()
+        public void ExpiredPassword_NewEqualToOldKeepsSubmitDisabled_WrongOldPasswordShowsItsMessage()
         {
             using var server = new ServerFixture();
             lock (server.State)

@@ -38,7 +38,7 @@ namespace Lorvavan.Tests
         static string Change(ScreenShot s, int section) => s.Targets.Where(t => t.Label == "Change").ElementAt(section).Number.ToString();
 
         [Fact]
-        public void A10ProfileShowsTheUserAndPermissionsAndChangesDivisionAndClient()
+        public void ProfileShowsTheUserAndPermissionsAndChangesDivisionAndClient()
         {
             using var server = new ServerFixture();
             using var phone = HomeSteps.ActivatedPhone(server, Seeded.Admin, "Northwind Care");
@@ -80,7 +80,7 @@ namespace Lorvavan.Tests
         }
 
         [Fact]
-        public void A10CancellingAPickerOrChoosingTheCurrentClientChangesNothing()
+        public void CancellingAPickerOrChoosingTheCurrentClientChangesNothing()
         {
             using var server = new ServerFixture();
             using var phone = HomeSteps.ActivatedPhone(server, Seeded.Admin, "Northwind Care");

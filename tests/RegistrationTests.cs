@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Lorvavan.Tests
 {
-    /// <summary>U10 self-registration with an e-mail code (new and existing portal user, resume).</summary>
+    /// <summary>Self-registration with an e-mail code (new and existing portal user, resume).</summary>
     public class RegistrationTests
     {
         static ScreenShot OnPage(Phone phone, string view) =>
@@ -45,11 +45,11 @@ namespace Lorvavan.Tests
         }
 
         [Fact]
-        public void U10NewPortalUserOnActivatedAppResumesAfterReopeningAndLandsOnProfileSettings()
+        public void NewPortalUserOnActivatedAppResumesAfterReopeningAndLandsOnProfileSettings()
         {
             using var server = new ServerFixture();
             using var phone = new Phone(new Dictionary<string, string> { ["Hostname"] = server.BaseUrl });
-            OnPage(phone, "ActivationLoginView"); // the app is activated first (U1-U4), by another employee
+            OnPage(phone, "ActivationLoginView"); // the app is activated first, by another employee
             phone.Type("Username", Seeded.TimeEntryUser);
             phone.Type("Password", Seeded.Password);
             phone.Tap("Sign in");
@@ -98,7 +98,7 @@ namespace Lorvavan.Tests
         }
 
         [Fact]
-        public void U10ExistingPortalUserConfirmsThePortalPasswordAndIsSignedInAutomatically()
+        public void ExistingPortalUserConfirmsThePortalPasswordAndIsSignedInAutomatically()
         {
             using var server = new ServerFixture();
             using var phone = new Phone(new Dictionary<string, string> { ["Hostname"] = server.BaseUrl });
@@ -116,7 +116,7 @@ namespace Lorvavan.Tests
         }
 
         [Fact]
-        public void U10FiveCharacterCodeKeepsNextDisabledAndInvalidCodeShowsInvalidCode()
+        public void FiveCharacterCodeKeepsNextDisabledAndInvalidCodeShowsInvalidCode()
         {
             using var server = new ServerFixture();
             using var phone = new Phone(new Dictionary<string, string> { ["Hostname"] = server.BaseUrl });

@@ -10,14 +10,14 @@ using Xunit;
 
 namespace Lorvavan.Tests
 {
-    /// <summary>Jobs S1, S3, S4: the start decision, the error page with Retry, the old-version page.</summary>
+    /// <summary>The start decision, the error page with Retry, the old-version page.</summary>
     public class StartTests
     {
         static Phone StartPhone(string hostname) =>
             new Phone(new Dictionary<string, string> { ["Hostname"] = hostname });
 
         [Fact]
-        public void S1_FreshDeviceGoesToTheActivationSignIn()
+        public void FreshDeviceGoesToTheActivationSignIn()
         {
             using var server = new ServerFixture();
             using var phone = StartPhone(server.BaseUrl);
@@ -27,7 +27,7 @@ namespace Lorvavan.Tests
         }
 
         [Fact]
-        public void S3_RetryMovesOnOnceTheServerIsUp()
+        public void RetryMovesOnOnceTheServerIsUp()
         {
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
@@ -43,7 +43,7 @@ namespace Lorvavan.Tests
         }
 
         [Fact]
-        public void S4_TooOldAppShowsOldVersionPageWhoseButtonOpensTheStore()
+        public void TooOldAppShowsOldVersionPageWhoseButtonOpensTheStore()
         {
             using var server = new ServerFixture();
             server.State.MinimumAppVersion = "99.0.0";

@@ -32,13 +32,13 @@ namespace Lorvavan.Tests
             phone.Tap(StringResources.Generic_SignIn);
         }
 
-        /// <summary>U1-U4 as the user does them for the employee (PIN or none, North Clinic), up to Home.</summary>
+        /// <summary>The activation as the user does it for the employee (PIN or none, North Clinic), up to Home.</summary>
         public static void Activate(this Phone phone, ServerFixture server, string pin = null)
         {
             ActivationSteps.Activate(phone, server, Seeded.Employee, "North Clinic", pin);
         }
 
-        /// <summary>D1: ten quick taps on the logo, then the passcode.</summary>
+        /// <summary>Ten quick taps on the logo, then the passcode.</summary>
         public static void OpenDebugMenu(this Phone phone, string passcode)
         {
             for (int i = 0; i < Lorvavan.Mobile.Ess.Constants.DebugMenuAuthentication.NUM_TAPS_REQUIRED; i++)
@@ -73,7 +73,7 @@ namespace Lorvavan.Tests
         }
     }
 
-    /// <summary>Jobs S6, S7, S8, D1, D2.</summary>
+    /// <summary>Push notifications, issue reports, logging and App Center in the release build, the debug menu and its log e-mail.</summary>
     public class SystemJobsTests
     {
         static readonly Dictionary<string, string> OfferPush = new Dictionary<string, string>
@@ -83,7 +83,7 @@ namespace Lorvavan.Tests
         };
 
         [Fact]
-        public void S6_TokenReachesTheServerAndNotificationsOpenTheirPages()
+        public void TokenReachesTheServerAndNotificationsOpenTheirPages()
         {
             using var server = new ServerFixture();
             using var phone = SystemJobsSteps.NewPhone(server);
@@ -108,7 +108,7 @@ namespace Lorvavan.Tests
         }
 
         [Fact]
-        public void S7_S8_ReleaseBuildLogsToFilesStartsAppCenterAndAnIssueReportUploadsTheNewestLog()
+        public void ReleaseBuildLogsToFilesStartsAppCenterAndAnIssueReportUploadsTheNewestLog()
         {
             using var server = new ServerFixture();
             using var phone = SystemJobsSteps.NewPhone(server);
@@ -140,7 +140,7 @@ namespace Lorvavan.Tests
                 Assert.NotEmpty(upload.LogFileData);
             }
 
-            // S8: an error the code tracks reaches App Center; a crash report gets the newest log attached.
+            // An error the code tracks reaches App Center; a crash report gets the newest log attached.
             server.Dispose();
             phone.SignIn("LoginCredentialsView");
             phone.WaitFor(_ => { lock (Crashes.TrackedErrors) return Crashes.TrackedErrors.Any(e =>
@@ -151,7 +151,7 @@ namespace Lorvavan.Tests
         }
 
         [Fact]
-        public void S7_TitleDoubleTapAsks_AnsweringNoSendsNothing()
+        public void TitleDoubleTapAsks_AnsweringNoSendsNothing()
         {
             using var server = new ServerFixture();
             using var phone = SystemJobsSteps.NewPhone(server);
@@ -175,7 +175,7 @@ namespace Lorvavan.Tests
         }
 
         [Fact]
-        public void D1_DebugMenuShowsTheInfoDropsTheTokenDeletesDataAndChangesTheServer()
+        public void DebugMenuShowsTheInfoDropsTheTokenDeletesDataAndChangesTheServer()
         {
             using var server = new ServerFixture();
             using var other = new ServerFixture();
@@ -214,7 +214,7 @@ namespace Lorvavan.Tests
         }
 
         [Fact]
-        public void D1_WrongPasscodeOpensNothing()
+        public void WrongPasscodeOpensNothing()
         {
             using var server = new ServerFixture();
             using var phone = SystemJobsSteps.NewPhone(server);
@@ -226,7 +226,7 @@ namespace Lorvavan.Tests
         }
 
         [Fact]
-        public void D2_ReleaseBuildEmailsItsLogFiles()
+        public void ReleaseBuildEmailsItsLogFiles()
         {
             using var server = new ServerFixture();
             using var phone = SystemJobsSteps.NewPhone(server);
