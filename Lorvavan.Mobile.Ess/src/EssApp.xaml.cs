@@ -45,9 +45,7 @@ namespace Lorvavan.Mobile.Ess
 			// Returns null when the main page is not a tabbed page.
 			if (mainTabbedPage == null) return null;
 
-			var navPage = mainTabbedPage.CurrentPage as NavigationPage;
-
-			return navPage;
+			return mainTabbedPage.CurrentPage as NavigationPage;
 		}
 	
 

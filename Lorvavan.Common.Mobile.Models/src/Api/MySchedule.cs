@@ -43,8 +43,7 @@ namespace Lorvavan.Common.Mobile.Models.Api
         {
             get
             {
-                var output = AddressBuilder.BuildAddress(AddressLine1, AddressLine2, City, State, ZipCode);
-                return output;
+                return AddressBuilder.BuildAddress(AddressLine1, AddressLine2, City, State, ZipCode);
             }
         }
 

@@ -31,8 +31,7 @@ namespace Lorvavan.Common.Mobile.Models.Api
         {
             get
             {
-                var output = AddressBuilder.BuildAddress(this.AddressLine1, AddressLine2, this.City, this.State, this.ZipCode);
-                return output;
+                return AddressBuilder.BuildAddress(this.AddressLine1, AddressLine2, this.City, this.State, this.ZipCode);
             }
         }
 

@@ -38,8 +38,7 @@ namespace Lorvavan.Common.Mobile.Models.Api
             get
             {
                 // Formatting of null or empty parts is left to AddressBuilder.
-                var fullAddress = AddressBuilder.BuildAddress(AddressLine1, AddressLine2, City, State, ZipCode);
-                return fullAddress;
+                return AddressBuilder.BuildAddress(AddressLine1, AddressLine2, City, State, ZipCode);
             }
         }
         /// <summary>

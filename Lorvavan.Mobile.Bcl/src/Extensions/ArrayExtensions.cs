@@ -20,8 +20,7 @@ namespace Lorvavan.Mobile.Bcl.Extensions
             if (safeIndex < 0)
                 safeIndex += array.Length;
             // The cast throws when the element cannot be cast to T.
-            var valueAtIndex = (T) array.GetValue(safeIndex);
-            return valueAtIndex;
+            return (T) array.GetValue(safeIndex);
         }
     }
 }

@@ -58,8 +58,7 @@ namespace Lorvavan.Mobile.Bcl.Extensions
             {
                 // Convert.ChangeType only converts values that implement IConvertible. For
                 // example, the string "42" converts to int 42.
-                var valueConverted = (TResult)Convert.ChangeType(value, typeof(TResult));
-                return valueConverted;
+                return (TResult)Convert.ChangeType(value, typeof(TResult));
             }
             catch
             {

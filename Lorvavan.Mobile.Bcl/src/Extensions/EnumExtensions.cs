@@ -35,8 +35,7 @@ namespace Lorvavan.Mobile.Bcl.Extensions
             // Wraps the index into range, e.g. index 7 over 3 values gives 1; a negative index
             // gives a negative remainder and fails, and an empty enum divides by zero.
             var normalizedIndex = index % enumInstances.Count;
-            var instance = enumInstances[normalizedIndex];
-            return instance;
+            return enumInstances[normalizedIndex];
         }
     }
 }

@@ -25,16 +25,14 @@ namespace Lorvavan.Mobile.Bcl.Extensions
             // A null header collection gives an empty string rather than "[]".
             if (httpRequestHeaders == null) return string.Empty;
             var requestHeadersDictionary = httpRequestHeaders.ToDictionary(kvp => kvp.Key, kvp => kvp.Value);
-            var headersAsString = StringifyHeaders(requestHeadersDictionary);
-            return headersAsString;
+            return StringifyHeaders(requestHeadersDictionary);
         }
 
         public static string Stringify(this HttpResponseHeaders httpResponseHeaders)
         {
             if (httpResponseHeaders == null) return string.Empty;
             var responseHeadersDictionary = httpResponseHeaders.ToDictionary(kvp => kvp.Key, kvp => kvp.Value);
-            var headersAsString = StringifyHeaders(responseHeadersDictionary);
-            return headersAsString;
+            return StringifyHeaders(responseHeadersDictionary);
         }
     }
 }

@@ -33,20 +33,17 @@ namespace Lorvavan.Mobile.Bcl.IO
             if (extensionDotStartIndex < 0)
                 extensionDotStartIndex = filename.Length;
 
-            var filenameWithoutExtension = filename.Substring(0, extensionDotStartIndex);
-            return filenameWithoutExtension;
+            return filename.Substring(0, extensionDotStartIndex);
         }
 
         public static string GetFilenameWithoutExtension(string filePath)
         {
-            var filename = GetFilename(filePath, false);
-            return filename;
+            return GetFilename(filePath, false);
         }
 
         public static string GetFilename(string filePath)
         {
-            var filename = GetFilename(filePath, true);
-            return filename;
+            return GetFilename(filePath, true);
         }
     }
 }

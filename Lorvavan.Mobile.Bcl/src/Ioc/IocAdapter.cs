@@ -26,8 +26,7 @@ namespace Lorvavan.Mobile.Bcl.Ioc
         /// </summary>
         public static T Get<T>() where T : class
         {
-            var getInstance = unityContainer.Resolve<T>();
-            return getInstance;
+            return unityContainer.Resolve<T>();
         }
 
         /// <summary>
@@ -35,8 +34,7 @@ namespace Lorvavan.Mobile.Bcl.Ioc
         /// </summary>
         public static T Get<T>(string key) where T : class
         {
-            var getInstance = unityContainer.Resolve<T>(key);
-            return getInstance;
+            return unityContainer.Resolve<T>(key);
         }
 
         /// <summary>
@@ -44,14 +42,12 @@ namespace Lorvavan.Mobile.Bcl.Ioc
         /// </summary>
         public static object Get(Type instanceType)
         {
-            var getInstance = unityContainer.Resolve(instanceType);
-            return getInstance;
+            return unityContainer.Resolve(instanceType);
         }
 
         public static object Get(Type instanceType, string key)
         {
-            var getInstance = unityContainer.Resolve(instanceType, key);
-            return getInstance;
+            return unityContainer.Resolve(instanceType, key);
         }
 
         /// <summary>
@@ -96,14 +92,12 @@ namespace Lorvavan.Mobile.Bcl.Ioc
         /// </summary>
         public static bool IsRegistered<T>() where T : class
         {
-            var isRegistered = unityContainer.IsRegistered<T>();
-            return isRegistered;
+            return unityContainer.IsRegistered<T>();
         }
 
         public static bool IsRegistered<T>(string key) where T : class
         {
-            var isRegistered = unityContainer.IsRegistered<T>(key);
-            return isRegistered;
+            return unityContainer.IsRegistered<T>(key);
         }
 
         /// <summary>
@@ -112,14 +106,12 @@ namespace Lorvavan.Mobile.Bcl.Ioc
         /// </summary>
         public static bool IsRegisteredStruct<T>() where T : struct
         {
-            var isRegistered = unityContainer.IsRegistered<StructWrapper<T>>();
-            return isRegistered;
+            return unityContainer.IsRegistered<StructWrapper<T>>();
         }
 
         public static bool IsRegisteredStruct<T>(string key) where T : struct
         {
-            var isRegistered = unityContainer.IsRegistered<StructWrapper<T>>(key);
-            return isRegistered;
+            return unityContainer.IsRegistered<StructWrapper<T>>(key);
         }
 
         /// <summary>

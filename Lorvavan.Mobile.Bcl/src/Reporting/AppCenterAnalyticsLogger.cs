@@ -24,9 +24,7 @@ namespace Lorvavan.Mobile.Bcl.Reporting {
             var filename = PathParser.GetFilenameWithoutExtension( sourceFilePath );
             // An empty name leaves the event as "File Method"; otherwise it becomes "File Method -
             // name".
-            var builtEventString = filename + " " + sourceMethod + ( !string.IsNullOrEmpty( eventName ) ? " - " + eventName : string.Empty );
-
-            return builtEventString;
+            return filename + " " + sourceMethod + ( !string.IsNullOrEmpty( eventName ) ? " - " + eventName : string.Empty );
         }
 
         // Empty parameters

@@ -85,9 +85,7 @@ namespace Lorvavan.Mobile.Bcl.Text {
             }
 
             // Only the matched part survives; in en-US "1,234.50" becomes "1234.5".
-            var rawNumber = Convert.ToDouble( match.Value, culture ).ToString(culture);
-
-            return rawNumber;
+            return Convert.ToDouble( match.Value, culture ).ToString(culture);
         }
     }
 }

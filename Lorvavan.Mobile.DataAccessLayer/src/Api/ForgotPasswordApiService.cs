@@ -29,9 +29,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
             var url = $"/{CONTROLLER_NAME}/SendForgotPasswordEmail?loginName={loginName}";
 
             var responseWithObject = await restClient.GetAsync(url);
-            var response = responseWithObject.ConvertFromObject<ForgotPasswordRequestResponse>();
-
-            return response;
+            return responseWithObject.ConvertFromObject<ForgotPasswordRequestResponse>();
         }
 
         public async Task<CommonResponse<SecurityQuestionRetrievalResponse>> GetSecurityQuestionAsync(Guid userPasswordRecoveryGuid)
@@ -39,9 +37,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
             var url = $"/{CONTROLLER_NAME}/GetSecurityQuestion?userPasswordRecoveryGuid={userPasswordRecoveryGuid}";
 
             var responseWithObject = await restClient.GetAsync(url);
-            var response = responseWithObject.ConvertFromObject<SecurityQuestionRetrievalResponse>();
-
-            return response;
+            return responseWithObject.ConvertFromObject<SecurityQuestionRetrievalResponse>();
         }
 
         public async Task<CommonResponse<SecurityQuestionValidationResult>> ValidateAnswerAsync(Guid userPasswordRecoveryGuid, string answer)
@@ -52,9 +48,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
             var url = $"/{CONTROLLER_NAME}/ValidateAnswer?userPasswordRecoveryGuid={userPasswordRecoveryGuid}&answer={answer}";
 
             var responseWithObject = await restClient.GetAsync(url);
-            var response = responseWithObject.ConvertFromObject<SecurityQuestionValidationResult>();
-
-            return response;
+            return responseWithObject.ConvertFromObject<SecurityQuestionValidationResult>();
         }
 
         public async Task<CommonResponse<UpdateForgottenPasswordResult>> UpdatePasswordAsync(Guid userPasswordRecoveryGuid, string newPassword)
@@ -64,9 +58,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
             var url = $"/{CONTROLLER_NAME}/UpdatePassword?userPasswordRecoveryGuid={userPasswordRecoveryGuid}&newPassword={newPassword}";
 
             var responseWithObject = await restClient.GetAsync(url);
-            var response = responseWithObject.ConvertFromObject<UpdateForgottenPasswordResult>();
-
-            return response;
+            return responseWithObject.ConvertFromObject<UpdateForgottenPasswordResult>();
         }
     }
 }

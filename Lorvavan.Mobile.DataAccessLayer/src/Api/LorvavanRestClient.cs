@@ -137,17 +137,13 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
 
 				// A deserialization failure is caught below, and the raw body it failed on is
 				// attached to the report.
-				var result = objectDeserializer.Deserialize(responseContentString);
-
-				return result;
+				return objectDeserializer.Deserialize(responseContentString);
 			}
 			catch (Exception ex)
 			{
 				var fullPath = BaseUrl + queryString;
 
-				var exResult = BuildExceptionResponse(ex, fullPath, responseContentString, response);
-
-				return exResult;
+				return BuildExceptionResponse(ex, fullPath, responseContentString, response);
 			}
 		}
 
@@ -170,17 +166,13 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
 
 				PrintCookies(BaseUrl);
 
-				var result = objectDeserializer.Deserialize(responseContentString);
-
-				return result;
+				return objectDeserializer.Deserialize(responseContentString);
 			}
 			catch (Exception ex)
 			{
 				var fullPath = BaseUrl + queryString;
 
-				var exResult = BuildExceptionResponse(ex, fullPath, responseContentString, response);
-
-				return exResult;
+				return BuildExceptionResponse(ex, fullPath, responseContentString, response);
 			}
 		}
 
@@ -240,17 +232,13 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
 
 				PrintCookies(BaseUrl);
 
-				var result = objectDeserializer.Deserialize(responseContentString);
-
-				return result;
+				return objectDeserializer.Deserialize(responseContentString);
 			}
 			catch (Exception ex)
 			{
 				var fullPath = BaseUrl + queryString;
 
-				var exResult = BuildExceptionResponse(ex, fullPath, responseContentString, response);
-
-				return exResult;
+				return BuildExceptionResponse(ex, fullPath, responseContentString, response);
 			}
 		}
 
@@ -273,17 +261,13 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
 
 				PrintCookies(BaseUrl);
 
-				var result = objectDeserializer.Deserialize(responseContentString);
-
-				return result;
+				return objectDeserializer.Deserialize(responseContentString);
 			}
 			catch (Exception ex)
 			{
 				var fullPath = BaseUrl + queryString;
 
-				var exResult = BuildExceptionResponse(ex, fullPath, responseContentString, response);
-
-				return exResult;
+				return BuildExceptionResponse(ex, fullPath, responseContentString, response);
 			}
 		}
 
@@ -306,17 +290,13 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
 
 				PrintCookies(BaseUrl);
 
-				var result = objectDeserializer.Deserialize(responseContentString);
-
-				return result;
+				return objectDeserializer.Deserialize(responseContentString);
 			}
 			catch (Exception ex)
 			{
 				var fullPath = BaseUrl + queryString;
 
-				var exResult = BuildExceptionResponse(ex, fullPath, responseContentString, response);
-
-				return exResult;
+				return BuildExceptionResponse(ex, fullPath, responseContentString, response);
 			}
 		}
 
@@ -339,17 +319,13 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
 
 				PrintCookies(BaseUrl);
 
-				var result = objectDeserializer.Deserialize(responseContentString);
-
-				return result;
+				return objectDeserializer.Deserialize(responseContentString);
 			}
 			catch (Exception ex)
 			{
 				var fullPath = BaseUrl + queryString;
 
-				var exResult = BuildExceptionResponse(ex, fullPath, responseContentString, response);
-
-				return exResult;
+				return BuildExceptionResponse(ex, fullPath, responseContentString, response);
 			}
 		}
 
@@ -372,17 +348,13 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
 
 				PrintCookies(BaseUrl);
 
-				var result = objectDeserializer.Deserialize(responseContentString);
-
-				return result;
+				return objectDeserializer.Deserialize(responseContentString);
 			}
 			catch (Exception ex)
 			{
 				var fullPath = BaseUrl + queryString;
 
-				var exResult = BuildExceptionResponse(ex, fullPath, responseContentString, response);
-
-				return exResult;
+				return BuildExceptionResponse(ex, fullPath, responseContentString, response);
 			}
 		}
 
@@ -405,17 +377,13 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
 
 				PrintCookies(BaseUrl);
 
-				var result = objectDeserializer.Deserialize(responseContentString);
-
-				return result;
+				return objectDeserializer.Deserialize(responseContentString);
 			}
 			catch (Exception ex)
 			{
 				var fullPath = BaseUrl + queryString;
 
-				var exResult = BuildExceptionResponse(ex, fullPath, responseContentString, response);
-
-				return exResult;
+				return BuildExceptionResponse(ex, fullPath, responseContentString, response);
 			}
 		}
 
@@ -438,17 +406,13 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
 
 				PrintCookies(BaseUrl);
 
-				var result = objectDeserializer.Deserialize(responseContentString);
-
-				return result;
+				return objectDeserializer.Deserialize(responseContentString);
 			}
 			catch (Exception ex)
 			{
 				var fullPath = BaseUrl + queryString;
 
-				var exResult = BuildExceptionResponse(ex, fullPath, responseContentString, response);
-
-				return exResult;
+				return BuildExceptionResponse(ex, fullPath, responseContentString, response);
 			}
 		}
 
@@ -471,17 +435,13 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
 
 				PrintCookies(BaseUrl);
 
-				var result = objectDeserializer.Deserialize(responseContentString);
-
-				return result;
+				return objectDeserializer.Deserialize(responseContentString);
 			}
 			catch (Exception ex)
 			{
 				var fullPath = BaseUrl + queryString;
 
-				var exResult = BuildExceptionResponse(ex, fullPath, responseContentString, response);
-
-				return exResult;
+				return BuildExceptionResponse(ex, fullPath, responseContentString, response);
 			}
 		}
 
@@ -504,17 +464,13 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
 
 				PrintCookies(BaseUrl);
 
-				var result = objectDeserializer.Deserialize(responseContentString);
-
-				return result;
+				return objectDeserializer.Deserialize(responseContentString);
 			}
 			catch (Exception ex)
 			{
 				var fullPath = BaseUrl + queryString;
 
-				var exResult = BuildExceptionResponse(ex, fullPath, responseContentString, response);
-
-				return exResult;
+				return BuildExceptionResponse(ex, fullPath, responseContentString, response);
 			}
 		}
 
@@ -537,17 +493,13 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
 
 				PrintCookies(BaseUrl);
 
-				var result = objectDeserializer.Deserialize(responseContentString);
-
-				return result;
+				return objectDeserializer.Deserialize(responseContentString);
 			}
 			catch (Exception ex)
 			{
 				var fullPath = BaseUrl + queryString;
 
-				var exResult = BuildExceptionResponse(ex, fullPath, responseContentString, response);
-
-				return exResult;
+				return BuildExceptionResponse(ex, fullPath, responseContentString, response);
 			}
 		}
 
@@ -570,17 +522,13 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
 
 				PrintCookies(BaseUrl);
 
-				var result = objectDeserializer.Deserialize(responseContentString);
-
-				return result;
+				return objectDeserializer.Deserialize(responseContentString);
 			}
 			catch (Exception ex)
 			{
 				var fullPath = BaseUrl + queryString;
 
-				var exResult = BuildExceptionResponse(ex, fullPath, responseContentString, response);
-
-				return exResult;
+				return BuildExceptionResponse(ex, fullPath, responseContentString, response);
 			}
 		}
 
@@ -603,17 +551,13 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
 
 				PrintCookies(BaseUrl);
 
-				var result = objectDeserializer.Deserialize(responseContentString);
-
-				return result;
+				return objectDeserializer.Deserialize(responseContentString);
 			}
 			catch (Exception ex)
 			{
 				var fullPath = BaseUrl + queryString;
 
-				var exResult = BuildExceptionResponse(ex, fullPath, responseContentString, response);
-
-				return exResult;
+				return BuildExceptionResponse(ex, fullPath, responseContentString, response);
 			}
 		}
 	}

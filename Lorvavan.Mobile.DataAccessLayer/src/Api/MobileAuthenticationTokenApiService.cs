@@ -25,9 +25,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
             var url = $"/{CONTROLLER_NAME}/CreateUserToken?userGuid={userGuid}";
 
             var responseWithObject = await restClient.PostAsync(url);
-            var response = responseWithObject.ConvertFromObject<AuthenticationToken>();
-
-            return response;
+            return responseWithObject.ConvertFromObject<AuthenticationToken>();
         }
     }
 }

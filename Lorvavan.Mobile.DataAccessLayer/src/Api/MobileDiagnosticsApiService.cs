@@ -32,9 +32,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
             string lfupJson = _logFileUploadParametersMapper.Serialize(logFileUploadParameters);
             var url = $"/{CONTROLLER_NAME}/UploadLog";
             var responseWithObject = await _restClient.PostAsync(url, lfupJson);
-            var response = responseWithObject.ConvertFromObject<bool>();
-
-            return response;
+            return responseWithObject.ConvertFromObject<bool>();
         }
     }
 }

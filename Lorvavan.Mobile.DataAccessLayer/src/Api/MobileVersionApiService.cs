@@ -27,9 +27,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
             var path = $"/{CONTROLLER_NAME}/CheckVersion?version={version}";
 
             var responseWithObject = await restClient.GetAsync(path);
-            var response = responseWithObject.ConvertFromObject<bool>();
-
-            return response;
+            return responseWithObject.ConvertFromObject<bool>();
         }
     }
 }

@@ -31,9 +31,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
             var path = $"/{CONTROLLER_NAME}/Get?divisionGuid={divisionGuid}&pageIndex={pageIndex}&pageSize={pageSize}";
 
             var responseWithObject = await restClient.GetAsync(path);
-            var response = responseWithObject.ConvertFromObject<List<MySchedule>>();
-
-            return response;
+            return responseWithObject.ConvertFromObject<List<MySchedule>>();
         }
 
         public async Task<CommonResponse<MySchedule>> GetDetailsAsync(Guid scheduleGuid)
@@ -41,9 +39,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
             var path = $"/{CONTROLLER_NAME}/GetDetails?scheduleGuid={scheduleGuid}";
 
             var responseWithObject = await restClient.GetAsync(path);
-            var response = responseWithObject.ConvertFromObject<MySchedule>();
-
-            return response;
+            return responseWithObject.ConvertFromObject<MySchedule>();
         }
 
         /// <summary>
@@ -55,9 +51,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
             var path = $"/{CONTROLLER_NAME}/StartShift?scheduleGuid={scheduleGuid}&mobileDeviceGuid={mobileDeviceGuid}&latitude={latitude.ToString(CultureInfo.InvariantCulture)}&longitude={longitude.ToString(CultureInfo.InvariantCulture)}";
 
             var responseWithObject = await restClient.PostAsync(path);
-            var response = responseWithObject.ConvertFromObject<MySchedulePunchActionResponse>();
-
-            return response;
+            return responseWithObject.ConvertFromObject<MySchedulePunchActionResponse>();
         }
 
         public async Task<CommonResponse<MySchedulePunchActionResponse>> EndShiftAsync(Guid scheduleGuid, Guid mobileDeviceGuid, double latitude, double longitude)
@@ -65,9 +59,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
             var path = $"/{CONTROLLER_NAME}/EndShift?scheduleGuid={scheduleGuid}&mobileDeviceGuid={mobileDeviceGuid}&latitude={latitude.ToString(CultureInfo.InvariantCulture)}&longitude={longitude.ToString(CultureInfo.InvariantCulture)}";
 
             var responseWithObject = await restClient.PostAsync(path);
-            var response = responseWithObject.ConvertFromObject<MySchedulePunchActionResponse>();
-
-            return response;
+            return responseWithObject.ConvertFromObject<MySchedulePunchActionResponse>();
         }
 
         /// <summary>
@@ -79,9 +71,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
             var path = $"/{CONTROLLER_NAME}/StartPendingShift?scheduleGuid={scheduleGuid}&mobileDeviceGuid={mobileDeviceGuid}&pendingStartTime={pendingStartTime}&latitude={latitude.ToString(CultureInfo.InvariantCulture)}&longitude={longitude.ToString(CultureInfo.InvariantCulture)}";
 
             var responseWithObject = await restClient.PostAsync(path);
-            var response = responseWithObject.ConvertFromObject<MySchedulePunchActionResponse>();
-
-            return response;
+            return responseWithObject.ConvertFromObject<MySchedulePunchActionResponse>();
         }
 
         public async Task<CommonResponse<MySchedulePunchActionResponse>> EndPendingShiftAsync(Guid scheduleGuid, Guid mobileDeviceGuid, DateTime pendingEndTime, double latitude, double longitude)
@@ -89,9 +79,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
             var path = $"/{CONTROLLER_NAME}/EndPendingShift?scheduleGuid={scheduleGuid}&mobileDeviceGuid={mobileDeviceGuid}&pendingEndTime={pendingEndTime}&latitude={latitude.ToString(CultureInfo.InvariantCulture)}&longitude={longitude.ToString(CultureInfo.InvariantCulture)}";
 
             var responseWithObject = await restClient.PostAsync(path);
-            var response = responseWithObject.ConvertFromObject<MySchedulePunchActionResponse>();
-
-            return response;
+            return responseWithObject.ConvertFromObject<MySchedulePunchActionResponse>();
         }
 
         /// <summary>
@@ -103,9 +91,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
             var path = $"/{CONTROLLER_NAME}/StartMeal?scheduleGuid={scheduleGuid}&mobileDeviceGuid={mobileDeviceGuid}&latitude={latitude.ToString(CultureInfo.InvariantCulture)}&longitude={longitude.ToString(CultureInfo.InvariantCulture)}";
 
             var responseWithObject = await restClient.PostAsync(path);
-            var response = responseWithObject.ConvertFromObject<MySchedulePunchActionResponse>();
-
-            return response;
+            return responseWithObject.ConvertFromObject<MySchedulePunchActionResponse>();
         }
 
         public async Task<CommonResponse<MySchedulePunchActionResponse>> EndMealAsync(Guid scheduleGuid, Guid mobileDeviceGuid, double latitude, double longitude)
@@ -113,9 +99,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
             var path = $"/{CONTROLLER_NAME}/EndMeal?scheduleGuid={scheduleGuid}&mobileDeviceGuid={mobileDeviceGuid}&latitude={latitude.ToString(CultureInfo.InvariantCulture)}&longitude={longitude.ToString(CultureInfo.InvariantCulture)}";
 
             var responseWithObject = await restClient.PostAsync(path);
-            var response = responseWithObject.ConvertFromObject<MySchedulePunchActionResponse>();
-
-            return response;
+            return responseWithObject.ConvertFromObject<MySchedulePunchActionResponse>();
         }
 
         public async Task<CommonResponse<MySchedulePunchActionResponse>> StartPendingMealAsync(Guid scheduleGuid, Guid mobileDeviceGuid, DateTime pendingStartTime, double latitude, double longitude)
@@ -123,9 +107,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
             var path = $"/{CONTROLLER_NAME}/StartPendingMeal?scheduleGuid={scheduleGuid}&mobileDeviceGuid={mobileDeviceGuid}&pendingStartTime={pendingStartTime}&latitude={latitude.ToString(CultureInfo.InvariantCulture)}&longitude={longitude.ToString(CultureInfo.InvariantCulture)}";
 
             var responseWithObject = await restClient.PostAsync(path);
-            var response = responseWithObject.ConvertFromObject<MySchedulePunchActionResponse>();
-
-            return response;
+            return responseWithObject.ConvertFromObject<MySchedulePunchActionResponse>();
         }
 
         public async Task<CommonResponse<MySchedulePunchActionResponse>> EndPendingMealAsync(Guid scheduleGuid, Guid mobileDeviceGuid, DateTime pendingEndTime, double latitude, double longitude)
@@ -133,9 +115,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
             var path = $"/{CONTROLLER_NAME}/EndPendingMeal?scheduleGuid={scheduleGuid}&mobileDeviceGuid={mobileDeviceGuid}&pendingEndTime={pendingEndTime}&latitude={latitude.ToString(CultureInfo.InvariantCulture)}&longitude={longitude.ToString(CultureInfo.InvariantCulture)}";
 
             var responseWithObject = await restClient.PostAsync(path);
-            var response = responseWithObject.ConvertFromObject<MySchedulePunchActionResponse>();
-
-            return response;
+            return responseWithObject.ConvertFromObject<MySchedulePunchActionResponse>();
         }
 
         /// <summary>
@@ -147,9 +127,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
             var path = $"/{CONTROLLER_NAME}/StartBreak?scheduleGuid={scheduleGuid}&mobileDeviceGuid={mobileDeviceGuid}&latitude={latitude.ToString(CultureInfo.InvariantCulture)}&longitude={longitude.ToString(CultureInfo.InvariantCulture)}";
 
             var responseWithObject = await restClient.PostAsync(path);
-            var response = responseWithObject.ConvertFromObject<MySchedulePunchActionResponse>();
-
-            return response;
+            return responseWithObject.ConvertFromObject<MySchedulePunchActionResponse>();
         }
 
         public async Task<CommonResponse<MySchedulePunchActionResponse>> EndBreakAsync(Guid scheduleGuid, Guid mobileDeviceGuid, double latitude, double longitude)
@@ -157,9 +135,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
             var path = $"/{CONTROLLER_NAME}/EndBreak?scheduleGuid={scheduleGuid}&mobileDeviceGuid={mobileDeviceGuid}&latitude={latitude.ToString(CultureInfo.InvariantCulture)}&longitude={longitude.ToString(CultureInfo.InvariantCulture)}";
 
             var responseWithObject = await restClient.PostAsync(path);
-            var response = responseWithObject.ConvertFromObject<MySchedulePunchActionResponse>();
-
-            return response;
+            return responseWithObject.ConvertFromObject<MySchedulePunchActionResponse>();
         }
 
         public async Task<CommonResponse<MySchedulePunchActionResponse>> StartPendingBreakAsync(Guid scheduleGuid, Guid mobileDeviceGuid, DateTime pendingStartTime, double latitude, double longitude)
@@ -167,9 +143,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
             var path = $"/{CONTROLLER_NAME}/StartPendingBreak?scheduleGuid={scheduleGuid}&mobileDeviceGuid={mobileDeviceGuid}&pendingStartTime={pendingStartTime}&latitude={latitude.ToString(CultureInfo.InvariantCulture)}&longitude={longitude.ToString(CultureInfo.InvariantCulture)}";
 
             var responseWithObject = await restClient.PostAsync(path);
-            var response = responseWithObject.ConvertFromObject<MySchedulePunchActionResponse>();
-
-            return response;
+            return responseWithObject.ConvertFromObject<MySchedulePunchActionResponse>();
         }
 
         public async Task<CommonResponse<MySchedulePunchActionResponse>> EndPendingBreakAsync(Guid scheduleGuid, Guid mobileDeviceGuid, DateTime pendingEndTime, double latitude, double longitude)
@@ -177,9 +151,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
             var path = $"/{CONTROLLER_NAME}/EndPendingBreak?scheduleGuid={scheduleGuid}&mobileDeviceGuid={mobileDeviceGuid}&pendingEndTime={pendingEndTime}&latitude={latitude.ToString(CultureInfo.InvariantCulture)}&longitude={longitude.ToString(CultureInfo.InvariantCulture)}";
 
             var responseWithObject = await restClient.PostAsync(path);
-            var response = responseWithObject.ConvertFromObject<MySchedulePunchActionResponse>();
-
-            return response;
+            return responseWithObject.ConvertFromObject<MySchedulePunchActionResponse>();
         }
 
         /// <summary>
@@ -191,9 +163,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
             var path = $"/{CONTROLLER_NAME}/CreateShiftRemovalRequest?scheduleGuid={scheduleGuid}";
 
             var responseWithObject = await restClient.PostAsync(path);
-            var response = responseWithObject.ConvertFromObject<bool>();
-
-            return response;
+            return responseWithObject.ConvertFromObject<bool>();
         }
 
         /// <summary>
@@ -205,9 +175,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
             var path = $"/{CONTROLLER_NAME}/CancelPendingShiftRemovalRequest?scheduleGuid={scheduleGuid}";
 
             var responseWithObject = await restClient.PostAsync(path);
-            var response = responseWithObject.ConvertFromObject<bool>();
-
-            return response;
+            return responseWithObject.ConvertFromObject<bool>();
         }
     }
 }

@@ -39,8 +39,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
             // zero or negative values go to the server as-is.
             var path = $"/{CONTROLLER_NAME}/GetWithCascadingLocationInfo?divisionGuid={divisionGuid}&pageIndex={pageIndex}&pageSize={pageSize}";
             var responseWithObject = await restClient.GetAsync(path);
-            var response = responseWithObject.ConvertFromObject<List<ShiftOffer>>();
-            return response;
+            return responseWithObject.ConvertFromObject<List<ShiftOffer>>();
         }
 
         /// <summary>
@@ -52,8 +51,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
         {
             var path = $"/{CONTROLLER_NAME}/GetDetails?postOfferGuid={postOfferGuid}";
             var responseWithObject = await restClient.GetAsync(path);
-            var response = responseWithObject.ConvertFromObject<ShiftOffer>();
-            return response;
+            return responseWithObject.ConvertFromObject<ShiftOffer>();
         }
 
         /// <summary>
@@ -67,8 +65,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
             // Accept changes server state, so it goes out as POST with every argument in the query
             // string and no body.
             var responseWithObject = await restClient.PostAsync(path);
-            var response = responseWithObject.ConvertFromObject<bool>();
-            return response;
+            return responseWithObject.ConvertFromObject<bool>();
         }
 
         /// <summary>
@@ -80,8 +77,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
         {
             var path = $"/{CONTROLLER_NAME}/Reject?postOfferGuid={postOfferGuid}";
             var responseWithObject = await restClient.PostAsync(path);
-            var response = responseWithObject.ConvertFromObject<bool>();
-            return response;
+            return responseWithObject.ConvertFromObject<bool>();
         }
 
         /// <summary>
@@ -93,8 +89,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
         {
             var path = $"/{CONTROLLER_NAME}/MarkAsRead?postOfferGuid={postOfferGuid}";
             var responseWithObject = await restClient.PostAsync(path);
-            var response = responseWithObject.ConvertFromObject<bool>();
-            return response;
+            return responseWithObject.ConvertFromObject<bool>();
         }
 
         /// <summary>
@@ -108,8 +103,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
             // side alone breaks the route.
             var path = $"/{CONTROLLER_NAME}/CheckHasNewPostOfferInDivision?divisionGuid={divisionGuid}";
             var responseWithObject = await restClient.GetAsync(path);
-            var response = responseWithObject.ConvertFromObject<bool>();
-            return response;
+            return responseWithObject.ConvertFromObject<bool>();
         }
     }
 }

@@ -33,8 +33,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
             // that carry doubles.
             var path = $"/{CONTROLLER_NAME}/Get?divisionGuid={divisionGuid}&pageIndex={pageIndex}&pageSize={pageSize}";
             var responseWithObject = await restClient.GetAsync(path);
-            var response = responseWithObject.ConvertFromObject<List<MyTimeEntry>>();
-            return response;
+            return responseWithObject.ConvertFromObject<List<MyTimeEntry>>();
         }
 
         /// <summary>
@@ -46,8 +45,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
         {
             var path = $"/{CONTROLLER_NAME}/GetDetails?timeEntryGuid={timeEntryGuid}";
             var responseWithObject = await restClient.GetAsync(path);
-            var response = responseWithObject.ConvertFromObject<MyTimeEntry>();
-            return response;
+            return responseWithObject.ConvertFromObject<MyTimeEntry>();
         }
 
         #region Punch Actions
@@ -67,8 +65,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
             // value and can split it at the comma.
             var path = FormattableString.Invariant($"/{CONTROLLER_NAME}/StartShift?employeeGuid={employeeGuid}&mobileDeviceGuid={mobileDeviceGuid}&latitude={latitude}&longitude={longitude}");
             var responseWithObject = await restClient.PostAsync(path);
-            var response = responseWithObject.ConvertFromObject<MyTimeEntryPunchActionResponse>();
-            return response;
+            return responseWithObject.ConvertFromObject<MyTimeEntryPunchActionResponse>();
         }
 
         /// <summary>
@@ -85,8 +82,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
             // not the employee Guid, identifies what is punched.
             var path = FormattableString.Invariant($"/{CONTROLLER_NAME}/EndShift?timeEntryGuid={timeEntryGuid}&mobileDeviceGuid={mobileDeviceGuid}&latitude={latitude}&longitude={longitude}");
             var responseWithObject = await restClient.PostAsync(path);
-            var response = responseWithObject.ConvertFromObject<MyTimeEntryPunchActionResponse>();
-            return response;
+            return responseWithObject.ConvertFromObject<MyTimeEntryPunchActionResponse>();
         }
 
         /// <summary>
@@ -103,8 +99,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
             // punches culture-dependent.
             var path = FormattableString.Invariant($"/{CONTROLLER_NAME}/StartMeal?timeEntryGuid={timeEntryGuid}&mobileDeviceGuid={mobileDeviceGuid}&latitude={latitude}&longitude={longitude}");
             var responseWithObject = await restClient.PostAsync(path);
-            var response = responseWithObject.ConvertFromObject<MyTimeEntryPunchActionResponse>();
-            return response;
+            return responseWithObject.ConvertFromObject<MyTimeEntryPunchActionResponse>();
         }
 
         /// <summary>
@@ -120,8 +115,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
             // Invariant formatting is required here as in the other punch calls.
             var path = FormattableString.Invariant($"/{CONTROLLER_NAME}/EndMeal?timeEntryGuid={timeEntryGuid}&mobileDeviceGuid={mobileDeviceGuid}&latitude={latitude}&longitude={longitude}");
             var responseWithObject = await restClient.PostAsync(path);
-            var response = responseWithObject.ConvertFromObject<MyTimeEntryPunchActionResponse>();
-            return response;
+            return responseWithObject.ConvertFromObject<MyTimeEntryPunchActionResponse>();
         }
 
         #endregion

@@ -30,8 +30,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
             // The PDF comes back as raw bytes rather than through the CommonResponse conversion,
             // so no response wrapper or status conversion applies to this result.
             var path = $"/{CONTROLLER_NAME}/DownloadPdf?payStatementGuid={payStatementGuid}";
-            var data = await restClient.GetByteArrayAsync(path);
-            return data;
+            return await restClient.GetByteArrayAsync(path);
         }
 
         /// <summary>
@@ -43,8 +42,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
         {
             var path = $"/{CONTROLLER_NAME}/GetDetails?payStatementGuid={payStatementGuid}";
             var responseWithObject = await restClient.GetAsync(path);
-            var response = responseWithObject.ConvertFromObject<PayStatement>();
-            return response;
+            return responseWithObject.ConvertFromObject<PayStatement>();
         }
 
         /// <summary>
@@ -58,8 +56,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
             // Paging is not scoped to a division, unlike shift offers and time entries.
             var path = $"/{CONTROLLER_NAME}/GetStatements?pageIndex={pageIndex}&pageSize={pageSize}";
             var responseWithObject = await restClient.GetAsync(path);
-            var response = responseWithObject.ConvertFromObject<List<PayStatement>>();
-            return response;
+            return responseWithObject.ConvertFromObject<List<PayStatement>>();
         }
     }
 }

@@ -30,8 +30,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
         {
             var path = $"/{CONTROLLER_NAME}/GetNotifications?pageIndex={pageIndex}&pageSize={pageSize}";
             var responseWithObject = await restClient.GetAsync(path);
-            var response = responseWithObject.ConvertFromObject<List<PortalNotification>>();
-            return response;
+            return responseWithObject.ConvertFromObject<List<PortalNotification>>();
         }
 
         /// <summary>
@@ -46,8 +45,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
             // only.
             var path = $"/{CONTROLLER_NAME}/GetUnreadNotifications?pageIndex={pageIndex}&pageSize={pageSize}";
             var responseWithObject = await restClient.GetAsync(path);
-            var response = responseWithObject.ConvertFromObject<List<PortalNotification>>();
-            return response;
+            return responseWithObject.ConvertFromObject<List<PortalNotification>>();
         }
 
         /// <summary>
@@ -59,8 +57,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
         {
             var path = $"/{CONTROLLER_NAME}/GetNotification?notificationGuid={notificationGuid}";
             var responseWithObject = await restClient.GetAsync(path);
-            var response = responseWithObject.ConvertFromObject<PortalNotification>();
-            return response;
+            return responseWithObject.ConvertFromObject<PortalNotification>();
         }
 
         /// <summary>
@@ -73,8 +70,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
             // CONTROLLER_NAME, so renaming the constant does not change them.
             var path = $"/PortalNotifications/CheckHasUnreadNotifications";
             var responseWithObject = await restClient.GetAsync(path);
-            var response = responseWithObject.ConvertFromObject<bool>();
-            return response;
+            return responseWithObject.ConvertFromObject<bool>();
         }
 
         /// <summary>
@@ -87,8 +83,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
             var responseWithObject = await restClient.GetAsync(path);
             // The counts convert to long, so callers keep a 64-bit value and must narrow it
             // themselves to display it as an int.
-            var response = responseWithObject.ConvertFromObject<long>();
-            return response;
+            return responseWithObject.ConvertFromObject<long>();
         }
 
         /// <summary>
@@ -99,8 +94,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
         {
             var path = $"/PortalNotifications/GetTotalNotificationCount";
             var responseWithObject = await restClient.GetAsync(path);
-            var response = responseWithObject.ConvertFromObject<long>();
-            return response;
+            return responseWithObject.ConvertFromObject<long>();
         }
 
         /// <summary>
@@ -114,8 +108,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
             // Marking as read is a POST with the Guid in the query string; it changes what the
             // unread calls and counts return.
             var responseWithObject = await restClient.PostAsync(path);
-            var response = responseWithObject.ConvertFromObject<bool>();
-            return response;
+            return responseWithObject.ConvertFromObject<bool>();
         }
     }
 }

@@ -30,8 +30,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
             var responseWithObject = await restClient.GetAsync(url);
             // Module names arrive as plain strings, so callers compare them against whatever names
             // the server returns.
-            var response = responseWithObject.ConvertFromObject<List<string>>();
-            return response;
+            return responseWithObject.ConvertFromObject<List<string>>();
         }
     }
 }

@@ -25,8 +25,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
             var url = $"/UAccount/LogOff";
             // LogOff is sent as a GET, not a POST, so the server's route for it must accept GET.
             var responseWithObject = await restClient.GetAsync(url);
-            var response = responseWithObject.ConvertFromObject<bool>();
-            return response;
+            return responseWithObject.ConvertFromObject<bool>();
         }
     }
 }

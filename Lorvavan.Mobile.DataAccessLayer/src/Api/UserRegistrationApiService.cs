@@ -44,8 +44,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
             var urvpJson = _userRegistrationVerificationParametersMapper.Serialize(urvp);
             var url = $"/UserRegistration/VerifyEmailAddress";
             var responseWithObject = await _restClient.PostAsync(url, urvpJson);
-            var response = responseWithObject.ConvertFromObject<UserRegistrationVerificationResponse>();
-            return response;
+            return responseWithObject.ConvertFromObject<UserRegistrationVerificationResponse>();
         }
 
         /// <summary>
@@ -61,8 +60,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
             emailAddress = HttpUtility.UrlEncode(emailAddress);
             var url = $"/{CONTROLLER_NAME}/SendVerificationEmail?emailAddress={emailAddress}&clientGuid={clientGuid}";
             var responseWithObject = await _restClient.PostAsync(url);
-            var response = responseWithObject.ConvertFromObject<string>();
-            return response;
+            return responseWithObject.ConvertFromObject<string>();
         }
 
         /// <summary>
@@ -82,8 +80,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
             // fill, so the encoded values are inserted exactly as produced above.
             var url = $"/UserRegistration/VerifyRegistrationCode?emailAddress=" + emailAddress + "&code=" + code;
             var responseWithObject = await _restClient.GetAsync(url);
-            var response = responseWithObject.ConvertFromObject<UserRegistrationCodeVerificationResponse>();
-            return response;
+            return responseWithObject.ConvertFromObject<UserRegistrationCodeVerificationResponse>();
         }
 
         /// <summary>
@@ -94,8 +91,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
         {
             var url = $"/UserRegistration/GetSecurityQuestions";
             var responseWithObject = await _restClient.GetAsync(url);
-            var response = responseWithObject.ConvertFromObject<List<string>>();
-            return response;
+            return responseWithObject.ConvertFromObject<List<string>>();
         }
 
         /// <summary>
@@ -106,8 +102,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
         {
             var url = $"/UserRegistration/GetTermsAndConditionsText";
             var responseWithObject = await _restClient.GetAsync(url);
-            var response = responseWithObject.ConvertFromObject<string>();
-            return response;
+            return responseWithObject.ConvertFromObject<string>();
         }
 
         /// <summary>
@@ -118,8 +113,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
         {
             var url = $"/UserRegistration/GetTermsAndConditionsPdf";
             // Raw bytes with no CommonResponse wrapper, as with the pay statement PDF.
-            var response = await _restClient.GetByteArrayAsync(url);
-            return response;
+            return await _restClient.GetByteArrayAsync(url);
         }
 
         /// <summary>
@@ -143,8 +137,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
             var clpJson = _credentialsLoginParametersMapper.Serialize(clp);
             var url = $"/UserRegistration/VerifyUserPassword";
             var responseWithObject = await _restClient.PostAsync(url, clpJson);
-            var response = responseWithObject.ConvertFromObject<bool>();
-            return response;
+            return responseWithObject.ConvertFromObject<bool>();
         }
 
         /// <summary>
@@ -170,8 +163,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
             var furpJson = _finalizeUserRegistrationParametersMapper.Serialize(furp);
             var url = $"/UserRegistration/FinalizeNewUserRegistration";
             var responseWithObject = await _restClient.PostAsync(url, furpJson);
-            var response = responseWithObject.ConvertFromObject<string>();
-            return response;
+            return responseWithObject.ConvertFromObject<string>();
         }
 
         /// <summary>
@@ -195,8 +187,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Api
             var furpJson = _finalizeUserRegistrationParametersMapper.Serialize(furp);
             var url = $"/UserRegistration/FinalizeExistingUserRegistration";
             var responseWithObject = await _restClient.PostAsync(url, furpJson);
-            var response = responseWithObject.ConvertFromObject<bool>();
-            return response;
+            return responseWithObject.ConvertFromObject<bool>();
         }
     }
 }

@@ -23,8 +23,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Preferences
         public Guid GetUserGuid()
         {
             // Returns Guid.Empty when no user is stored.
-            var userGuid = preferencesReader.GetKeyValueOrDefault<Guid>("UsersGlobalId");
-            return userGuid;
+            return preferencesReader.GetKeyValueOrDefault<Guid>("UsersGlobalId");
         }
 
         public string GetLoginName()
@@ -90,8 +89,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Preferences
 
         public Guid GetClientGuid()
         {
-            var clientGuid = preferencesReader.GetKeyValueOrDefault<Guid>("ClientsGlobalId");
-            return clientGuid;
+            return preferencesReader.GetKeyValueOrDefault<Guid>("ClientsGlobalId");
         }
 
         public string GetClientName()
@@ -122,8 +120,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Preferences
 
         public Guid GetDomainGuid()
         {
-            var domainGuid = preferencesReader.GetKeyValueOrDefault<Guid>("DomainsGlobalId");
-            return domainGuid;
+            return preferencesReader.GetKeyValueOrDefault<Guid>("DomainsGlobalId");
         }
 
         public string GetDomainName()
@@ -134,8 +131,7 @@ namespace Lorvavan.Mobile.DataAccessLayer.Preferences
 
         public Guid GetDivisionGuid()
         {
-            var divisionGuid = preferencesReader.GetKeyValueOrDefault<Guid>("DivisionsGlobalId");
-            return divisionGuid;
+            return preferencesReader.GetKeyValueOrDefault<Guid>("DivisionsGlobalId");
         }
 
         public string GetDivisionName()
@@ -155,14 +151,12 @@ namespace Lorvavan.Mobile.DataAccessLayer.Preferences
 
         public Guid GetEmployeeGuid()
         {
-            var employeeGuid = preferencesReader.GetKeyValueOrDefault<Guid>("EmployeeGlobalId");
-            return employeeGuid;
+            return preferencesReader.GetKeyValueOrDefault<Guid>("EmployeeGlobalId");
         }
 
         public Guid GetEmployeePersonalGuid()
         {
-            var employeePersonalGuid = preferencesReader.GetKeyValueOrDefault<Guid>("EmployeePersonalGlobalId");
-            return employeePersonalGuid;
+            return preferencesReader.GetKeyValueOrDefault<Guid>("EmployeePersonalGlobalId");
         }
 
         /// <summary>

@@ -47,8 +47,7 @@ namespace Lorvavan.Mobile.Ess.Controls
                 return DebugMenuAuthentication.DEBUG_MENU_PASSCODE;
             }
 
-            var pin = await dialogService.ShowNumericPinPrompt("Enter Passcode:");
-            return pin;
+            return await dialogService.ShowNumericPinPrompt("Enter Passcode:");
         }
 
         /// <summary>

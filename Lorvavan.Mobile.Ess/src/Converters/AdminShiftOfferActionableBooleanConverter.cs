@@ -16,8 +16,7 @@ namespace Lorvavan.Mobile.Ess.Converters
 		{
 			// Resolved on every conversion rather than cached, so the container must be ready
 			// before any binding evaluates.
-			var shiftOfferActionableValidator = IocAdapter.Get<IShiftOfferActionableValidator>();
-			return shiftOfferActionableValidator;
+			return IocAdapter.Get<IShiftOfferActionableValidator>();
 		}
 
 		public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
@@ -27,9 +26,7 @@ namespace Lorvavan.Mobile.Ess.Converters
 
 			var shiftOfferActionableValidator = GetShiftOfferActionableValidator();
 			var so = value as ShiftOffer;
-			var canRespondAsAdmin = shiftOfferActionableValidator.CanAdminRespond(so);
-			
-			return canRespondAsAdmin;
+			return shiftOfferActionableValidator.CanAdminRespond(so);
 		}
 
 		/// <summary>

@@ -18,8 +18,7 @@ namespace Lorvavan.Mobile.Ess.Converters
 
 			var dt = (DateTime)value;
 			var csFormats = parameter as string;
-			var s = dt.ApplyMultipleStringFormats(csFormats);
-			return s;
+			return dt.ApplyMultipleStringFormats(csFormats);
 		}
 
 		public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
@@ -31,8 +30,7 @@ namespace Lorvavan.Mobile.Ess.Converters
 
 			// Parses with the current culture and throws on text it cannot parse. Empty input
 			// gives DateTime.MinValue.
-			var dt = DateTime.Parse(sDate);
-			return dt;
+			return DateTime.Parse(sDate);
 		}
 	}
 }

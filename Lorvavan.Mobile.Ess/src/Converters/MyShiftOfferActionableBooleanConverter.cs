@@ -16,8 +16,7 @@ namespace Lorvavan.Mobile.Ess.Converters
 		{
 			// Resolved from the container on each call, so the validator must be registered before
 			// any page binds.
-			var shiftOfferActionableValidator = IocAdapter.Get<IShiftOfferActionableValidator>();
-			return shiftOfferActionableValidator;
+			return IocAdapter.Get<IShiftOfferActionableValidator>();
 		}
 
 		public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
@@ -27,9 +26,7 @@ namespace Lorvavan.Mobile.Ess.Converters
 
 			var shiftOfferActionableValidator = GetShiftOfferActionableValidator();
 			var so = value as ShiftOffer;
-			var canRespond = shiftOfferActionableValidator.CanUserRespond(so);
-
-			return canRespond;
+			return shiftOfferActionableValidator.CanUserRespond(so);
 		}
 
 		/// <summary>

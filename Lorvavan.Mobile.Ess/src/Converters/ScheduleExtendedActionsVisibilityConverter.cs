@@ -17,9 +17,7 @@ namespace Lorvavan.Mobile.Ess.Converters
 				return false;
 
 			var oms = value as ObservableMySchedule;
-			var anyActionVisible = oms.CanCreateShiftRemovalRequest || oms.HasPendingShiftRemovalRequest;
-
-			return anyActionVisible;
+			return oms.CanCreateShiftRemovalRequest || oms.HasPendingShiftRemovalRequest;
 		}
 
 		public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

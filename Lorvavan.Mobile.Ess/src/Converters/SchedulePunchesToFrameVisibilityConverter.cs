@@ -18,8 +18,7 @@ namespace Lorvavan.Mobile.Ess.Converters
 			if (oms == null)
 				return true;
 
-			var isVisible = oms.PunchInTime != null || oms.PunchOutTime != null;
-			return isVisible;
+			return oms.PunchInTime != null || oms.PunchOutTime != null;
 		}
 
 		public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

@@ -17,8 +17,7 @@ namespace Lorvavan.Mobile.Ess.Converters
 		{
 			// The validator is resolved on each conversion, which requires the container to be
 			// initialised first.
-			var teActionableValidator = IocAdapter.Get<ITimeEntryPunchValidator>();
-			return teActionableValidator;
+			return IocAdapter.Get<ITimeEntryPunchValidator>();
 		}
 
 		public object Convert(object value, Type targetType, object parameter, CultureInfo culture)

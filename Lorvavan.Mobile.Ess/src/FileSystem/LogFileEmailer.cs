@@ -57,8 +57,7 @@ namespace Lorvavan.Mobile.Ess.FileSystem
 
 			email.AddAttachments(emailAttachments.ToArray());
 			
-			var isEmailSent = await emailSender.SendEmailAsync(email);
-			return isEmailSent;
+			return await emailSender.SendEmailAsync(email);
 		}
 	}
 }

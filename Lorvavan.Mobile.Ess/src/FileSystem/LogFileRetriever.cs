@@ -21,8 +21,7 @@ namespace Lorvavan.Mobile.Ess.FileSystem
 
 		private string GetPathToLogsFolder()
 		{
-			var pathToLogsFolder = fileSystemPathBuilder.GetPathToInternalFolder("Logs");
-			return pathToLogsFolder;
+			return fileSystemPathBuilder.GetPathToInternalFolder("Logs");
 		}
 		
 		private byte[] GetFileBinary(string path)
@@ -32,15 +31,13 @@ namespace Lorvavan.Mobile.Ess.FileSystem
 			if (string.IsNullOrEmpty(path))
 				return new byte[0];
 			
-			var fileBinary = File.ReadAllBytes(path);
-			return fileBinary;
+			return File.ReadAllBytes(path);
 		}
 
 		public byte[] GetBinaryOfLastLogFile()
 		{
 			var lastLogFilePath = GetPathToLastLogFile();
-			var lastLogFileBinary = GetFileBinary(lastLogFilePath);
-			return lastLogFileBinary;
+			return GetFileBinary(lastLogFilePath);
 		}
 
 		public string GetPathToLastLogFile()
@@ -48,16 +45,14 @@ namespace Lorvavan.Mobile.Ess.FileSystem
 			var logPaths = GetLogFilePaths();
 			// The list is sorted newest first, so the first item is the latest log. The result is
 			// null when the folder has no logs.
-			var lastLogPath = logPaths.FirstOrDefault();
-			return lastLogPath;
+			return logPaths.FirstOrDefault();
 		}
 
 		public Dictionary<string, byte[]> GetBinariesOfLogFiles()
 		{
 			var logFilePaths = GetLogFilePaths();
 			// Keys are full paths, which are unique, so ToDictionary will not hit duplicate keys.
-			var binaryDictionary = logFilePaths.ToDictionary(filePath => filePath, filePath => GetFileBinary(filePath));
-			return binaryDictionary;
+			return logFilePaths.ToDictionary(filePath => filePath, filePath => GetFileBinary(filePath));
 		}
 
 		public List<string> GetLogFilePaths()
@@ -66,9 +61,7 @@ namespace Lorvavan.Mobile.Ess.FileSystem
 			
 			var fileInfos = fileSystemReader.GetFileInfos("*.log", pathToLogsFolder);
 			// Sorted by creation time, not modification time. Each path is a full path.
-			var logPaths = fileInfos.OrderByDescending(fi => fi.CreationTime).Select(fi => fi.FullName).ToList();
-			
-			return logPaths;
+			return fileInfos.OrderByDescending(fi => fi.CreationTime).Select(fi => fi.FullName).ToList();
 		}
 	}
 }

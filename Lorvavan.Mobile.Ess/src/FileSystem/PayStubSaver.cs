@@ -33,9 +33,7 @@ namespace Lorvavan.Mobile.Ess.FileSystem
 			// The short date pattern depends on the current culture. Slashes are replaced because
 			// they are path separators, so with en-US, 3/5/2021 becomes "3-5-2021".
 			var checkDateString = checkDate.ToString("d").Replace("/", "-");
-			var payStubFilename = string.Format(StringResources.PdfFileView_PayStubFilenameFormat, checkDateString);
-
-			return payStubFilename;
+			return string.Format(StringResources.PdfFileView_PayStubFilenameFormat, checkDateString);
 		}
 
 		public bool SavePayStub(string sourceFilePath, DateTime checkDate)

@@ -147,9 +147,7 @@ namespace Lorvavan.Mobile.Ess.Initialization
                     { nameof(SubmitIssueViewModel), typeof(SubmitIssueView) }
                 };
 
-                var svc = new DialogService(viewModelToViewDictionary, viewInstantiator);
-
-                return svc;
+                return new DialogService(viewModelToViewDictionary, viewInstantiator);
             });
         }
 
@@ -171,9 +169,7 @@ namespace Lorvavan.Mobile.Ess.Initialization
                 var logLevel = GetMinimumLogLevel();
                 // "Lorvavan-ESS" is the logger name. The level from GetMinimumLogLevel is passed
                 // as the logger's minimum level.
-                var logger = new Logger("Lorvavan-ESS", logWriter, logLevel);
-
-                return logger;
+                return new Logger("Lorvavan-ESS", logWriter, logLevel);
             });
             IocAdapter.SafeRegister<IPasswordObfuscator, PasswordObfuscator>();
         }

@@ -32,8 +32,7 @@ namespace Lorvavan.Mobile.Ess.Notifications
 
         private TResult GetValueFromDictionary<TResult>(IDictionary<string, object> data, string key)
         {
-            var result = data.GetValueOrDefault<string, object, TResult>(key);
-            return result;
+            return data.GetValueOrDefault<string, object, TResult>(key);
         }
 
         /// <summary>
@@ -75,8 +74,7 @@ namespace Lorvavan.Mobile.Ess.Notifications
 
             var pageKey = this.MapModelToPageKey(modelType);
 
-            var result = new LorvavanNotification(title, body, messageCount, pageKey, messageGuid);
-            return result;
+            return new LorvavanNotification(title, body, messageCount, pageKey, messageGuid);
         }
         #endregion
     }

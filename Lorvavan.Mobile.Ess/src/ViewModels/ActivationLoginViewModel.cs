@@ -141,9 +141,7 @@ namespace Lorvavan.Mobile.Ess.ViewModels
 
         private bool SignInCanExecute()
         {
-            var hasCredentials = credentialsValidator.CheckHasCredentials(Username, Password);
-
-            return hasCredentials;
+            return credentialsValidator.CheckHasCredentials(Username, Password);
         }
 
         /// <summary>

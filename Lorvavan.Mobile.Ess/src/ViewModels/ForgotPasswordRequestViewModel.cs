@@ -92,9 +92,7 @@ namespace Lorvavan.Mobile.Ess.ViewModels
         {
             // Decides whether RequestCommand is enabled; RequestExecuted itself does not check the
             // address again.
-            var success = emailValidator.HasValidEmail(EmailAddress);
-
-            return success;
+            return emailValidator.HasValidEmail(EmailAddress);
         }
 
         private void LoadedExecuted()

@@ -145,8 +145,7 @@ namespace Lorvavan.Mobile.Ess.ViewModels
         private bool VerifyCanExecute()
         {
             // An empty or null answer disables Verify; whitespace alone still counts as an answer.
-            var canExecute = !string.IsNullOrEmpty(this.Answer);
-            return canExecute;
+            return !string.IsNullOrEmpty(this.Answer);
         }
 
         private async Task LoadedExecuted(Guid uprg)

@@ -85,8 +85,7 @@ namespace Lorvavan.Mobile.Ess.ViewModels
 
 			// Maps API models to observable UI models so list rows can reflect later changes, such
 			// as a pending removal request.
-			var observableMySchedules = observableMyScheduleMapper.Map(response.Payload).ToList();
-			return observableMySchedules;
+			return observableMyScheduleMapper.Map(response.Payload).ToList();
 		}
 
 		protected override void LoadedExecuted()

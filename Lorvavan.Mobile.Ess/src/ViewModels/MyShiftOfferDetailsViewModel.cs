@@ -118,8 +118,7 @@ namespace Lorvavan.Mobile.Ess.ViewModels
 		/// </summary>
 		private bool DisplayOfferMessageCanExecute()
 		{
-			var canExecute = !string.IsNullOrEmpty(MyShiftOffer.OfferMessage);
-			return canExecute;
+			return !string.IsNullOrEmpty(MyShiftOffer.OfferMessage);
 		}
 		
 		private async Task LoadedExecuted(Guid myShiftOfferGuid)

@@ -145,9 +145,7 @@ namespace Lorvavan.Mobile.Ess.ViewModels
             logger.LogEmptyTrace();
 
             // Best accuracy is requested because the coordinates are recorded with the punch.
-            var resultTask = geoLocator.GetCurrentLocationAsync(Xamarin.Essentials.GeolocationAccuracy.Best);
-
-            return resultTask;
+            return geoLocator.GetCurrentLocationAsync(Xamarin.Essentials.GeolocationAccuracy.Best);
         }
 
         /// <summary>

@@ -155,8 +155,7 @@ namespace Lorvavan.Mobile.Ess.ViewModels
 
         private bool NextCanExecute()
         {
-            var isValidCode = _emailVerificationCodeValidator.CheckIsValidCode(VerificationCode);
-            return isValidCode;
+            return _emailVerificationCodeValidator.CheckIsValidCode(VerificationCode);
         }
 
         private async Task NextExecuted()

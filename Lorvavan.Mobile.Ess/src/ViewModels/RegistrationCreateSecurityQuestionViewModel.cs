@@ -143,9 +143,7 @@ namespace Lorvavan.Mobile.Ess.ViewModels
 
         private bool NextCanExecute()
         {
-            var canExecute = !string.IsNullOrEmpty(SelectedSecurityQuestion) && !string.IsNullOrEmpty(SecurityAnswer);
-
-            return canExecute;
+            return !string.IsNullOrEmpty(SelectedSecurityQuestion) && !string.IsNullOrEmpty(SecurityAnswer);
         }
 
         private void NextExecuted()

@@ -54,9 +54,7 @@ namespace Lorvavan.Mobile.Ess.ViewModels
             {
                 // Every lookup goes through the resolver, so each binding by name asks the
                 // container again.
-                var model = Resolver.Resolve(viewModelName);
-
-                return model;
+                return Resolver.Resolve(viewModelName);
             }
 
         }
@@ -98,8 +96,7 @@ namespace Lorvavan.Mobile.Ess.ViewModels
             // match wins if two namespaces share it.
             var type = types.First(t => t.Name == viewModelName);
 
-            var obj = IocAdapter.Get(type);
-            return obj;
+            return IocAdapter.Get(type);
         }
         #endregion
 
@@ -111,9 +108,7 @@ namespace Lorvavan.Mobile.Ess.ViewModels
         /// <param name="viewModelName">View model name.</param>
         public object Resolve(string viewModelName)
         {
-            var viewModel = GetTypeFromAssembly(viewModelName);
-
-            return viewModel;
+            return GetTypeFromAssembly(viewModelName);
         }
         #endregion
     }

@@ -36,9 +36,7 @@ namespace Lorvavan.Mobile.Models.ApiModelFactories
         /// </summary>
         public static string GetDomainName(int seed)
         {
-            var domainName = $"DomainName {seed}";
-
-            return domainName;
+            return $"DomainName {seed}";
         }
 
         /// <summary>

@@ -17,8 +17,7 @@ namespace Lorvavan.Mobile.Models.Mappers
 
 			var mapper = new JsonMapper<CommonResponse<T>>();
 
-			var result = mapper.Deserialize(json);
-			return result;
+			return mapper.Deserialize(json);
 		}
 
 		public CommonResponse<IEnumerable<T>> DeserializeAsIEnumerable(string json)
@@ -46,8 +45,7 @@ namespace Lorvavan.Mobile.Models.Mappers
 
 			var mapper = new JsonMapper<CommonResponse<TCollection>>();
 
-			var result = mapper.Deserialize(json);
-			return result;
+			return mapper.Deserialize(json);
 		}
 	}
 }

@@ -25,8 +25,7 @@ namespace Lorvavan.Mobile.Models.Mappers
 			if (string.IsNullOrEmpty(json))
 				return default;
 
-			var obj = JsonConvert.DeserializeObject<T>(json, jsonSerializerSettings);
-			return obj;
+			return JsonConvert.DeserializeObject<T>(json, jsonSerializerSettings);
 		}
 
 		public IEnumerable<T> DeserializeCollection(string json)
@@ -35,8 +34,7 @@ namespace Lorvavan.Mobile.Models.Mappers
 			if (string.IsNullOrEmpty(json))
 				return null;
 
-			var collection = JsonConvert.DeserializeObject<IEnumerable<T>>(json, jsonSerializerSettings);
-			return collection;
+			return JsonConvert.DeserializeObject<IEnumerable<T>>(json, jsonSerializerSettings);
 		}
 
 		public string Serialize(T obj)
@@ -46,8 +44,7 @@ namespace Lorvavan.Mobile.Models.Mappers
 			if (obj == null)
 				return string.Empty;
 
-			var json = JsonConvert.SerializeObject(obj, jsonSerializerSettings);
-			return json;
+			return JsonConvert.SerializeObject(obj, jsonSerializerSettings);
 		}
 
 		public string SerializeCollection(IEnumerable<T> collection)
@@ -56,8 +53,7 @@ namespace Lorvavan.Mobile.Models.Mappers
 			if (collection == null)
 				return string.Empty;
 
-			var json = JsonConvert.SerializeObject(collection, jsonSerializerSettings);
-			return json;
+			return JsonConvert.SerializeObject(collection, jsonSerializerSettings);
 		}
 	}
 }

@@ -140,8 +140,7 @@ namespace Lorvavan.Mobile.Models.Ui
         {
             get
             {
-                var address = AddressBuilder.BuildAddress(AddressLine1, AddressLine2, City, State, ZipCode);
-                return address;
+                return AddressBuilder.BuildAddress(AddressLine1, AddressLine2, City, State, ZipCode);
             }
         }
 

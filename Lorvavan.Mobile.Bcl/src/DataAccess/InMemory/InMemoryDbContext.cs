@@ -118,8 +118,7 @@ namespace Lorvavan.Mobile.Bcl.DataAccess.InMemory
 
 			// The sequence is enumerated three times in this method, so a lazily built sequence
 			// may produce different objects each time and lose the assigned ids; pass a list.
-			var rowsAffected = entities.Count();
-			return rowsAffected;
+			return entities.Count();
 		}
 
 		/// <summary>
@@ -133,8 +132,7 @@ namespace Lorvavan.Mobile.Bcl.DataAccess.InMemory
 		{
 			// OfType<T> matches the runtime type, so a subclass of T is found here too; ids are
 			// only unique per exact type given to Insert.
-			var entity = Table<T>().FirstOrDefault(ent => ent.Id == id);
-			return entity;
+			return Table<T>().FirstOrDefault(ent => ent.Id == id);
 		}
 
 		/// <summary>
@@ -146,8 +144,7 @@ namespace Lorvavan.Mobile.Bcl.DataAccess.InMemory
 		{
 			// Queries run in memory over the live list, so results see later inserts and deletes
 			// when enumerated.
-			var entities = tables.OfType<T>().AsQueryable();
-			return entities;
+			return tables.OfType<T>().AsQueryable();
 		}
 
 		/// <summary>

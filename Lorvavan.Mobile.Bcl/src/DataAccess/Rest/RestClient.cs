@@ -256,8 +256,7 @@ namespace Lorvavan.Mobile.Bcl.DataAccess.Rest
 					// ContinueWith runs on faulted or cancelled sends too; GetAwaiter().GetResult()
 					// then rethrows the original exception, so awaiting callers see it unwrapped.
 					stopwatch.Stop();
-					var timedHttpResponseMessage = new TimedHttpResponseMessage(response.GetAwaiter().GetResult(), stopwatch.ElapsedMilliseconds);
-					return timedHttpResponseMessage;
+					return new TimedHttpResponseMessage(response.GetAwaiter().GetResult(), stopwatch.ElapsedMilliseconds);
 				});
 
 			return task;
@@ -437,8 +436,7 @@ namespace Lorvavan.Mobile.Bcl.DataAccess.Rest
 			var content = new StringContent(contentJson, Encoding.UTF8, "application/json");
 			content.AddContentHeaders(headers);
 
-			var result = SendAsync(HttpMethod.Post, url, content);
-			return result;
+			return SendAsync(HttpMethod.Post, url, content);
 		}
 
 		/// <summary>
@@ -515,8 +513,7 @@ namespace Lorvavan.Mobile.Bcl.DataAccess.Rest
 			var content = new StringContent(contentJson, Encoding.UTF8, "application/json");
 			content.AddContentHeaders(headers);
 
-			var result = SendAsync(HttpMethod.Put, url, content);
-			return result;
+			return SendAsync(HttpMethod.Put, url, content);
 		}
 
 		/// <summary>
@@ -566,8 +563,7 @@ namespace Lorvavan.Mobile.Bcl.DataAccess.Rest
 			var        logText = passwordObfuscator.ObfuscatePassword(url);
 			logger.LogTrace(logText);
 
-			var result = SendAsync(HttpMethod.Delete, url);
-			return result;
+			return SendAsync(HttpMethod.Delete, url);
 		}
 
 		/// <summary>

@@ -232,8 +232,7 @@ namespace Lorvavan.Mobile.Bcl.DataAccess.Sqlite
         {
             // Rows are loaded first and then deleted one by one, each by primary key.
             var entities = Find(predicate);
-            var toReturn = DeleteMany(entities);
-            return toReturn;
+            return DeleteMany(entities);
         }
 
         public int DeleteMany(IEnumerable<T> entities)

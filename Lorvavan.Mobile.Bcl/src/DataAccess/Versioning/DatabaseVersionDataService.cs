@@ -26,8 +26,7 @@ namespace Lorvavan.Mobile.Bcl.DataAccess.Versioning
         /// </summary>
         public DatabaseVersion GetCurrentVersion()
         {
-            var result = databaseVersionRepository.GetLast();
-            return result;
+            return databaseVersionRepository.GetLast();
         }
     }
 }

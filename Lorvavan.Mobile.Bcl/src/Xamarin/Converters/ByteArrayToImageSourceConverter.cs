@@ -18,8 +18,7 @@ namespace Lorvavan.Mobile.Bcl.Xamarin.Converters
 
             // The stream wraps rawData without copying it, so later changes to the array show
             // through.
-            var imageSource = ImageSource.FromStream(() => new MemoryStream(rawData));
-            return imageSource;
+            return ImageSource.FromStream(() => new MemoryStream(rawData));
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

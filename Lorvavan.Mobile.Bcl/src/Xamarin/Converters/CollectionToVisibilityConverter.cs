@@ -18,8 +18,7 @@ namespace Lorvavan.Mobile.Bcl.Xamarin.Converters
             if (!(value is IEnumerable<object> enumerable))
                 return false;
 
-            var hasAny = enumerable.Any();
-            return hasAny;
+            return enumerable.Any();
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

@@ -21,14 +21,12 @@ namespace Lorvavan.Mobile.Bcl.Xamarin.Converters
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             // Hyphenated "D" format, upper-cased.
-            var textValue = ObjectToGuid(value).ToString().ToUpper();
-            return textValue;
+            return ObjectToGuid(value).ToString().ToUpper();
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            var guid = ObjectToGuid(value);
-            return guid;
+            return ObjectToGuid(value);
         }
     }
 }

@@ -21,9 +21,7 @@ namespace Lorvavan.Mobile.Bcl.Xamarin.FileSystem
             var internalRoot = _folderRetriever.GetPathToInternalFolder();
             // If folderName is rooted, Path.Combine returns it unchanged and the internal root is
             // dropped.
-            var fullPath = Path.Combine(internalRoot, folderName);
-
-            return fullPath;
+            return Path.Combine(internalRoot, folderName);
         }
 
         public string GetPathToInternalFolder(params string[] folderNames)
@@ -43,9 +41,7 @@ namespace Lorvavan.Mobile.Bcl.Xamarin.FileSystem
         public string GetPathToInternalFile(string filename, string folderName)
         {
             var internalRoot = GetPathToInternalFolder(folderName);
-            var fullPath = Path.Combine(internalRoot, filename);
-
-            return fullPath;
+            return Path.Combine(internalRoot, filename);
         }
 
         public string GetPathToInternalFile(string filename, params string[] folderNames)
@@ -56,16 +52,13 @@ namespace Lorvavan.Mobile.Bcl.Xamarin.FileSystem
 
         public string GetPathToExternalFolder()
         {
-            var externalRoot = _folderRetriever.GetPathToExternalFolder();
-            return externalRoot;
+            return _folderRetriever.GetPathToExternalFolder();
         }
 
         public string GetPathToExternalFolder(string folderName)
         {
             var externalRoot = GetPathToExternalFolder();
-            var fullPath = Path.Combine(externalRoot, folderName);
-
-            return fullPath;
+            return Path.Combine(externalRoot, folderName);
         }
 
         public string GetPathToExternalFolder(params string[] folderNames)
@@ -82,9 +75,7 @@ namespace Lorvavan.Mobile.Bcl.Xamarin.FileSystem
         public string GetPathToExternalFile(string filename, string folderName)
         {
             var externalRoot = GetPathToExternalFolder(folderName);
-            var fullPath = Path.Combine(externalRoot, filename);
-
-            return fullPath;
+            return Path.Combine(externalRoot, filename);
         }
 
         public string GetPathToExternalFile(string filename, params string[] folderNames)

@@ -19,9 +19,7 @@ namespace Lorvavan.Mobile.Bcl.Xamarin.FileSystem
         public bool CheckInternalFolderExists(string folderName)
         {
             var path = fileSystemPathBuilder.GetPathToInternalFolder(folderName);
-            var folderExists = Directory.Exists(path);
-
-            return folderExists;
+            return Directory.Exists(path);
         }
 
         public bool CheckInternalFolderExists(params string[] folderNames)
@@ -38,9 +36,7 @@ namespace Lorvavan.Mobile.Bcl.Xamarin.FileSystem
         public bool CheckInternalFileExists(string filename, string folderName)
         {
             var path = fileSystemPathBuilder.GetPathToInternalFile(filename, folderName);
-            var fileExists = File.Exists(path);
-
-            return fileExists;
+            return File.Exists(path);
         }
 
         public bool CheckInternalFileExists(string filename, params string[] folderNames)
@@ -92,9 +88,7 @@ namespace Lorvavan.Mobile.Bcl.Xamarin.FileSystem
             var fileInfos = GetFileInfos(fileMask, folderName);
             // Only the bare file name is returned, without the folder path. Combine it with the
             // folder again before opening.
-            var fileNames = fileInfos.Select(fi => fi.Name);
-
-            return fileNames;
+            return fileInfos.Select(fi => fi.Name);
         }
 
         public IEnumerable<string> GetFiles(string fileMask, params string[] folderNames)

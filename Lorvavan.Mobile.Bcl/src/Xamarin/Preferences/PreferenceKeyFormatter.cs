@@ -13,9 +13,7 @@ namespace Lorvavan.Mobile.Bcl.Xamarin.Preferences
             if (string.IsNullOrEmpty(model))
                 return key;
 
-            var fullKey = $"{model}.{key}";
-
-            return fullKey;
+            return $"{model}.{key}";
         }
     }
 }

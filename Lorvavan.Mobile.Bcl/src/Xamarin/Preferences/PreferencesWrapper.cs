@@ -59,9 +59,7 @@ namespace Lorvavan.Mobile.Bcl.Xamarin.Preferences
             {
                 var guidString = global::Xamarin.Essentials.Preferences.Get(key, Convert.ToString(defaultValue));
                 // Guid.Parse throws FormatException if the stored string is not a valid Guid.
-                var guidResult = Guid.Parse(guidString);
-
-                return guidResult;
+                return Guid.Parse(guidString);
             }
 
             if (defaultValue is int)
@@ -100,9 +98,7 @@ namespace Lorvavan.Mobile.Bcl.Xamarin.Preferences
                 // The shared overload guards against a null conversion before calling the library.
                 var defaultGuidString = Convert.ToString(defaultValue) ?? string.Empty;
                 var guidString = global::Xamarin.Essentials.Preferences.Get(key, defaultGuidString, sharedName);
-                var guidResult = Guid.Parse(guidString);
-
-                return guidResult;
+                return Guid.Parse(guidString);
             }
 
             if (defaultValue is int)

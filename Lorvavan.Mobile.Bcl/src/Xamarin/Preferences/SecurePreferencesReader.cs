@@ -13,9 +13,7 @@ namespace Lorvavan.Mobile.Bcl.Xamarin.Preferences
             string key)
         {
             var value = await GetKeyAsync(key);
-            var keyExists = value != null;
-
-            return keyExists;
+            return value != null;
         }
 
         public Task<bool> ContainsKeyAsync(

@@ -74,9 +74,7 @@ namespace Lorvavan.Mobile.Bcl.Xamarin.Screenshots
         {
             try
             {
-                var task = _screenshot.CaptureAsync();
-
-                return task;
+                return _screenshot.CaptureAsync();
             }
             catch (Exception ex)
             {

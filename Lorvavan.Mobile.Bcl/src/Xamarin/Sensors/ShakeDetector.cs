@@ -28,9 +28,7 @@ namespace Lorvavan.Mobile.Bcl.Xamarin.Sensors
         {
             _logger.LogEmptyTrace();
 
-            var deviceHasAccelerometer = _accelerometerService.CheckDeviceHasAccelerometer();
-
-            return deviceHasAccelerometer;
+            return _accelerometerService.CheckDeviceHasAccelerometer();
         }
 
         public void SetShakeDetectionCallback(

@@ -15,25 +15,19 @@ namespace Lorvavan.Mobile.Bcl.Xamarin.Theme
         {
             // UserAppTheme is the app's own override, not the system setting; Unspecified means
             // the app follows the OS theme.
-            var theme = _application.UserAppTheme;
-
-            return theme;
+            return _application.UserAppTheme;
         }
 
         public bool IsLightTheme()
         {
             var theme = GetAppTheme();
-            var result = theme == OSAppTheme.Light;
-
-            return result;
+            return theme == OSAppTheme.Light;
         }
 
         public bool IsDarkTheme()
         {
             var theme = GetAppTheme();
-            var result = theme == OSAppTheme.Dark;
-
-            return result;
+            return theme == OSAppTheme.Dark;
         }
 
         /// <summary>
@@ -42,9 +36,7 @@ namespace Lorvavan.Mobile.Bcl.Xamarin.Theme
         public bool IsUsingOsTheme()
         {
             var theme = GetAppTheme();
-            var result = theme == OSAppTheme.Unspecified;
-
-            return result;
+            return theme == OSAppTheme.Unspecified;
         }
     }
 }

@@ -15,25 +15,19 @@ namespace Lorvavan.Mobile.Bcl.Xamarin.Theme
         {
             // RequestedTheme is what the OS asks for, regardless of any UserAppTheme override set
             // by the app.
-            var theme = _application.RequestedTheme;
-
-            return theme;
+            return _application.RequestedTheme;
         }
 
         public bool IsLightTheme()
         {
             var theme = GetOsTheme();
-            var result = theme == OSAppTheme.Light;
-
-            return result;
+            return theme == OSAppTheme.Light;
         }
 
         public bool IsDarkTheme()
         {
             var theme = GetOsTheme();
-            var result = theme == OSAppTheme.Dark;
-
-            return result;
+            return theme == OSAppTheme.Dark;
         }
 
         /// <summary>
@@ -42,9 +36,7 @@ namespace Lorvavan.Mobile.Bcl.Xamarin.Theme
         public bool IsUnspecifiedTheme()
         {
             var theme = GetOsTheme();
-            var result = theme == OSAppTheme.Unspecified;
-
-            return result;
+            return theme == OSAppTheme.Unspecified;
         }
     }
 }

@@ -11,8 +11,7 @@ namespace Lorvavan.Common.Api.Transport.Responses
         /// </summary>
         public static bool IsSuccess<T>(this CommonResponse<T> commonResponse)
         {
-            var commonResponseSuccess = commonResponse.Status == ResponseStatus.Success;
-            return commonResponseSuccess;
+            return commonResponse.Status == ResponseStatus.Success;
         }
 
         /// <summary>
