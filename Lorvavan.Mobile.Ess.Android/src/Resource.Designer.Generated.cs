@@ -1,6 +1,6 @@
-// Generated parts of Resource.Designer.cs that the given fragment lacks (aapt writes them on Android): the
+// Generated parts of the Resource class that Resource.Designer.cs does not hold (aapt writes them on Android): the
 // Layout class with the layouts the head names (Resources/layout/Tabbar.xml, Toolbar.xml) and the declarations
-// of the Styleable fields whose values the fragment assigns.
+// of the Styleable fields whose values Resource.Designer.cs assigns.
 #pragma warning disable 1591
 
 namespace Lorvavan.Mobile.Ess.Android {
