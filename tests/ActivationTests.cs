@@ -39,6 +39,20 @@ namespace Lorvavan.Tests
             phone.Type("entry", pin);
         }
 
+        /// <summary>Signs in on a fresh install, creates the PIN 1234 and taps the permissions prompt, which leads to the profile settings.</summary>
+        public static void ToProfileSettings(Phone phone, string login)
+        {
+            SignIn(phone, login);
+            phone.WaitForPage("ActivationStepsView");
+            phone.Tap(StringResources.Generic_Start);
+            CreatePin(phone, "1234");
+            phone.WaitForPage("PermissionRequestsView");
+            phone.Tap(StringResources.PermissionRequestsView_PromptLabel);
+        }
+
+        public static bool ContinueEnabled(ScreenShot s) =>
+            s.Find(StringResources.Generic_Continue)?.Element is Xamarin.Forms.VisualElement { IsEnabled: true };
+
         /// <summary>Opens the picker of a tile (0 = client, last = division) until it offers the option, and picks it.</summary>
         public static void Pick(Phone phone, bool division, string option)
         {
@@ -96,7 +110,7 @@ namespace Lorvavan.Tests
                 phone.WaitFor(s => s.Page?.GetType().Name == "ProfileSettingsView" && s.Find(client)?.Kind == TargetKind.Tile);
             Pick(phone, true, division);
             phone.WaitFor(s => s.Page?.GetType().Name == "ProfileSettingsView"
-                && s.Find(StringResources.Generic_Continue)?.Element is Xamarin.Forms.VisualElement { IsEnabled: true });
+                && ContinueEnabled(s));
             phone.Tap(StringResources.Generic_Continue);
             phone.WaitForPage("ActivationSuccessView");
             phone.Tap(StringResources.ActivationSuccessView_ContinueButtonText);
@@ -207,13 +221,7 @@ namespace Lorvavan.Tests
             try
             {
                 using var phone = ActivationSteps.NewPhone(server);
-                ActivationSteps.SignIn(phone, Seeded.Employee);
-                phone.WaitForPage("ActivationStepsView");
-                phone.Tap(StringResources.Generic_Start);
-                ActivationSteps.CreatePin(phone, "1234");
-                phone.WaitForPage("PermissionRequestsView");
-
-                phone.Tap(StringResources.PermissionRequestsView_PromptLabel);
+                ActivationSteps.ToProfileSettings(phone, Seeded.Employee);
 
                 ActivationSteps.Pick(phone, true, "North Clinic"); // the profile settings work on
                 Assert.DoesNotContain("StorageWrite", DeviceStandIn.GrantedPermissions);
@@ -257,17 +265,12 @@ namespace Lorvavan.Tests
             using var server = new ServerFixture();
             lock (DeviceStandIn.GrantedPermissions) DeviceStandIn.GrantedPermissions.Clear(); // a fresh install
             using var phone = ActivationSteps.NewPhone(server);
-            ActivationSteps.SignIn(phone, Seeded.Employee);
-            phone.WaitForPage("ActivationStepsView");
-            phone.Tap(StringResources.Generic_Start);
-            ActivationSteps.CreatePin(phone, "1234");
-            phone.WaitForPage("PermissionRequestsView");
-            phone.Tap(StringResources.PermissionRequestsView_PromptLabel);
+            ActivationSteps.ToProfileSettings(phone, Seeded.Employee);
             phone.WaitFor(s => s.Page?.GetType().Name == "ProfileSettingsView" && s.Find("Northwind Care") != null && !s.Text.Contains("(loading"));
 
             Assert.Throws<InvalidOperationException>(() => phone.Tap(StringResources.Generic_Continue)); // no division yet
             ActivationSteps.Pick(phone, true, "North Clinic");
-            phone.WaitFor(s => !s.HasDialog && s.Find(StringResources.Generic_Continue)?.Element is Xamarin.Forms.VisualElement { IsEnabled: true });
+            phone.WaitFor(s => !s.HasDialog && ActivationSteps.ContinueEnabled(s));
 
             ActivationSteps.Pick(phone, true, StringResources.Generic_Cancel);
             var shot = phone.WaitForPage("ProfileSettingsView");
@@ -282,18 +285,12 @@ namespace Lorvavan.Tests
             using var server = new ServerFixture();
             lock (DeviceStandIn.GrantedPermissions) DeviceStandIn.GrantedPermissions.Clear(); // a fresh install
             using var phone = ActivationSteps.NewPhone(server);
-            ActivationSteps.SignIn(phone, Seeded.Admin);
-            phone.WaitForPage("ActivationStepsView");
-            phone.Tap(StringResources.Generic_Start);
-            ActivationSteps.CreatePin(phone, "1234");
-            phone.WaitForPage("PermissionRequestsView");
-            phone.Tap(StringResources.PermissionRequestsView_PromptLabel);
-            bool ContinueEnabled(ScreenShot s) => s.Find(StringResources.Generic_Continue)?.Element is Xamarin.Forms.VisualElement { IsEnabled: true };
+            ActivationSteps.ToProfileSettings(phone, Seeded.Admin);
 
             ActivationSteps.Pick(phone, false, "Southwind Retail"); // its only domain and division are chosen by themselves
-            phone.WaitFor(s => !s.HasDialog && s.Find("Store 12") != null && ContinueEnabled(s));
+            phone.WaitFor(s => !s.HasDialog && s.Find("Store 12") != null && ActivationSteps.ContinueEnabled(s));
             ActivationSteps.Pick(phone, false, "Northwind Care");
-            phone.WaitFor(s => !s.HasDialog && !s.Text.Contains("(loading") && s.Find("Store 12") == null && !ContinueEnabled(s));
+            phone.WaitFor(s => !s.HasDialog && !s.Text.Contains("(loading") && s.Find("Store 12") == null && !ActivationSteps.ContinueEnabled(s));
             Assert.Empty(server.State.Devices);
         }
     }

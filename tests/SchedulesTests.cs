@@ -35,6 +35,20 @@ namespace Lorvavan.Tests
             phone.Tap(tile.Number.ToString());
         }
 
+        /// <summary>Taps Start shift while the phone has lost its location, waits until the screen tells, and dismisses it with OK.</summary>
+        public static void StartShiftWithoutLocation(Phone phone, Func<ScreenShot, bool> told)
+        {
+            Location position = DeviceStandIn.Position;
+            try
+            {
+                DeviceStandIn.Position = null; // the phone loses its location
+                phone.Tap("icon | Start shift");
+                phone.WaitFor(told);
+                Press(phone, StringResources.Generic_Ok);
+            }
+            finally { DeviceStandIn.Position = position; }
+        }
+
         /// <summary>True when the target (a punch tile: its button, on the next line) is shown disabled.</summary>
         public static bool IsDisabled(ScreenShot shot, string key)
         {
@@ -173,15 +187,7 @@ namespace Lorvavan.Tests
             Srv.MySchedule current = Shift(server, Seeded.CurrentShift);
             TapShift(phone, current);
             phone.WaitFor(s => s.Text.Contains($"{current.StartTime:D}") && !SchedulesSteps.IsDisabled(s, "icon | Start shift"));
-            Location position = DeviceStandIn.Position;
-            try
-            {
-                DeviceStandIn.Position = null; // the phone loses its location
-                phone.Tap("icon | Start shift");
-                phone.WaitFor(s => s.Text.Contains(StringResources.Tlm_LocationNullDialogMessage) && s.Text.Contains(StringResources.Tlm_GpsError));
-                SchedulesSteps.Press(phone, StringResources.Generic_Ok);
-            }
-            finally { DeviceStandIn.Position = position; }
+            SchedulesSteps.StartShiftWithoutLocation(phone, s => s.Text.Contains(StringResources.Tlm_LocationNullDialogMessage) && s.Text.Contains(StringResources.Tlm_GpsError));
             lock (server.State) Assert.Empty(server.State.Punches);
         }
 

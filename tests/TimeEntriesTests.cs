@@ -74,15 +74,7 @@ namespace Lorvavan.Tests
             SchedulesSteps.Press(phone, StringResources.MyTimeEntriesIndexView_AddNewTimeEntryButtonText);
             ScreenShot shot = phone.WaitFor(s => s.Page?.GetType().Name == "MyTimeEntryDetailsView" && !SchedulesSteps.IsDisabled(s, "icon | Start shift"));
             Assert.True(SchedulesSteps.IsDisabled(shot, "icon | End shift"));
-            Location position = DeviceStandIn.Position;
-            try
-            {
-                DeviceStandIn.Position = null; // the phone loses its location
-                phone.Tap("icon | Start shift");
-                phone.WaitFor(s => s.HasDialog && s.Text.Contains(StringResources.SchedulePunchResponse_Title_PunchActionFailed));
-                SchedulesSteps.Press(phone, StringResources.Generic_Ok);
-            }
-            finally { DeviceStandIn.Position = position; }
+            SchedulesSteps.StartShiftWithoutLocation(phone, s => s.HasDialog && s.Text.Contains(StringResources.SchedulePunchResponse_Title_PunchActionFailed));
 
             phone.Do(system => Commands.Back(system));
             lock (DeviceStandIn.GrantedPermissions) DeviceStandIn.GrantedPermissions.Remove(nameof(Permissions.LocationWhenInUse)); // the user takes it back in the phone's settings
