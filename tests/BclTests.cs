@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Threading.Tasks;
+using Lorvavan.Mobile.Bcl.Extensions;
 using Lorvavan.Mobile.Bcl.Logging;
 using Lorvavan.Mobile.Bcl.Reporting;
 using Lorvavan.Mobile.Bcl.Xamarin.Location;
@@ -99,6 +100,10 @@ namespace Lorvavan.Tests
             DeviceStandIn.GrantedPermissions.Add(nameof(Permissions.LocationWhenInUse));
             Assert.Equal(LocationCapabilityStatus.FullySupported, await locator.CheckLocationCapabilitiesAsync());
             DeviceStandIn.GrantedPermissions.Clear();
+
+            // The status is decided by the first of several failures, not the last.
+            var failures = new AggregateException(new PermissionException("denied"), new FeatureNotEnabledException("off"));
+            Assert.IsType<PermissionException>(failures.GetFirstLegitimateException());
         }
 
         class ParameterPage : ContentPage

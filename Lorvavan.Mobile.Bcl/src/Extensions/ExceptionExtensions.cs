@@ -54,7 +54,7 @@ namespace Lorvavan.Mobile.Bcl.Extensions
 
         /// <summary>
         /// Flatten already unwraps nested AggregateExceptions, so the recursion only runs if one
-        /// survives; without one, the last inner exception is returned, not the first.
+        /// survives; without one, the first inner exception is returned.
         /// </summary>
         public static Exception GetFirstLegitimateException(this AggregateException aggregateException)
         {
@@ -64,7 +64,7 @@ namespace Lorvavan.Mobile.Bcl.Extensions
             {
                 if (exception is AggregateException aggregateExceptionChild)
                     return GetFirstLegitimateException(aggregateExceptionChild);
-                innerException = exception;
+                return exception;
             }
 
             return innerException;
