@@ -58,7 +58,6 @@ namespace Lorvavan.Mobile.Bcl.Extensions
         /// </summary>
         public static Exception GetFirstLegitimateException(this AggregateException aggregateException)
         {
-            Exception innerException = null;
             var flatExceptions = aggregateException.Flatten();
             foreach (var exception in flatExceptions.InnerExceptions)
             {
@@ -67,7 +66,7 @@ namespace Lorvavan.Mobile.Bcl.Extensions
                 return exception;
             }
 
-            return innerException;
+            return null;
         }
     }
 }
